@@ -1,0 +1,8 @@
+using jalriNor.Cs;
+using jalriNor.Excel.SpawnInfo;
+using jalriNor.Sniper.Core;
+using jalriNor.Sniper.Messages;
+
+public abstract class AbsPlayerController : AbsFSMController<PlayerState>
+{
+}

@@ -1,0 +1,6 @@
+using jalriNor.Sniper.Core;
+
+public abstract class AbsSkill
+{
+	public abstract void Use(AbsItem user);
+}

@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+using jalriNor.Cs;
+using jalriNor.Legion;
+using jalriNor.Sniper.Core;
+using jalriNor.Unity;
+
+public class EagleEyeSkill : AbsSkill
+{
+	public const string EAGLEEYE_SHADER = "jalriNor/Scan";
+
+	private bool isUsed;
+
+	public bool IsUsed()
+	{
+		return this.isUsed;
+	}
+
+	public override void Use(AbsItem user)
+	{
+		if (this.isUsed)
+		{
+			return;
+		}
+		if (!SysInfoManager.IsSysLevelHighOrMid)
+		{
+			return;
+		}
+		if (GameData.Instance.GetItemInfo("item06").count > 0)
+		{
+			this.isUsed = true;
+			for (int i = 0; i < SingletonScript<SpawnManager>.Instance.spawnItems.Count; i++)
+			{
+				try
+				{
+					AbsSpawnItem absSpawnItem = SingletonScript<SpawnManager>.Instance.spawnItems[i];
+					if (absSpawnItem is AbsManController && ((AbsManController)absSpawnItem).inited && absSpawnItem.spawnInfo.tag.Equals("Target"))
+					{
+						SkinnedMeshRenderer component = absSpawnItem.GetComponent<SkinnedMeshRenderer>();
+						component.material.shader = Shader.Find("jalriNor/Scan");
+						component.material.SetColor("_RimColor", Color.red);
+					}
+				}
+				catch (Exception)
+				{
+				}
+			}
+			GameData.Instance.UpdateItemInfo("item06", -1, true);
+			GameContext.Instance.st_powerup_used++;
+			SingletonScript<NGUIManager>.Instance.GetState<PlayingState>().GetCompHolder("play_01panel").GetComponent<UISprite>("play_01_panelskill01/play_01_skill03P/play_01_skilbtn01").spriteName = "skillbtn_01P";
+			SingletonScript<NGUIManager>.Instance.GetState<PlayingState>().GetCompHolder("play_01panel").GetComponent<UIImageButton>("play_01_panelskill01/play_01_skill03P/play_01_skilbtn01").normalSprite = "skillbtn_01P";
+		}
+		else if (SysInfoManager.IsSysLevelHigh)
+		{
+			jalriNor.Cs.Singleton<DoodleLegion>.Instance.UINext<PowerUpsBuyState>(new object[]
+			{
+				"item06"
+			});
+		}
+	}
+}

@@ -1,0 +1,9 @@
+/*
+ * Component with no members; attaching it adds no behaviour.
+ */
+using jalriNor.Unity.Lightmap;
+using UnityEngine;
+
+public class LightmapLights : MonoBehaviour {
+	
+}

@@ -1,0 +1,68 @@
+using jalriNor.Unity;
+using jalriNor.Cs;
+using UnityEngine;
+
+public class Mission1Aim : Mission1 {
+
+	PlayingState playingState;
+	UIAnchor targetAnchor;
+	Transform targetTrans;
+	InputPlayerController player;
+
+	public override void OnStart() {
+		base.OnStart();
+		playingState = GetState<PlayingState>();
+		SniperTutorialManager.Instance.Show();
+		SniperTutorialManager.Instance.ShowDrag();
+		SniperTutorialManager.Instance.ShowText("Move to aim on target");
+		Copy(playingState.GetCompHolder("play_01panel").GetChild("playing_rotateview"));
+		UIEventListener.Get(copyGo).onDrag += OnDrag;
+		Handler.Instance.AddUpdateAction(Update);
+		SniperTutorialManager.Instance.target.enabled = true;
+		targetAnchor = SniperTutorialManager.Instance.target.GetComponent<UIAnchor>();
+		targetTrans = SpawnManager.Instance.GetSpawnItem("MissionInfo_01_SpawnInfo_002").transform;
+
+		player = GameManager.Instance.playerController;
+	}
+
+	public override void OnEnd() {
+		UIEventListener.Get(copyGo).onDrag -= OnDrag;
+		base.OnEnd();
+		SniperTutorialManager.Instance.Hide();
+		Handler.Instance.RemoveUpdateAction(Update);
+	}
+
+	void Update() {
+		ShotInfo info = GameManager.Instance.playerController.shotInfo;
+		if (info != null && info.target is AbsManController) {
+			Time.timeScale = 0;
+			EndTutorial();
+		}
+		if (targetTrans != null && targetAnchor != null) {
+			Vector2 a = (Vector2)player.realCamera.WorldToScreenPoint(targetTrans.transform.position + new Vector3(0, 3.2f, 0));
+			a.x /= Screen.width;
+			a.y /= Screen.height;
+			targetAnchor.relativeOffset = a;
+		}
+	}
+
+	public override void OnClick(GameObject go, object obj) {
+	}
+
+	public void OnDrag(GameObject go, Vector2 delta) {
+		switch (go.name) {
+		case "playing_rotateview":
+			playingState.Drag(delta);
+			break;
+		}
+	}
+
+	public override jalriNor.Tutorials.ITutorial NextTutorial {
+		get {
+			return SniperTutorialManager.Instance.GetOrNew<Mission1Fire>();
+		}
+		set {
+			base.NextTutorial = value;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MissionPoint : MonoBehaviour {
+
+	public MissionTerrain missionTerrain;
+	public string tag;
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class NGUIToggleGroup : MonoBehaviour
+{
+    public bool isMultipleChoose;
+    private NGUIToggle[] toggles;
+    private NGUIToggle current;
+
+    private void Start()
+    {
+        toggles = GetComponentsInChildren<NGUIToggle>();
+        foreach (NGUIToggle toggle in toggles)
+        {
+            toggle.SetGroup(this);
+        }
+        Choose(toggles[0]);
+    }
+
+    public void Choose(NGUIToggle toggle)
+    {
+        if (!isMultipleChoose)
+        {
+            foreach (NGUIToggle temp in toggles)
+            {
+                if (temp != toggle)
+                {
+                    temp.UnChoose();
+                }
+            }
+        }
+        current = toggle;
+        if (current != null)
+        {
+            current.Choose();    
+        }
+    }
+
+    public void UnChoose(NGUIToggle toggle)
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using jalriNor.Devs;
+
+public abstract class RunInThread
+{
+	public abstract object Run();
+}

@@ -1,0 +1,10 @@
+using System.Collections;
+using UnityEngine;
+
+namespace jalriNor.Async
+{
+	public abstract class AbsCustomCoroutine
+	{
+		public abstract IEnumerator CoroutineMethod();
+	}
+}

@@ -1,0 +1,11 @@
+using jalriNor.Utility;
+
+namespace jalriNor.Excel
+{
+    public partial class SniperGenerator : Datas.Sqlites.Orm.Generator
+    {
+        public SniperGenerator()
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace jalriNor.Sniper.Messages
+{
+	public abstract class AbsSniperEvent
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace jalriNor.Sniper.Messages
+{
+	public class HeadShotEvent : AbsSniperEvent
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace jalriNor.Sniper.Messages
+{
+	public class HidePlayingEvent : AbsSniperEvent
+	{
+	}
+}

@@ -1,0 +1,12 @@
+/*
+ * Base record for the UI data tree, giving every node a name.
+ */
+using UnityEngine.Events;
+
+namespace jalriNor.UI.Data
+{
+    public class AbsUIData
+    {
+        public string name;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+
+public class yXUITag : MonoBehaviour {
+    public bool editable = true;
+}
