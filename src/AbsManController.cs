@@ -463,7 +463,7 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 					EffectManager.Instance.Play("FX_Explosion_01", rpgTarget.transform.position + rpgTarget.transform.rotation * new Vector3(0, 0, 1), Vector3.zero , null , 1);
 				}, 0.5f);
 				Handler.Instance.HandleDelay(()=>{
-					GameManager.Instance.OnLose(string.Empty);
+					GameManager.Instance.OnLose(string.Empty, null);
 				}, 0.6f);
 				Vector3 lookAtPosition = _transform.position;
 				lookAtPosition.y += 1.5f;
@@ -547,7 +547,7 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 					StartCoroutine(TrajectoryC(target1.transform.position));
 				}
 				Handler.Instance.HandleDelay(()=>{
-					GameManager.Instance.OnLose(string.Empty);
+					GameManager.Instance.OnLose(string.Empty, null);
 				}, 0.1f);
 				break;
 			case ManState.SuicideBomb:

@@ -1,5 +1,5 @@
 using jalriNor.Cs;
-using jalriNor.Excel.SpawnInfo;
+using static jalriNor.Excel.SpawnInfo;
 using jalriNor.Sniper.Core;
 using jalriNor.Sniper.Messages;
 

@@ -79,7 +79,7 @@ public abstract class AbsSniperTutorial : AbsTutorial {
 	}
 
 	public void Copy(GameObject gameObject) {
-		copyGo = Instantiate(gameObject) as GameObject;
+		copyGo = UnityEngine.Object.Instantiate(gameObject) as GameObject;
 		copyGo.name = copyGo.name.Replace("(Clone)", string.Empty);
 		copyGo.transform.parent = SniperTutorialManager.Instance.panel.transform;
 		copyGo.transform.localScale = Vector3.one;

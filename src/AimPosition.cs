@@ -1,5 +1,5 @@
 using UnityEngine;
-using jalriNor.Excel.SpawnInfo;
+using static jalriNor.Excel.SpawnInfo;
 using jalriNor.Sniper.Messages;
 
 public class AimPosition : AbsSpawnStaticItem

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using jalriNor.Unity.Canvases;
 using jalriNor.Unity.GameObjects;
 
 public class AppHelper

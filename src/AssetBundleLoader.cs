@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using jalriNor.Cs;
 using jalriNor.Legion;
 using jalriNor.Net;

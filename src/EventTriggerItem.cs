@@ -1,4 +1,5 @@
 using UnityEngine;
+using jalriNor.Cs;
 using jalriNor.Excel;
 using jalriNor.Sniper.Core;
 using jalriNor.Sniper.Messages;

@@ -1,4 +1,4 @@
-using jalriNor.Excel.SpawnInfo;
+using static jalriNor.Excel.SpawnInfo;
 using jalriNor.Legion;
 using jalriNor.Unity;
 

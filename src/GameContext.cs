@@ -1087,7 +1087,7 @@ public class GameContext : Singleton<GameContext>
 	{
 		MethodInfo mi = null;
 
-        PropertyInfo pInfo = null;
+        System.Reflection.PropertyInfo pInfo = null;
         Type type = this.GetType();			
         pInfo = type.GetProperty(key);
 

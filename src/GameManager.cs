@@ -11,7 +11,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using jalriNor.Cs;
-using jalriNor.DebugInternal;
 using jalriNor.Excel;
 using jalriNor.Legion;
 using jalriNor.Legion.Routers.Common;

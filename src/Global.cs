@@ -9,7 +9,6 @@ using System.Collections;
 using UnityEngine;
 using jalriNor.Async;
 using jalriNor.Cs;
-using jalriNor.DebugInternal;
 using jalriNor.Excel;
 using jalriNor.Legion;
 using jalriNor.Legion.Routers;

@@ -7,7 +7,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using jalriNor.Unity;
-using jalriNor.Unity.Core;
 using jalriNor.Unity.Res;
 using System.Collections.Generic;
 

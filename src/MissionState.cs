@@ -717,7 +717,7 @@ public class MissionState : AbsSniperPanelState
                 case WeaponInfo.TYPE_SNIPER:
                     holder.GetComponent<UISprite>("mission_dailypanel/mission_dailymissongun").spriteName = "icon_sniper01";
                     break;
-                case WeaponInfo.TYPE_ASSAULT:
+                case WeaponInfo.TYPE_ASSUALT:
                     holder.GetComponent<UISprite>("mission_dailypanel/mission_dailymissongun").spriteName = "icon_assault01";
                     break;
                 case WeaponInfo.TYPE_PISTOL:

@@ -216,7 +216,7 @@ public class NGUIManager : AbsUIManager<NGUIManager>
 
     public void Next<T>(params object[] messages)
     {
-        Next(base.name, messages);
+        Next(typeof(T).Name, messages);
     }
 
     public override IUIState GetState(string key)
@@ -254,7 +254,7 @@ public class NGUIManager : AbsUIManager<NGUIManager>
             stateKey = CurrentState.LastState.Key();
         }
         IUIState state = GetState(stateKey);
-        if (state == null && !string.IsNullOrEmpty(key))
+        if (state == null && !string.IsNullOrEmpty(stateKey))
         {
             AddState(System.Activator.CreateInstance(System.Type.GetType(stateKey)) as AbsNGUIState);
         }

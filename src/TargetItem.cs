@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using jalriNor.Cs;
-using jalriNor.Excel.SpawnInfo;
+using static jalriNor.Excel.SpawnInfo;
 using jalriNor.Sniper.Messages;
 
 public class TargetItem : AbsSpawnItem

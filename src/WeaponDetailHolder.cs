@@ -3,11 +3,11 @@ using UnityEngine;
 using jalriNor.Cs;
 using jalriNor.Excel;
 using jalriNor.Legion;
-using jalriNor.Legion.ResourceSystem;
 using jalriNor.Legion.Routers.Common;
 using jalriNor.Legion.UI;
 using jalriNor.Net;
 using jalriNor.Unity;
+using jalriNor.UI;
 
 public class WeaponDetailHolder : NGUICompHolder {
     public static WeaponInfo sWeaponInfo;

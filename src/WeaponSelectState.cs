@@ -6,7 +6,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using jalriNor.Legion.UI;
 using jalriNor.Net;
-using CURL;
 
 public class WeaponSelectState : AbsSniperPanelState
 {

@@ -5,7 +5,6 @@ using jalriNor.Excel;
 using UnityEngine;
 using jalriNor.Legion.UI;
 using jalriNor.Net;
-using CURL;
 
 public class WeaponTypeState : AbsSniperPanelState {
     private LtoInfo ltoInfo;

@@ -1,3 +1,4 @@
+using UnityEngine;
 using jalriNor.Sniper.Messages;
 
 public class WrapperCarController : AbsCarController

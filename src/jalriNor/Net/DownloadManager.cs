@@ -35,8 +35,8 @@ namespace jalriNor.Net
         {
             Type type = typeof(WebRequest);
             FieldInfo info = type.GetField("prefixes", BindingFlags.Static | BindingFlags.NonPublic);
-            HybridDictionary hd = (HybridDictionary)info.GetValue(null);
-            if (!hd.Contains("http"))
+            HybridDictionary hd = info == null ? null : (HybridDictionary)info.GetValue(null);
+            if (hd != null && !hd.Contains("http"))
             {
                 WebRequest.RegisterPrefix("http", new HttpRequestCreator());
             }

@@ -11,7 +11,7 @@ namespace jalriNor.Net
     {
         public WebRequest Create(Uri uri)
         {
-            return new HttpWebRequest(uri);
+            return WebRequest.CreateHttp(uri);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace jalriNor.UI
 
         public override void PushIn(IUIState state, Action onStart, Action onFinish, params object[] messages)
         {
-            jalriNor.Unity.SingletonScript<Async.Handler>.Instance.StartCoroutineCustom(PushInC(state, onStart, onFinish, messages));
+            jalriNor.Unity.SingletonScript<global::Handler>.Instance.StartCoroutineCustom(PushInC(state, onStart, onFinish, messages));
         }
 
         protected virtual IEnumerator PushInC(IUIState state, Action onStart, Action onFinish, params object[] messages)
@@ -42,7 +42,7 @@ namespace jalriNor.UI
         /// <param name="state">新的State；</param>
         public override void PushOut(IUIState nextState, Action onStart, Action onFinish, params object[] messages)
         {
-            jalriNor.Unity.SingletonScript<Async.Handler>.Instance.StartCoroutineCustom(PushOutC(nextState, onStart, onFinish, messages));
+            jalriNor.Unity.SingletonScript<global::Handler>.Instance.StartCoroutineCustom(PushOutC(nextState, onStart, onFinish, messages));
         }
 
         protected virtual IEnumerator PushOutC(IUIState nextState, Action onStart, Action onFinish, params object[] messages)
@@ -64,7 +64,7 @@ namespace jalriNor.UI
 
         public override void PopIn(IUIState state, Action onStart, Action onFinish, params object[] messages)
         {
-            jalriNor.Unity.SingletonScript<Async.Handler>.Instance.StartCoroutineCustom(PopInC(state, onStart, onFinish, messages));
+            jalriNor.Unity.SingletonScript<global::Handler>.Instance.StartCoroutineCustom(PopInC(state, onStart, onFinish, messages));
         }
 
         protected virtual IEnumerator PopInC(IUIState state, Action onStart, Action onFinish, params object[] messages)
@@ -92,7 +92,7 @@ namespace jalriNor.UI
         /// <param name="state">新的State</param>
         public override void PopOut(IUIState nextState, Action onStart, Action onFinish, params object[] messages)
         {
-            jalriNor.Unity.SingletonScript<Async.Handler>.Instance.StartCoroutineCustom(PopOutC(nextState, onStart, onFinish, messages));
+            jalriNor.Unity.SingletonScript<global::Handler>.Instance.StartCoroutineCustom(PopOutC(nextState, onStart, onFinish, messages));
         }
 
         protected virtual IEnumerator PopOutC(IUIState nextState, Action onStart, Action onFinish, params object[] messages)

@@ -1,7 +1,6 @@
 /*
  * Base record for the UI data tree, giving every node a name.
  */
-using UnityEngine.Events;
 
 namespace jalriNor.UI.Data
 {

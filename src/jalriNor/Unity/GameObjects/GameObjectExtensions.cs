@@ -7,7 +7,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using jalriNor.Devs;
-using jalriNor.Unity.Handlers;
 
 namespace jalriNor.Unity.GameObjects {
     public static class GameObjectExtensions {

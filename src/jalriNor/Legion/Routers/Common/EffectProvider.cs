@@ -2,7 +2,6 @@ using UnityEngine;
 using jalriNor.Cs;
 using jalriNor.Legion.Routers;
 using jalriNor.Unity;
-using jalriNor.Unity.Utils;
 
 namespace jalriNor.Legion.Routers.Common
 {

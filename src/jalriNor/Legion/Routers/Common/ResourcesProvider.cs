@@ -15,6 +15,11 @@ namespace jalriNor.Legion.Routers.Common
 
         public ResourcesProvider() {}
 
+        /// <summary>
+        /// The provider's work is its static load and instantiate helpers; it routes no action.
+        /// </summary>
+        protected override void RegisterActions() {}
+
         #region resources api
 
         public static UnityEngine.Object Load(string path) {
@@ -175,8 +180,8 @@ namespace jalriNor.Legion.Routers.Common
             }
 
             public override void Load<T>(Action<T> onLoaded) {
-                AssetBundleLoader.Instance.LoadByName<T>(this.objName, obj => {
-                    onLoaded.Invoke(obj as T);
+                AssetBundleLoader.Instance.LoadByName<T>(this.objName, (assetBundleEvent, assetBundleData) => {
+                    onLoaded.Invoke(assetBundleData.assetBundle == null ? null : assetBundleData.assetBundle.Load(objName, typeof(T)) as T);
                 });
             }
         }

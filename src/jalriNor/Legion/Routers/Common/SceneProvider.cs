@@ -5,6 +5,8 @@ using jalriNor.Unity.Scenes;
 
 namespace jalriNor.Legion.Routers.Common
 {
+    using Action = System.Action;
+
     public class SceneProvider : AbsSingletonProvider<SceneProvider>
     {
         public const string PROVIDER_SCENE = "PROVIDER_SCENE";

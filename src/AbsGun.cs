@@ -1,0 +1,120 @@
+using System.Collections;
+using UnityEngine;
+using jalriNor.Excel;
+using jalriNor.Sniper.Core;
+
+/// <summary>
+/// A weapon model with its data, magazine, recoil and sway curves, and the coroutines the
+/// player's states run (idle, aim, fire, reload, walk).
+/// </summary>
+public abstract class AbsGun : MonoBehaviour
+{
+	public WeaponInfo weaponInfo;
+
+	public bool isUseBullet;
+
+	public bool isExplode;
+
+	public bool isUnlimit;
+
+	public int current_cart;
+
+	public Transform fireTrans;
+
+	public Transform aimTrans;
+
+	public RecoilCurve recoilCurve;
+
+	public RecoilCurve recoilCurveSlow;
+
+	public RecoilCurve recoilOffsetCurve;
+
+	public AimCurve aimCurve;
+
+	/// <summary>
+	/// Fills the magazine and makes sure the curves exist (loaded from Resources when the model
+	/// has none).
+	/// </summary>
+	public virtual void Init(string partName = "")
+	{
+		current_cart = weaponInfo.GetCartCurrent();
+		if (fireTrans == null)
+		{
+			fireTrans = transform;
+		}
+		if (aimTrans == null)
+		{
+			aimTrans = transform;
+		}
+		recoilCurve = LoadCurve(recoilCurve, "items/RecoilCurve/RecoilCurve");
+		recoilCurveSlow = LoadCurve(recoilCurveSlow, "items/RecoilCurve/RecoilCurve");
+		recoilOffsetCurve = LoadCurve(recoilOffsetCurve, "items/RecoilCurve/RecoilCurve");
+		aimCurve = LoadCurve(aimCurve, "items/AimCurve/AimCurve");
+	}
+
+	private T LoadCurve<T>(T curve, string path) where T : Component
+	{
+		if (curve != null)
+		{
+			return curve;
+		}
+		GameObject prefab = Resources.Load(path) as GameObject;
+		GameObject go = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject(typeof(T).Name);
+		go.transform.parent = transform;
+		curve = go.GetComponent<T>();
+		if (curve == null)
+		{
+			curve = go.AddComponent<T>();
+		}
+		// A curve without keys gives no offset.
+		if (curve is RecoilCurve)
+		{
+			RecoilCurve recoil = curve as RecoilCurve;
+			recoil.xCurve = recoil.xCurve ?? new AnimationCurve();
+			recoil.yCurve = recoil.yCurve ?? new AnimationCurve();
+		}
+		else if (curve is AimCurve)
+		{
+			AimCurve aim = curve as AimCurve;
+			aim.xCurve = aim.xCurve ?? new AnimationCurve();
+			aim.yCurve = aim.yCurve ?? new AnimationCurve();
+		}
+		return curve;
+	}
+
+	public void Show()
+	{
+		SetVisible(true);
+	}
+
+	public void Hide()
+	{
+		SetVisible(false);
+	}
+
+	private void SetVisible(bool visible)
+	{
+		Renderer[] renderers = GetComponentsInChildren<Renderer>();
+		for (int i = 0; i < renderers.Length; i++)
+		{
+			renderers[i].enabled = visible;
+		}
+	}
+
+	public bool IsFull()
+	{
+		return current_cart >= weaponInfo.GetCartCurrent();
+	}
+
+	public abstract IEnumerator IdleC(AbsItem user);
+
+	public abstract IEnumerator AimC(AbsItem user);
+
+	public abstract IEnumerator UseC(AbsItem user);
+
+	public abstract IEnumerator ReloadC(AbsItem user);
+
+	public abstract IEnumerator WalkC(AbsItem user);
+
+	public abstract IEnumerator WalkDoneC(AbsItem user);
+}

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A pool of up to max copies of originObj, kept hidden under this object until retained.
+/// </summary>
+public abstract class AbsRecycle<TItem> : MonoBehaviour where TItem : AbsRecycleItem
+{
+	public GameObject originObj;
+
+	public int max = 5;
+
+	public List<TItem> recycleItems = new List<TItem>();
+
+	public virtual void Awake()
+	{
+	}
+
+	public abstract TItem NewRecycleItem(Object newObj);
+
+	/// <summary>
+	/// Creates copies until the pool holds max of them.
+	/// </summary>
+	public void WarmUp()
+	{
+		while (originObj != null && recycleItems.Count < max)
+		{
+			recycleItems.Add(NewItem());
+		}
+	}
+
+	/// <summary>
+	/// A free item, marked in use; a new copy while below max; null when all are in use.
+	/// </summary>
+	public TItem Retain()
+	{
+		for (int i = 0; i < recycleItems.Count; i++)
+		{
+			TItem item = recycleItems[i];
+			if (item != null && !item.IsUsing())
+			{
+				item.Retain();
+				return item;
+			}
+		}
+		if (originObj != null && recycleItems.Count < max)
+		{
+			TItem item = NewItem();
+			recycleItems.Add(item);
+			item.Retain();
+			return item;
+		}
+		return null;
+	}
+
+	private TItem NewItem()
+	{
+		GameObject go = (GameObject)Instantiate(originObj);
+		go.name = originObj.name;
+		go.transform.parent = transform;
+		go.SetActiveRecursively(false);
+		return NewRecycleItem(go);
+	}
+}

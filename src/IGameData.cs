@@ -1,0 +1,6 @@
+/// <summary>
+/// The game's data (GameData).
+/// </summary>
+public interface IGameData
+{
+}

@@ -1,0 +1,8 @@
+public enum PlayerState
+{
+	None = 0,
+	Idle,
+	Aim,
+	Fire,
+	Reload
+}

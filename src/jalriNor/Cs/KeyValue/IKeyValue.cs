@@ -1,0 +1,6 @@
+namespace jalriNor.Cs.KeyValue
+{
+    public interface IKeyValue
+    {
+    }
+}

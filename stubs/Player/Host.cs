@@ -1,0 +1,112 @@
+// Stand-in for the Unity player (host): loads scenes from the scene table, runs frames and takes the typed
+// input of DESIGN section 5 (clicks, drags, keys, waits) as a player would.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+using UnityEngineInternal;
+
+namespace Player
+{
+    public class Host
+    {
+        /// <summary>The scene table: the views each scene holds that no code creates.</summary>
+        public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
+        {
+            { "Loading", new[] { "_Global" } },
+            { "Main", new[] { "_GunCameraParent" } },
+            { "Playing", new string[0] },
+        };
+
+        readonly string dataDir;
+        readonly string saveDir;
+        readonly Stopwatch clock = new Stopwatch();
+
+        /// <summary>How many times faster than the wall clock virtual time may run, so that the game's
+        /// worker threads get their share of time as on a device.</summary>
+        public float Speed = 10f;
+
+        public Host(string dataDir, string saveDir)
+        {
+            this.dataDir = dataDir;
+            this.saveDir = saveDir;
+        }
+
+        public static string FindDataDir(string start)
+        {
+            for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                if (Directory.Exists(Path.Combine(dir.FullName, "Resources"))) return dir.FullName;
+            throw new DirectoryNotFoundException("no Resources/ folder above " + start);
+        }
+
+        public void Start()
+        {
+            World.Reset(dataDir, saveDir);
+            World.SceneBuilder = BuildScene;
+            clock.Restart();
+            World.LoadLevelNow("Loading");
+        }
+
+        static void BuildScene(string name)
+        {
+            string[] views;
+            if (!Scenes.TryGetValue(name, out views)) throw new ArgumentException("no scene " + name);
+            foreach (var view in views)
+            {
+                var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(view, typeof(GameObject)));
+                go.name = view.Substring(view.LastIndexOf('/') + 1);
+            }
+        }
+
+        public void Frame()
+        {
+            while (Time.realtimeSinceStartup > clock.Elapsed.TotalSeconds * Speed) System.Threading.Thread.Sleep(1);
+            World.Frame();
+        }
+
+        public void RunSeconds(float seconds)
+        {
+            int frames = (int)Math.Round(seconds / Time.FrameSeconds);
+            for (int i = 0; i < frames; i++) Frame();
+        }
+
+        /// <summary>Runs one typed command; returns what it prints, or null to quit.</summary>
+        public string Execute(string line)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0) return "";
+            var output = "";
+            switch (parts[0])
+            {
+                case "quit": return null;
+                case "wait": RunSeconds(ParseFloat(parts[1])); return "";
+                case "screen": return Screen();
+                case "key":
+                    Input.QueuePress((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
+                    break;
+                default:
+                    output = Ui.Execute(parts);
+                    break;
+            }
+            RunSeconds(0.2f);
+            return output;
+        }
+
+        static float ParseFloat(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        public string Screen()
+        {
+            var sb = new StringBuilder();
+            sb.Append("scene: ").Append(Application.loadedLevelName).Append('\n');
+            var manager = (NGUIManager)UnityEngine.Object.FindObjectOfType(typeof(NGUIManager));
+            var state = manager == null ? null : manager.CurrentState;
+            sb.Append("ui state: ").Append(state == null ? "-" : state.Key()).Append('\n');
+            sb.Append("time scale: ").Append(Time.timeScale.ToString(CultureInfo.InvariantCulture)).Append('\n');
+            Ui.Describe(sb);
+            return sb.ToString();
+        }
+    }
+}

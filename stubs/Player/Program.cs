@@ -1,0 +1,32 @@
+// The console player's entry: dotnet run --project stubs/Player [--data DIR] [--save DIR] [--speed N], then one
+// command a line on standard input (click, press, release, drag, hover, pinch, key, wait, screen, quit).
+using System;
+using System.IO;
+
+namespace Player
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string data = null, save = Path.Combine(Directory.GetCurrentDirectory(), "PlayerData");
+            float speed = 10f;
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--data") data = args[i + 1];
+                else if (args[i] == "--save") save = args[i + 1];
+                else if (args[i] == "--speed") speed = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture);
+            }
+            var host = new Host(data ?? Host.FindDataDir(Directory.GetCurrentDirectory()), Path.GetFullPath(save)) { Speed = speed };
+            host.Start();
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                var output = host.Execute(line);
+                if (output == null) break;
+                Console.Write(output);
+            }
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,190 @@
+// Stand-in for Unity's prefab assets: reads a view file (DESIGN section 4) into a GameObject template.
+// A line is an object (two spaces of indentation per level, a leading ! for inactive): its name, then after ':'
+// its components as Type or Type{field=value ...}. Values are numbers, booleans, enum names, words or "quoted
+// strings", vectors and colors as x,y[,z[,w]], lists as a|b|c, references @path from the root (@. is the root)
+// and, for asset fields, a Resources path.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace UnityEngineInternal
+{
+    public static class ViewLoader
+    {
+        const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        class Assignment
+        {
+            public object target;
+            public string member;
+            public string value;
+            public bool quoted;
+        }
+
+        public static GameObject Load(string file)
+        {
+            GameObject root = null;
+            var stack = new List<GameObject>();
+            var assignments = new List<Assignment>();
+            int lineNo = 0;
+            foreach (var rawLine in File.ReadAllLines(file, Encoding.UTF8))
+            {
+                lineNo++;
+                var trimmed = rawLine.Trim();
+                if (trimmed.Length == 0 || trimmed.StartsWith("#")) continue;
+                int indent = (rawLine.Length - rawLine.TrimStart(' ').Length) / 2;
+                bool inactive = trimmed.StartsWith("!");
+                if (inactive) trimmed = trimmed.Substring(1);
+                int colon = trimmed.IndexOf(':');
+                var name = (colon < 0 ? trimmed : trimmed.Substring(0, colon)).Trim();
+                var go = new GameObject(name, true);
+                go.activeSelfValue = !inactive;
+                if (indent == 0)
+                {
+                    if (root != null) throw new FormatException(file + ":" + lineNo + ": a view has one root");
+                    root = go;
+                }
+                else
+                {
+                    if (indent > stack.Count) throw new FormatException(file + ":" + lineNo + ": indentation skips a level");
+                    go.transform.SetParent(stack[indent - 1].transform, false);
+                }
+                if (stack.Count > indent) stack.RemoveRange(indent, stack.Count - indent);
+                stack.Add(go);
+                if (colon >= 0) ParseComponents(go, trimmed.Substring(colon + 1), assignments, file + ":" + lineNo);
+            }
+            foreach (var a in assignments) Assign(a, root);
+            var all = new List<GameObject>();
+            root.Collect(all);
+            foreach (var g in all)
+                foreach (var c in g.components)
+                    if (!(c is Transform)) Cloner.ApplySerializedDefaults(c);
+            return root;
+        }
+
+        static void ParseComponents(GameObject go, string text, List<Assignment> assignments, string where)
+        {
+            int i = 0;
+            while (true)
+            {
+                while (i < text.Length && char.IsWhiteSpace(text[i])) i++;
+                if (i >= text.Length) return;
+                int start = i;
+                while (i < text.Length && !char.IsWhiteSpace(text[i]) && text[i] != '{') i++;
+                var typeName = text.Substring(start, i - start);
+                object target;
+                if (typeName == "GameObject") target = go;
+                else if (typeName == "Transform") target = go.transform;
+                else
+                {
+                    var type = TypeFinder.Find(typeName, typeof(Component));
+                    if (type == null) throw new FormatException(where + ": unknown component " + typeName);
+                    target = go.AddComponent(type);
+                }
+                if (i < text.Length && text[i] == '{')
+                {
+                    i++;
+                    while (true)
+                    {
+                        while (i < text.Length && char.IsWhiteSpace(text[i])) i++;
+                        if (i >= text.Length) throw new FormatException(where + ": missing }");
+                        if (text[i] == '}') { i++; break; }
+                        int eq = text.IndexOf('=', i);
+                        var member = text.Substring(i, eq - i).Trim();
+                        i = eq + 1;
+                        var value = new StringBuilder();
+                        bool quoted = i < text.Length && text[i] == '"';
+                        if (quoted)
+                        {
+                            for (i++; i < text.Length && text[i] != '"'; i++)
+                            {
+                                if (text[i] == '\\' && i + 1 < text.Length) i++;
+                                value.Append(text[i]);
+                            }
+                            i++;
+                        }
+                        else
+                        {
+                            while (i < text.Length && !char.IsWhiteSpace(text[i]) && text[i] != '}') value.Append(text[i++]);
+                        }
+                        assignments.Add(new Assignment { target = target, member = member, value = value.ToString(), quoted = quoted });
+                    }
+                }
+            }
+        }
+
+        static void Assign(Assignment a, GameObject root)
+        {
+            var type = a.target.GetType();
+            var field = FindField(type, a.member);
+            if (field != null)
+            {
+                field.SetValue(a.target, Convert(a.value, field.FieldType, root, a.quoted));
+                return;
+            }
+            var property = type.GetProperty(a.member, Flags);
+            if (property == null || !property.CanWrite)
+                throw new FormatException("no field or settable property " + type.Name + "." + a.member);
+            property.SetValue(a.target, Convert(a.value, property.PropertyType, root, a.quoted), null);
+        }
+
+        static FieldInfo FindField(Type type, string name)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, Flags | BindingFlags.DeclaredOnly);
+                if (f != null) return f;
+            }
+            return null;
+        }
+
+        static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+        public static object Convert(string value, Type type, GameObject root, bool quoted)
+        {
+            if (type == typeof(string)) return value;
+            if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                var element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                var items = value.Length == 0 ? new string[0] : value.Split('|');
+                var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
+                foreach (var item in items) list.Add(Convert(item, element, root, quoted));
+                if (!type.IsArray) return list;
+                var array = Array.CreateInstance(element, list.Count);
+                list.CopyTo(array, 0);
+                return array;
+            }
+            if (typeof(Object).IsAssignableFrom(type))
+            {
+                if (!quoted && value.StartsWith("@"))
+                {
+                    var path = value.Substring(1);
+                    var t = path == "." ? root.transform : root.transform.Find(path);
+                    if (t == null) throw new FormatException("no object at @" + path);
+                    if (type == typeof(GameObject) || type == typeof(Object)) return t.gameObject;
+                    return t.gameObject.GetComponent(type);
+                }
+                return Resources.Load(value, type);
+            }
+            if (type.IsEnum) return Enum.Parse(type, value);
+            if (type == typeof(bool)) return bool.Parse(value);
+            var parts = value.Split(',');
+            if (type == typeof(Vector2)) return new Vector2(F(parts[0]), F(parts[1]));
+            if (type == typeof(Vector3)) return new Vector3(F(parts[0]), F(parts[1]), parts.Length > 2 ? F(parts[2]) : 0f);
+            if (type == typeof(Vector4))
+                return new Vector4(F(parts[0]), F(parts[1]), parts.Length > 2 ? F(parts[2]) : 0f, parts.Length > 3 ? F(parts[3]) : 0f);
+            if (type == typeof(Color)) return new Color(F(parts[0]), F(parts[1]), F(parts[2]), parts.Length > 3 ? F(parts[3]) : 1f);
+            if (type == typeof(Quaternion))
+                return parts.Length == 4 ? new Quaternion(F(parts[0]), F(parts[1]), F(parts[2]), F(parts[3]))
+                                         : Quaternion.Euler(F(parts[0]), F(parts[1]), F(parts[2]));
+            if (type == typeof(Rect)) return new Rect(F(parts[0]), F(parts[1]), F(parts[2]), F(parts[3]));
+            return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+    }
+}

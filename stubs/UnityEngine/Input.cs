@@ -1,0 +1,42 @@
+// Stand-in for Unity's Input, fed by the console player: a key is down in one frame and up in the next.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+        static readonly List<KeyCode> pressQueue = new List<KeyCode>();
+
+        public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+
+        /// <summary>The player's key press: down in the next frame, released in the frame after.</summary>
+        public static void QueuePress(KeyCode key) { pressQueue.Add(key); }
+
+        internal static void Reset()
+        {
+            held.Clear(); down.Clear(); up.Clear(); pressQueue.Clear();
+        }
+
+        internal static void BeginFrame()
+        {
+            up.Clear();
+            foreach (var key in down) { held.Remove(key); up.Add(key); }
+            down.Clear();
+            foreach (var key in pressQueue) { down.Add(key); held.Add(key); }
+            pressQueue.Clear();
+        }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319
+    }
+}

@@ -1,0 +1,97 @@
+// Test helper: one run of the game as the console player runs it, in a fresh temporary save folder, with the
+// game's static singletons and caches put back as a fresh process would have them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    public sealed class Game : IDisposable
+    {
+        public readonly Player.Host Host;
+        public readonly string SaveDir;
+
+        /// <summary>Starts the game as the player does, or, without start, only gives the engine its folders.</summary>
+        public Game(bool start = true, string saveDir = null)
+        {
+            SaveDir = saveDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+            Statics.Reset();
+            var dataDir = Player.Host.FindDataDir(AppContext.BaseDirectory);
+            Host = new Player.Host(dataDir, SaveDir) { Speed = 200f };
+            if (start) Host.Start();
+            else UnityEngineInternal.World.Reset(dataDir, SaveDir);
+        }
+
+        /// <summary>Starts the game and runs it until the main menu is up.</summary>
+        public static Game AtMainMenu()
+        {
+            var game = new Game();
+            Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is MainState && NGUIManager.Instance.CurrentState.IsAvailable, 60f));
+            return game;
+        }
+
+        /// <summary>Runs frames until the condition holds, at most for the given virtual seconds.</summary>
+        public bool RunUntil(Func<bool> condition, float seconds = 60f)
+        {
+            for (float t = 0; t < seconds; t += Time.FrameSeconds)
+            {
+                if (condition()) return true;
+                Host.Frame();
+            }
+            return condition();
+        }
+
+        public string Do(string command) { return Host.Execute(command); }
+
+        public void Dispose()
+        {
+            GameData.Clear();
+            try { Directory.Delete(SaveDir, true); } catch (IOException) { }
+        }
+    }
+
+    /// <summary>The game's statics as a fresh process has them: singletons and cached objects gone, collections
+    /// empty, values as they were before the first run.</summary>
+    static class Statics
+    {
+        static List<KeyValuePair<FieldInfo, object>> initial;
+
+        static IEnumerable<FieldInfo> Fields()
+        {
+            var assembly = typeof(GameData).Assembly;
+            var types = new List<Type>(assembly.GetTypes());
+            foreach (var type in assembly.GetTypes())
+                for (var b = type.BaseType; b != null; b = b.BaseType)
+                    if (b.IsGenericType && !b.ContainsGenericParameters && b.Assembly == assembly && !types.Contains(b)) types.Add(b);
+            foreach (var type in types)
+            {
+                if (type.ContainsGenericParameters) continue;
+                foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !typeof(Delegate).IsAssignableFrom(f.FieldType)) yield return f;
+            }
+        }
+
+        public static void Reset()
+        {
+            if (initial == null)
+            {
+                initial = new List<KeyValuePair<FieldInfo, object>>();
+                foreach (var f in Fields()) initial.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
+            }
+            foreach (var pair in initial)
+            {
+                var f = pair.Key;
+                var value = f.GetValue(null);
+                if (value is IDictionary) ((IDictionary)value).Clear();
+                else if (value is IList && !(value is Array)) ((IList)value).Clear();
+                else if (!f.IsInitOnly && (pair.Value == null || pair.Value is string || pair.Value.GetType().IsValueType)) f.SetValue(null, pair.Value);
+            }
+        }
+    }
+}

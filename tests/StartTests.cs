@@ -1,0 +1,69 @@
+// The start: the loading screen, then the main menu, driven as the player drives it.
+using System.Collections.Generic;
+using jalriNor.Cs;
+using jalriNor.Legion;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void StartReachesTheMainMenuWithTheTopBarFilledFromTheData()
+        {
+            using (var game = Game.AtMainMenu())
+            {
+                Assert.Equal("Main", Application.loadedLevelName);
+                Assert.True(GameObject.Find("mainpanel").activeInHierarchy);
+                Assert.Null(GameObject.Find("loadingpanel"));
+                var screen = game.Do("screen");
+                Assert.Contains("ui state: MainState", screen);
+                Assert.Contains("main_gold_num \"" + GameData.Instance.GetItemInfo(GameData.ID_GOLDS).count + "\"", screen);
+                Assert.Contains("main_playbutton [main_play] (click)", screen);
+            }
+        }
+
+        [Fact]
+        public void NextThenLastReturnsToThePreviousStateAndALockedUiIgnoresClicks()
+        {
+            using (var game = Game.AtMainMenu())
+            {
+                var manager = NGUIManager.Instance;
+                var main = manager.CurrentState;
+                Singleton<DoodleLegion>.Instance.UINext<QuitState>();
+                Assert.True(game.RunUntil(() => manager.CurrentState is QuitState && manager.CurrentState.IsAvailable, 5));
+                Assert.Same(main, manager.CurrentState.LastState);
+                Singleton<DoodleLegion>.Instance.UILast();
+                Assert.True(game.RunUntil(() => manager.CurrentState == main && main.IsAvailable, 5));
+                manager.IsLocked = true;
+                game.Do("click main_weaponbutton");
+                game.Host.RunSeconds(2);
+                Assert.Same(main, manager.CurrentState);
+                manager.IsLocked = false;
+                game.Do("click main_weaponbutton");
+                Assert.True(game.RunUntil(() => manager.CurrentState is WeaponTypeState, 5));
+            }
+        }
+
+        [Fact]
+        public void DueBackgroundTimerPostsItsEvent()
+        {
+            using (var game = new Game(start: false))
+            {
+                var posted = new List<string>();
+                Singleton<DoodleLegion>.Instance.EventRegister<TimeProvider.BgTimer>(t => posted.Add(t.key));
+                TimeProvider.Instance.AddOrUpdateBgTimer("TIMER_TEST", 0, 10, 0);
+                TimeProvider.Instance.AddOrUpdateBgTimer("TIMER_DUE", 0, 0, 0, "tag");
+                game.Host.RunSeconds(0.2f);
+                Assert.Equal(new[] { "TIMER_DUE" }, posted);
+                Assert.Null(TimeProvider.Instance.GetBgTimer("TIMER_DUE"));
+                Assert.NotNull(TimeProvider.Instance.GetBgTimer("TIMER_TEST"));
+                using (new Game(start: false, saveDir: game.SaveDir))
+                {
+                    Assert.NotNull(TimeProvider.Instance.GetBgTimer("TIMER_TEST"));
+                }
+            }
+        }
+    }
+}
