@@ -29,6 +29,12 @@ public class QuitState : AbsSniperDialogState
 		}
 	}
 
+	public override IUIState LastState
+	{
+		get { return NGUIManager.Instance.GetState(typeof(MainState).Name); }
+		set { base.LastState = value; }
+	}
+
 	public override void OnShowAds()
 	{
 		DoodlePlatform.ShowExitAds();

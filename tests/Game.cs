@@ -56,8 +56,8 @@ namespace Tests
         }
     }
 
-    /// <summary>The game's statics as a fresh process has them: singletons and cached objects gone, collections
-    /// empty, values as they were before the first run.</summary>
+    /// <summary>The game's statics as a fresh process has them: each put back to its value before the first run,
+    /// collections to their first contents.</summary>
     static class Statics
     {
         static List<KeyValuePair<FieldInfo, object>> initial;
@@ -77,19 +77,34 @@ namespace Tests
             }
         }
 
+        static object Contents(object value)
+        {
+            if (value is IDictionary) return new Hashtable((IDictionary)value);
+            if (value is IList && !(value is Array)) return new ArrayList((IList)value);
+            return value;
+        }
+
         public static void Reset()
         {
             if (initial == null)
             {
                 initial = new List<KeyValuePair<FieldInfo, object>>();
-                foreach (var f in Fields()) initial.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
+                foreach (var f in Fields()) initial.Add(new KeyValuePair<FieldInfo, object>(f, Contents(f.GetValue(null))));
             }
             foreach (var pair in initial)
             {
                 var f = pair.Key;
                 var value = f.GetValue(null);
-                if (value is IDictionary) ((IDictionary)value).Clear();
-                else if (value is IList && !(value is Array)) ((IList)value).Clear();
+                if (pair.Value is Hashtable)
+                {
+                    ((IDictionary)value).Clear();
+                    foreach (DictionaryEntry entry in (Hashtable)pair.Value) ((IDictionary)value).Add(entry.Key, entry.Value);
+                }
+                else if (pair.Value is ArrayList)
+                {
+                    ((IList)value).Clear();
+                    foreach (var item in (ArrayList)pair.Value) ((IList)value).Add(item);
+                }
                 else if (!f.IsInitOnly && (pair.Value == null || pair.Value is string || pair.Value.GetType().IsValueType)) f.SetValue(null, pair.Value);
             }
         }

@@ -15,6 +15,7 @@ namespace Tests
             using (var game = Game.AtMainMenu())
             {
                 Assert.Equal("Main", Application.loadedLevelName);
+                game.Host.RunSeconds(1);
                 Assert.True(GameObject.Find("mainpanel").activeInHierarchy);
                 Assert.Null(GameObject.Find("loadingpanel"));
                 var screen = game.Do("screen");
@@ -25,14 +26,46 @@ namespace Tests
         }
 
         [Fact]
+        public void MainMenuCyclesTurnsAndEnlargesTheWeaponAndRunsItsTutorialAndOfferTimer()
+        {
+            using (var game = Game.AtMainMenu())
+            {
+                var main = NGUIManager.Instance.GetState<MainState>();
+                var name = main.GetCompHolder("main_weapon_detail").GetComponent<UILabel>("main_name");
+                var type = WeaponDetailHolder.sWeaponInfo.type;
+                game.Do("click main_right");
+                Assert.Equal(GameData.Instance.GetEquipedWeaponInfo(type % 3 + 1).name, name.text);
+                game.Do("click main_left");
+                Assert.Equal(GameData.Instance.GetEquipedWeaponInfo(type).name, name.text);
+
+                var pivot = GunCamera.Instance.target.parent;
+                var turn = pivot.eulerAngles.y;
+                GunCamera.Instance.velocity.y = 0;
+                game.Do("drag weapontexture 30 0");
+                Assert.Equal((turn + 30) % 360, pivot.eulerAngles.y, 1);
+                game.Do("click weapontexture");
+                Assert.Equal(9000, main.GetCompHolder("weapontexturepanel").go.GetComponent<UIPanel>().depth);
+
+                Assert.IsType<MainPlay>(SniperTutorialManager.Instance.CurrentTutorial);
+                Assert.Same(main.GetCompHolder("mainpanel").GetChild("main_playpanel"), SniperTutorialManager.Instance.guide.GetComponent<UIAnchor>().container);
+
+                var timer = main.GetCompHolder("mainpanel").GetComponent<UILabel>("main_recommend/main_recommendlabel");
+                var before = timer.text;
+                System.Threading.Thread.Sleep(1100);
+                game.Host.RunSeconds(0.1f);
+                Assert.True(string.CompareOrdinal(timer.text, before) < 0, before + " then " + timer.text);
+            }
+        }
+
+        [Fact]
         public void NextThenLastReturnsToThePreviousStateAndALockedUiIgnoresClicks()
         {
             using (var game = Game.AtMainMenu())
             {
                 var manager = NGUIManager.Instance;
                 var main = manager.CurrentState;
-                Singleton<DoodleLegion>.Instance.UINext<QuitState>();
-                Assert.True(game.RunUntil(() => manager.CurrentState is QuitState && manager.CurrentState.IsAvailable, 5));
+                Singleton<DoodleLegion>.Instance.UINext<WeaponTypeState>();
+                Assert.True(game.RunUntil(() => manager.CurrentState is WeaponTypeState && manager.CurrentState.IsAvailable, 5));
                 Assert.Same(main, manager.CurrentState.LastState);
                 Singleton<DoodleLegion>.Instance.UILast();
                 Assert.True(game.RunUntil(() => manager.CurrentState == main && main.IsAvailable, 5));

@@ -23,7 +23,7 @@ namespace Player
 
         readonly string dataDir;
         readonly string saveDir;
-        readonly Stopwatch clock = new Stopwatch();
+        readonly Stopwatch clock = Stopwatch.StartNew();
 
         /// <summary>How many times faster than the wall clock virtual time may run, so that the game's
         /// worker threads get their share of time as on a device.</summary>
