@@ -154,10 +154,10 @@ namespace Tests
             using (Game.AtMainMenu())
             {
                 var data = GameData.Instance;
-                var weapon = data.GetEquipedWeaponInfo(1);
+                var weapon = data.WeaponInfoCalc(data.GetEquipedWeaponInfo(1));
                 var price = data.GetWeaponUpgrade(weapon.ID, "muzzle", weapon.partMuzzleLevel + 1);
                 var gold = data.GetItemInfo(price.price_type).count;
-                Assert.True(data.WeaponUpgrade(weapon, "muzzle"));
+                Assert.True(data.WeaponUpgrade(weapon, "muzzle"), gold + " " + price.price + " " + weapon.ID + " " + weapon.partMuzzleLevel);
                 Assert.Equal(1, weapon.partMuzzleLevel);
                 Assert.Equal(gold - price.price, data.GetItemInfo(price.price_type).count);
                 data.UpdateItemInfo(price.price_type, -data.GetItemInfo(price.price_type).count);

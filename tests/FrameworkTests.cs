@@ -67,8 +67,9 @@ namespace Tests
         [Fact]
         public void SceneLoadReportsStartProgressFinishAndKeepsItsParameter()
         {
-            using (var game = new Game())
+            using (var game = new Game(start: false))
             {
+                UnityEngine.Object.DontDestroyOnLoad(Handler.Instance);
                 var legion = Singleton<DoodleLegion>.Instance;
                 var events = new List<string>();
                 var param = new Param();

@@ -23,7 +23,7 @@ namespace Tests
             SaveDir = saveDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Statics.Reset();
             var dataDir = Player.Host.FindDataDir(AppContext.BaseDirectory);
-            Host = new Player.Host(dataDir, SaveDir) { Speed = 200f };
+            Host = new Player.Host(dataDir, SaveDir) { Speed = 10f };
             if (start) Host.Start();
             else UnityEngineInternal.World.Reset(dataDir, SaveDir);
         }
