@@ -82,10 +82,16 @@ namespace Player
             switch (parts[0])
             {
                 case "quit": return null;
-                case "wait": RunSeconds(ParseFloat(parts[1])); return "";
+                case "wait":
+                    float seconds;
+                    if (parts.Length < 2 || !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return "wait needs seconds\n";
+                    RunSeconds(seconds);
+                    return "";
                 case "screen": return Screen();
                 case "key":
-                    Input.QueuePress((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
+                    KeyCode key;
+                    if (parts.Length < 2 || !Enum.TryParse(parts[1], true, out key)) return "no key the game reads is named " + (parts.Length < 2 ? "" : parts[1]) + "\n";
+                    Input.QueuePress(key);
                     break;
                 default:
                     output = Ui.Execute(parts);
@@ -94,8 +100,6 @@ namespace Player
             RunSeconds(0.2f);
             return output;
         }
-
-        static float ParseFloat(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
         public string Screen()
         {

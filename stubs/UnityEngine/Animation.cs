@@ -10,17 +10,6 @@ namespace UnityEngine
         readonly List<AnimationState> states = new List<AnimationState>();
         float lastTime = -1f;
 
-        public WrapMode wrapMode
-        {
-            get { return m_WrapMode; }
-            set
-            {
-                Advance();
-                m_WrapMode = value;
-                foreach (var s in states) s.mode = value;
-            }
-        }
-
         public AnimationState this[string name] { get { Advance(); return State(name); } }
 
         AnimationState State(string name)
@@ -111,11 +100,9 @@ namespace UnityEngine
         public float length { get { return ClipLength; } }
         public bool enabled { get { owner.Advance(); return on; } set { owner.Advance(); on = value; } }
         public float time { get { owner.Advance(); return timeValue; } set { owner.Advance(); timeValue = value; } }
-        public float normalizedTime { get { return time / ClipLength; } set { time = value * ClipLength; } }
         public float speed { get { return speedValue; } set { owner.Advance(); speedValue = value; } }
         public float weight { get { return weightValue; } set { weightValue = value; } }
         public int layer { get { return layerValue; } set { layerValue = value; } }
-        public WrapMode wrapMode { get { return mode; } set { owner.Advance(); mode = value; } }
 
         public void AddMixingTransform(Transform mix) { mixingTransforms.Add(mix); }
     }

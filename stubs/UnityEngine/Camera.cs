@@ -1,45 +1,25 @@
 // Stand-in for Unity 4's Camera: projection settings and real projection maths from the camera's transform (screen 800 x 480, or the target texture).
-using UnityEngineInternal;
-
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
         [SerializeField] float m_FieldOfView = 60f;
         [SerializeField] float m_NearClipPlane = 0.3f;
-        [SerializeField] float m_FarClipPlane = 1000f;
         [SerializeField] bool m_Orthographic;
         [SerializeField] float m_OrthographicSize = 5f;
         [SerializeField] float m_Depth;
-        [SerializeField] int m_CullingMask = -1;
         [SerializeField] RenderTexture m_TargetTexture;
 
         public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
         public float fov { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
-        public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
-        public float farClipPlane { get { return m_FarClipPlane; } set { m_FarClipPlane = value; } }
         public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
         public float depth { get { return m_Depth; } set { m_Depth = value; } }
-        public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
         public RenderTexture targetTexture { get { return m_TargetTexture; } set { m_TargetTexture = value; } }
         public float aspect { get { return PixelWidth / PixelHeight; } }
 
         float PixelWidth { get { return m_TargetTexture != null ? m_TargetTexture.width : Screen.width; } }
         float PixelHeight { get { return m_TargetTexture != null ? m_TargetTexture.height : Screen.height; } }
-
-        public static Camera main
-        {
-            get
-            {
-                foreach (var o in World.FindObjectsOfType(typeof(Camera)))
-                {
-                    var c = (Camera)o;
-                    if (c.enabled && c.gameObject.tag == "MainCamera") return c;
-                }
-                return null;
-            }
-        }
 
         public Vector3 WorldToViewportPoint(Vector3 position)
         {

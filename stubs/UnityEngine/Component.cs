@@ -14,12 +14,8 @@ namespace UnityEngine
         public GameObject gameObject { get { return gameObjectRef; } }
         public Transform transform { get { return gameObjectRef.transform; } }
         public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
-        public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
 
         public T GetComponent<T>() where T : Component { return gameObjectRef.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
-        public Component GetComponent(string type) { return gameObjectRef.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return gameObjectRef.GetComponents(type); }
         public T GetComponentInChildren<T>() where T : Component { return gameObjectRef.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() where T : Component { return gameObjectRef.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
@@ -29,10 +25,8 @@ namespace UnityEngine
             gameObjectRef.SendMessage(methodName, value, options);
         }
 
-        [Obsolete] public Camera camera { get { return GetComponent<Camera>(); } }
         [Obsolete] public Renderer renderer { get { return GetComponent<Renderer>(); } }
         [Obsolete] public Animation animation { get { return GetComponent<Animation>(); } }
-        [Obsolete] public Collider collider { get { return GetComponent<Collider>(); } }
         [Obsolete] public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
     }
 
@@ -85,6 +79,5 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { Scheduler.Stop(this, c => c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Scheduler.Stop(this, c => c.routine == routine); }
     }
 }

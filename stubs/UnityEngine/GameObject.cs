@@ -16,10 +16,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         internal GameObject(string name, bool asset)
         {
@@ -30,7 +26,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
         public int layer { get { return layerValue; } set { layerValue = value; } }
         public string tag { get; set; } = "Untagged";
         public bool isStatic { get; set; }
@@ -154,9 +149,7 @@ namespace UnityEngine
         [Obsolete] public Camera camera { get { return GetComponent<Camera>(); } }
         [Obsolete] public Renderer renderer { get { return GetComponent<Renderer>(); } }
         [Obsolete] public Animation animation { get { return GetComponent<Animation>(); } }
-        [Obsolete] public Collider collider { get { return GetComponent<Collider>(); } }
-        [Obsolete] public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
-        internal override Object CloneAsset() { return World.Clone(this, null, null); }
+        internal override Object CloneAsset() { return World.Clone(this); }
     }
 }

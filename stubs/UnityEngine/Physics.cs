@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
-        public Bounds bounds { get { return GetShape().Bounds(); } }
 
         internal virtual Shape GetShape() { return Shape.Box(transform.position, Quaternion.identity, Vector3.zero); }
 
@@ -108,9 +107,7 @@ namespace UnityEngine
     {
         readonly Collider other;
         internal Collision(Collider other) { this.other = other; }
-        public Collider collider { get { return other; } }
         public GameObject gameObject { get { return other.gameObject; } }
-        public Transform transform { get { return other.transform; } }
     }
 
     public struct RaycastHit
@@ -144,7 +141,6 @@ namespace UnityEngine
         static HashSet<long> touching = new HashSet<long>();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
         {
             return Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 using UnityEngineInternal;
 
@@ -126,7 +125,6 @@ namespace UnityEngine
         }
 
         public Shader shader { get { return shaderValue; } set { shaderValue = value; } }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { Texture t; return textures.TryGetValue("_MainTex", out t) ? t : null; } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return Get(offsets, "_MainTex", Vector2.zero); } set { SetTextureOffset("_MainTex", value); } }
         public Vector2 mainTextureScale { get { return Get(scales, "_MainTex", Vector2.one); } set { scales["_MainTex"] = value; } }
@@ -134,9 +132,6 @@ namespace UnityEngine
         static T Get<T>(Dictionary<string, T> values, string key, T fallback) { T v; return values.TryGetValue(key, out v) ? v : fallback; }
 
         public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
-        public Color GetColor(string propertyName) { return Get(colors, propertyName, Color.white); }
-        public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-        public float GetFloat(string propertyName) { return Get(floats, propertyName, 0f); }
         public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
         public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
 
@@ -298,7 +293,6 @@ namespace UnityEngine
         internal Vector3[] vertexData = new Vector3[0];
         Vector2[] uvData = new Vector2[0];
 
-        public Vector3[] vertices { get { return (Vector3[])vertexData.Clone(); } set { vertexData = value == null ? new Vector3[0] : (Vector3[])value.Clone(); } }
         public Vector2[] uv { get { return (Vector2[])uvData.Clone(); } set { uvData = value == null ? new Vector2[0] : (Vector2[])value.Clone(); } }
 
         public Bounds bounds
@@ -375,7 +369,6 @@ namespace UnityEngine
 
         public bool enableEmission { get { return m_EnableEmission; } set { m_EnableEmission = value; } }
         public float startDelay { get { return m_StartDelay; } set { m_StartDelay = value; } }
-        public bool isPlaying { get { return playing; } }
 
         public void Play() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = true; }
         public void Stop() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = false; }
@@ -479,10 +472,6 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
-        public string error { get { return done ? errorText : null; } }
-        public byte[] bytes { get { return done ? data : new byte[0]; } }
-        public string text { get { return done ? Encoding.UTF8.GetString(data).TrimStart('\uFEFF') : ""; } }
 
         // Any file that downloads is a blank bundle: its assets are placeholders named as asked.
         public AssetBundle assetBundle

@@ -75,6 +75,5 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         internal TextAsset(string text) { content = text; }
         public string text { get { return content; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
     }
 }

@@ -50,7 +50,6 @@ namespace UnityEngine
 
         static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
-        public Transform root { get { var t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
         public int childCount { get { return children.Count; } }
         [System.Obsolete] public int GetChildCount() { return children.Count; }
         public Transform GetChild(int index) { return children[index]; }
@@ -68,12 +67,6 @@ namespace UnityEngine
             return t;
         }
         [System.Obsolete] public Transform FindChild(string name) { return Find(name); }
-
-        public bool IsChildOf(Transform other)
-        {
-            for (var t = this; t != null; t = t.parentValue) if (t == other) return true;
-            return false;
-        }
 
         // ---- world pose ----
         public Matrix4x4 localToWorldMatrix
@@ -117,9 +110,6 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
         public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        public void Translate(Vector3 translation) { position += rotation * translation; }
 
         public void Rotate(Vector3 eulerAngles) { localRotationValue = localRotationValue * Quaternion.Euler(eulerAngles); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
@@ -131,6 +121,5 @@ namespace UnityEngine
             var dir = worldPosition - position;
             if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir, worldUp);
         }
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
     }
 }

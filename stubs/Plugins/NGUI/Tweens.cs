@@ -1,4 +1,4 @@
-// Stands in for NGUI's TweenAlpha, TweenPosition, TweenRotation, TweenScale and TweenColor.
+// Stands in for NGUI's TweenAlpha, TweenRotation and TweenScale.
 using UnityEngine;
 
 public class TweenAlpha : UITweener
@@ -34,14 +34,6 @@ public class TweenAlpha : UITweener
     protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
 }
 
-public class TweenPosition : UITweener
-{
-    public Vector3 from;
-    public Vector3 to;
-
-    protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = from * (1f - factor) + to * factor; }
-}
-
 public class TweenRotation : UITweener
 {
     public Vector3 from;
@@ -59,16 +51,4 @@ public class TweenScale : UITweener
     public Vector3 to = Vector3.one;
 
     protected override void OnUpdate(float factor, bool isFinished) { transform.localScale = from * (1f - factor) + to * factor; }
-}
-
-public class TweenColor : UITweener
-{
-    public Color from = Color.white;
-    public Color to = Color.white;
-
-    protected override void OnUpdate(float factor, bool isFinished)
-    {
-        var widget = GetComponent<UIWidget>();
-        if (widget != null) widget.color = Color.Lerp(from, to, factor);
-    }
 }

@@ -3,18 +3,14 @@ using UnityEngine;
 
 public class UIAnchor : MonoBehaviour
 {
-    public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
-
-    public Camera uiCamera;
     public GameObject container;
-    public Side side = Side.Center;
     public bool runOnlyOnce;
     public Vector2 relativeOffset = Vector2.zero;
 }
 
 public class UIStretch : MonoBehaviour
 {
-    public enum Style { None, Horizontal, Vertical, Both, BasedOnHeight, FillKeepingRatio, FitInternalKeepingRatio }
+    public enum Style { None, Vertical, Both }
 
     public Camera uiCamera;
     public GameObject container;

@@ -21,8 +21,6 @@ public abstract class UITweener : MonoBehaviour
     float mSign = 1f;
     int mLastFrame = -10;
 
-    public float factor { get { return mFactor; } }
-
     float amountPerDelta { get { return mSign * (duration > 0f ? 1f / duration : 1000f); } }
 
     void Update()
@@ -93,16 +91,6 @@ public abstract class UITweener : MonoBehaviour
         val -= 0.9545454f;
         return 7.5625f * val * val + 0.984375f;
     }
-
-    public void Play(bool forward)
-    {
-        mSign = forward ? 1f : -1f;
-        enabled = true;
-        Update();
-    }
-
-    public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
 
     public void ResetToBeginning()
     {

@@ -18,8 +18,6 @@ public class UISprite : UIWidget
     public float fillAmount = 1f;
 }
 
-public class UISlicedSprite : UISprite { }
-
 public class UILabel : UIWidget
 {
     public string text = "";

@@ -107,7 +107,6 @@ namespace UnityEngine
         int frames;
         public bool isDone { get; private set; }
         public float progress { get { return isDone ? 1f : Mathf.Min(0.9f, frames * 0.3f); } }
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
 
         /// <summary>A scene load takes a few frames, as a background load does, before it is activated.</summary>

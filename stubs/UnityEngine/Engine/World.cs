@@ -177,8 +177,6 @@ namespace UnityEngineInternal
             return objects.Find(g => g.name == name && g.activeInHierarchy);
         }
 
-        internal static List<GameObject> FindAll(Predicate<GameObject> match) { return objects.FindAll(match); }
-
         internal static List<Object> FindObjectsOfType(Type type)
         {
             var result = new List<Object>();
@@ -191,17 +189,13 @@ namespace UnityEngineInternal
             return result;
         }
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original)
         {
             if (ReferenceEquals(original, null)) throw new ArgumentException("The thing you want to instantiate is null.");
             var go = original as GameObject;
             var comp = original as Component;
             if (go == null && comp == null) return original.CloneAsset();
-            var result = Cloner.Clone(go ?? comp.gameObject, original);
-            var root = result is GameObject ? (GameObject)result : ((Component)result).gameObject;
-            if (position.HasValue) root.transform.position = position.Value;
-            if (rotation.HasValue) root.transform.rotation = rotation.Value;
-            return result;
+            return Cloner.Clone(go ?? comp.gameObject, original);
         }
 
         // ---- scenes ----

@@ -11,26 +11,22 @@ namespace UnityEngine
         PingPong = 4,
         Default = 0,
         ClampForever = 8,
-        Clamp = 1,
     }
 
     [Serializable]
     public struct Keyframe
     {
         float m_Time, m_Value, m_InTangent, m_OutTangent;
-        int m_TangentMode;
 
-        public Keyframe(float time, float value) { m_Time = time; m_Value = value; m_InTangent = 0f; m_OutTangent = 0f; m_TangentMode = 0; }
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
-            m_Time = time; m_Value = value; m_InTangent = inTangent; m_OutTangent = outTangent; m_TangentMode = 0;
+            m_Time = time; m_Value = value; m_InTangent = inTangent; m_OutTangent = outTangent;
         }
 
         public float time { get => m_Time; set => m_Time = value; }
         public float value { get => m_Value; set => m_Value = value; }
         public float inTangent { get => m_InTangent; set => m_InTangent = value; }
         public float outTangent { get => m_OutTangent; set => m_OutTangent = value; }
-        public int tangentMode { get => m_TangentMode; set => m_TangentMode = value; }
     }
 
     [Serializable]
@@ -56,59 +52,6 @@ namespace UnityEngine
         }
 
         public int length => m_Keys.Count;
-        public Keyframe this[int index] => m_Keys[index];
-
-        // Inserts in time order; returns -1 when a key already exists at that time.
-        public int AddKey(Keyframe key)
-        {
-            int i = 0;
-            while (i < m_Keys.Count && m_Keys[i].time < key.time) i++;
-            if (i < m_Keys.Count && m_Keys[i].time == key.time) return -1;
-            m_Keys.Insert(i, key);
-            return i;
-        }
-
-        public int AddKey(float time, float value)
-        {
-            int i = AddKey(new Keyframe(time, value));
-            if (i >= 0) SmoothTangents(i, 0f);
-            return i;
-        }
-
-        // Replaces the key at index; if another key already sits at key.time, the old time is kept.
-        public int MoveKey(int index, Keyframe key)
-        {
-            Keyframe old = m_Keys[index];
-            m_Keys.RemoveAt(index);
-            for (int i = 0; i < m_Keys.Count; i++)
-                if (m_Keys[i].time == key.time) { key.time = old.time; break; }
-            return AddKey(key);
-        }
-
-        public void RemoveKey(int index) => m_Keys.RemoveAt(index);
-
-        // Sets in and out tangents to the same slope: weight 0 averages the slopes to both neighbours,
-        // -1/+1 lean towards the next/previous neighbour's slope.
-        public void SmoothTangents(int index, float weight)
-        {
-            if (index < 0 || index >= m_Keys.Count) return;
-            Keyframe k = m_Keys[index];
-            float slope = 0f;
-            bool hasPrev = index > 0, hasNext = index < m_Keys.Count - 1;
-            float sp = hasPrev ? Slope(m_Keys[index - 1], k) : 0f, sn = hasNext ? Slope(k, m_Keys[index + 1]) : 0f;
-            if (hasPrev && hasNext) slope = (1f + weight) * 0.5f * sp + (1f - weight) * 0.5f * sn;
-            else if (hasPrev) slope = sp;
-            else if (hasNext) slope = sn;
-            k.inTangent = slope;
-            k.outTangent = slope;
-            m_Keys[index] = k;
-        }
-
-        static float Slope(Keyframe a, Keyframe b)
-        {
-            float dt = b.time - a.time;
-            return Math.Abs(dt) < 1E-09f ? 0f : (b.value - a.value) / dt;
-        }
 
         public float Evaluate(float time)
         {
@@ -147,15 +90,5 @@ namespace UnityEngine
                 default: return time; // Clamp / ClampForever / Default: clamped by the caller
             }
         }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            float dt = timeEnd - timeStart;
-            float tangent = dt == 0f ? 0f : (valueEnd - valueStart) / dt;
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-            => new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
     }
 }
