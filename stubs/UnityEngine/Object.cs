@@ -1,7 +1,6 @@
 // Stand-in for Unity 4's UnityEngine.Object: names, instantiation, destruction at the end of the frame and
 // Unity's null semantics (a destroyed object compares equal to null).
 using System;
-using System.Collections.Generic;
 using UnityEngineInternal;
 
 namespace UnityEngine
