@@ -106,10 +106,9 @@ namespace UnityEngine
         int frames;
         public bool isDone { get; private set; }
         public float progress { get { return isDone ? 1f : Mathf.Min(0.9f, frames * 0.3f); } }
-        public bool allowSceneActivation { get; set; } = true;
 
         /// <summary>A scene load takes a few frames, as a background load does, before it is activated.</summary>
-        internal bool ReadyToActivate() { return ++frames > 3 && allowSceneActivation; }
+        internal bool ReadyToActivate() { return ++frames > 3; }
         internal void Finish() { isDone = true; }
     }
 }
