@@ -17,9 +17,11 @@ namespace Tests
         public readonly Player.Host Host;
         public readonly string SaveDir;
 
-        /// <summary>Starts the game as the player does, or, without start, only gives the engine its folders.</summary>
-        public Game(bool start = true, string saveDir = null)
+        /// <summary>Starts the game as the player does, or, without start, only gives the engine its folders; the
+        /// device is a mid-level one unless another is named, whatever machine runs the test.</summary>
+        public Game(bool start = true, string saveDir = null, string device = "2,2048")
         {
+            Player.Host.SetDevice(device);
             SaveDir = saveDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Statics.Reset();
             var dataDir = Player.Host.FindDataDir(AppContext.BaseDirectory);
@@ -29,9 +31,9 @@ namespace Tests
         }
 
         /// <summary>Starts the game and runs it until the main menu is up.</summary>
-        public static Game AtMainMenu()
+        public static Game AtMainMenu(string device = "2,2048")
         {
-            var game = new Game();
+            var game = new Game(device: device);
             Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is MainState && NGUIManager.Instance.CurrentState.IsAvailable, 60f));
             return game;
         }

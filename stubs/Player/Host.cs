@@ -35,6 +35,14 @@ namespace Player
             this.saveDir = saveDir;
         }
 
+        /// <summary>The device that SystemInfo reports, as "PROCESSORS,MEMORY_MB"; null for this machine.</summary>
+        public static void SetDevice(string device)
+        {
+            var figures = device == null ? new[] { "0", "0" } : device.Split(',');
+            World.DeviceProcessors = int.Parse(figures[0], CultureInfo.InvariantCulture);
+            World.DeviceMemory = int.Parse(figures[1], CultureInfo.InvariantCulture);
+        }
+
         public static string FindDataDir(string start)
         {
             for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)

@@ -1,4 +1,5 @@
-// The console player's entry: dotnet run --project stubs/Player [--data DIR] [--save DIR] [--speed N], then one
+// The console player's entry: dotnet run --project stubs/Player [--data DIR] [--save DIR] [--speed N]
+// [--device PROCESSORS,MEMORY_MB], then one
 // command a line on standard input (click, press, release, drag, hover, pinch, key, wait, screen, quit).
 using System;
 using System.IO;
@@ -15,6 +16,7 @@ namespace Player
             {
                 if (args[i] == "--data") data = args[i + 1];
                 else if (args[i] == "--save") save = args[i + 1];
+                else if (args[i] == "--device") Host.SetDevice(args[i + 1]);
                 else if (args[i] == "--speed") speed = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture);
             }
             var host = new Host(data ?? Host.FindDataDir(Directory.GetCurrentDirectory()), Path.GetFullPath(save)) { Speed = speed };

@@ -1,8 +1,8 @@
 // Stand-in for Unity's prefab assets: reads a view file (DESIGN section 4) into a GameObject template.
 // A line is an object (two spaces of indentation per level, a leading ! for inactive): its name, then after ':'
 // its components as Type or Type{field=value ...}. Values are numbers, booleans, enum names, words or "quoted
-// strings", vectors and colors as x,y[,z[,w]], lists as a|b|c, references @path from the root (@. is the root)
-// and, for asset fields, a Resources path.
+// strings", vectors and colors as x,y[,z[,w]], lists as a|b|c, references @path from the root (@. is the root),
+// for asset fields a Resources path, and items of [Serializable] types as {field=value ...}.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -90,33 +90,74 @@ namespace UnityEngineInternal
                 if (i < text.Length && text[i] == '{')
                 {
                     i++;
-                    while (true)
-                    {
-                        while (i < text.Length && char.IsWhiteSpace(text[i])) i++;
-                        if (i >= text.Length) throw new FormatException(where + ": missing }");
-                        if (text[i] == '}') { i++; break; }
-                        int eq = text.IndexOf('=', i);
-                        var member = text.Substring(i, eq - i).Trim();
-                        i = eq + 1;
-                        var value = new StringBuilder();
-                        bool quoted = i < text.Length && text[i] == '"';
-                        if (quoted)
-                        {
-                            for (i++; i < text.Length && text[i] != '"'; i++)
-                            {
-                                if (text[i] == '\\' && i + 1 < text.Length) i++;
-                                value.Append(text[i]);
-                            }
-                            i++;
-                        }
-                        else
-                        {
-                            while (i < text.Length && !char.IsWhiteSpace(text[i]) && text[i] != '}') value.Append(text[i++]);
-                        }
-                        assignments.Add(new Assignment { target = target, member = member, value = value.ToString(), quoted = quoted });
-                    }
+                    ParseFields(text, ref i, target, assignments, where);
                 }
             }
+        }
+
+        /// <summary>Reads member=value pairs up to the closing brace; a value in braces (an item of a
+        /// [Serializable] type) is kept whole, nested braces and quotes included.</summary>
+        static void ParseFields(string text, ref int i, object target, List<Assignment> assignments, string where)
+        {
+            while (true)
+            {
+                while (i < text.Length && char.IsWhiteSpace(text[i])) i++;
+                if (i >= text.Length) throw new FormatException(where + ": missing }");
+                if (text[i] == '}') { i++; return; }
+                int eq = text.IndexOf('=', i);
+                if (eq < 0) throw new FormatException(where + ": missing = after " + text.Substring(i));
+                var member = text.Substring(i, eq - i).Trim();
+                i = eq + 1;
+                var value = new StringBuilder();
+                bool quoted = i < text.Length && text[i] == '"';
+                if (quoted)
+                {
+                    for (i++; i < text.Length && text[i] != '"'; i++)
+                    {
+                        if (text[i] == '\\' && i + 1 < text.Length) i++;
+                        value.Append(text[i]);
+                    }
+                    i++;
+                }
+                else
+                {
+                    int depth = 0;
+                    bool inQuotes = false;
+                    for (; i < text.Length; i++)
+                    {
+                        char c = text[i];
+                        if (c == '"') inQuotes = !inQuotes;
+                        else if (!inQuotes && c == '{') depth++;
+                        else if (!inQuotes && c == '}') { if (depth == 0) break; depth--; }
+                        else if (!inQuotes && depth == 0 && char.IsWhiteSpace(c)) break;
+                        value.Append(c);
+                    }
+                }
+                assignments.Add(new Assignment { target = target, member = member, value = value.ToString(), quoted = quoted });
+            }
+        }
+
+        /// <summary>Splits a list value at the bars that lie outside braces and quotes.</summary>
+        static List<string> SplitItems(string value)
+        {
+            var items = new List<string>();
+            if (value.Length == 0) return items;
+            int depth = 0, start = 0;
+            bool inQuotes = false;
+            for (int i = 0; i < value.Length; i++)
+            {
+                char c = value[i];
+                if (c == '"') inQuotes = !inQuotes;
+                else if (!inQuotes && c == '{') depth++;
+                else if (!inQuotes && c == '}') depth--;
+                else if (!inQuotes && depth == 0 && c == '|')
+                {
+                    items.Add(value.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+            items.Add(value.Substring(start));
+            return items;
         }
 
         static void Assign(Assignment a, GameObject root)
@@ -152,7 +193,7 @@ namespace UnityEngineInternal
             if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 var element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-                var items = value.Length == 0 ? new string[0] : value.Split('|');
+                var items = SplitItems(value);
                 var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(element));
                 foreach (var item in items) list.Add(Convert(item, element, root, quoted));
                 if (!type.IsArray) return list;
@@ -171,6 +212,15 @@ namespace UnityEngineInternal
                     return t.gameObject.GetComponent(type);
                 }
                 return Resources.Load(value, type);
+            }
+            if (!quoted && value.StartsWith("{") && value.EndsWith("}"))
+            {
+                var item = Activator.CreateInstance(type);
+                var fields = new List<Assignment>();
+                int i = 1;
+                ParseFields(value, ref i, item, fields, "item " + value);
+                foreach (var a in fields) Assign(a, root);
+                return item;
             }
             if (type.IsEnum) return Enum.Parse(type, value);
             if (type == typeof(bool)) return bool.Parse(value);

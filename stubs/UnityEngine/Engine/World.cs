@@ -15,6 +15,9 @@ namespace UnityEngineInternal
         static string pendingLevel;
         static AsyncOperation pendingLevelOperation;
 
+        /// <summary>The device's processors and memory (MB) that SystemInfo reports; 0 for this machine's.</summary>
+        public static int DeviceProcessors, DeviceMemory;
+
         /// <summary>The player's scene table: builds the contents of the named scene.</summary>
         public static Action<string> SceneBuilder;
 
