@@ -32,8 +32,8 @@ public abstract class AbsGun : MonoBehaviour
 	public AimCurve aimCurve;
 
 	/// <summary>
-	/// Fills the magazine and makes sure the curves exist (loaded from Resources when the model
-	/// has none).
+	/// Fills the magazine, makes sure the curves exist (loaded from Resources when the model
+	/// has none) and loads the weapon's parts.
 	/// </summary>
 	public virtual void Init(string partName = "")
 	{
@@ -50,6 +50,17 @@ public abstract class AbsGun : MonoBehaviour
 		recoilCurveSlow = LoadCurve(recoilCurveSlow, "items/RecoilCurve/RecoilCurve");
 		recoilOffsetCurve = LoadCurve(recoilOffsetCurve, "items/RecoilCurve/RecoilCurve");
 		aimCurve = LoadCurve(aimCurve, "items/AimCurve/AimCurve");
+		// The part models that the weapon's data names by their bundles, each under the gun.
+		for (int i = 0; i < weaponInfo.partAsNames.Length; i++)
+		{
+			if (!string.IsNullOrEmpty(weaponInfo.partAsNames[i]))
+			{
+				weaponInfo.LoadWeaponPart(weaponInfo.partAsNames[i].Replace(AssetBundleLoader.sSuffix, string.Empty), part =>
+				{
+					if (part != null) part.transform.parent = transform;
+				});
+			}
+		}
 	}
 
 	private T LoadCurve<T>(T curve, string path) where T : Component

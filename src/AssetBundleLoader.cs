@@ -417,10 +417,11 @@ public class AssetBundleLoader : MonoBehaviour {
     /// </summary>
     public void InstantiateByName<T>(string name, AssetBundleCallback assetBundleCallback)
     {
-        // Each matching record, once LoadC reports it, is turned into an instance or a scene load
-        // before the caller's callback runs.
+        // Each matching record, once LoadC reports it loaded, is turned into an instance or a scene
+        // load before the caller's callback runs; an error goes to the callback alone.
         LoadByName<T>(name, (assetBundleEvent, assetBundleData) =>
         {
+            if (assetBundleEvent == AssetBundleEvent.Loaded)
             switch (assetBundleData.assetBundleType)
             {
                 case AssetBundleType.Asset:
@@ -457,6 +458,7 @@ public class AssetBundleLoader : MonoBehaviour {
         // Same flow as InstantiateByName, with records matched on originalPath instead.
         LoadByPath<T>(originalPath, (assetBundleEvent, assetBundleData) =>
         {
+            if (assetBundleEvent == AssetBundleEvent.Loaded)
             switch (assetBundleData.assetBundleType)
             {
                 case AssetBundleType.Asset:

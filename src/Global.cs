@@ -13,6 +13,7 @@ using jalriNor.Excel;
 using jalriNor.Legion;
 using jalriNor.Legion.Routers;
 using jalriNor.Legion.Routers.Common;
+using jalriNor.Net;
 using jalriNor.Unity;
 using jalriNor.Unity.Scenes;
 using jalriNor.UI;
@@ -51,6 +52,7 @@ public class Global : SingletonScript<Global> {
 		doodleLegion.UINext<LoadingState>();
 		
 		router.RegisterProvider("PROVIDER_TIME", timeProvider);
+		Singleton<DownloadManager>.Instance.onFinish += downloader => doodleLegion.EventPost(downloader);
 		Singleton<GameContext>.Instance.Prepare();
 		GameData.WorkaroundNewGenerator();
 		yield return new WaitForThreadCoroutine(() => {

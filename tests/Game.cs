@@ -17,6 +17,14 @@ namespace Tests
         public readonly Player.Host Host;
         public readonly string SaveDir;
 
+        /// <summary>The bundle server stand-in, which the game reaches as its HTTP proxy, as the README's start does.</summary>
+        static Game()
+        {
+            var bundles = new BundleServer.Server(BundleServer.Server.FindRoot(), 0);
+            bundles.Start();
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + bundles.Port);
+        }
+
         /// <summary>Starts the game as the player does, or, without start, only gives the engine its folders; the
         /// device is a mid-level one unless another is named, whatever machine runs the test.</summary>
         public Game(bool start = true, string saveDir = null, string device = "2,2048")
@@ -26,8 +34,10 @@ namespace Tests
             Statics.Reset();
             var dataDir = Player.Host.FindDataDir(AppContext.BaseDirectory);
             Host = new Player.Host(dataDir, SaveDir) { Speed = 10f };
+            UnityEngineInternal.World.Reset(dataDir, SaveDir);
+            // The download folder lies in the save folder, as a fresh process works it out.
+            jalriNor.Net.DownloadManager.DIR = DoodlePlatform.GetStorageRoot() + "/SniperKiller/Downloads/";
             if (start) Host.Start();
-            else UnityEngineInternal.World.Reset(dataDir, SaveDir);
         }
 
         /// <summary>Starts the game and runs it until the main menu is up.</summary>

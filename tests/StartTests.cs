@@ -9,10 +9,13 @@ namespace Tests
 {
     public class StartTests
     {
-        [Fact]
-        public void StartReachesTheMainMenuWithTheTopBarFilledFromTheData()
+        [Theory]
+        [InlineData("1,512")]
+        [InlineData("2,2048")]
+        [InlineData("4,3072")]
+        public void StartReachesTheMainMenuWithTheTopBarFilledFromTheDataAtEachDeviceLevel(string device)
         {
-            using (var game = Game.AtMainMenu())
+            using (var game = Game.AtMainMenu(device))
             {
                 Assert.Equal("Main", Application.loadedLevelName);
                 game.Host.RunSeconds(1);

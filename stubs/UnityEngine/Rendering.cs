@@ -2,7 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
+using System.Text;
 using System.Threading.Tasks;
 using UnityEngineInternal;
 
@@ -473,41 +475,57 @@ namespace UnityEngine
 
         public bool isDone { get { return done; } }
 
-        // Any file that downloads is a blank bundle: its assets are placeholders named as asked.
+        public string error { get { return errorText; } }
+
+        /// <summary>The bundle the downloaded bytes hold; null, with an error logged, when they hold none.</summary>
         public AssetBundle assetBundle
         {
             get
             {
                 if (!done || errorText != null) return null;
-                if (ReferenceEquals(bundle, null)) bundle = new AssetBundle { name = Path.GetFileNameWithoutExtension(requestUrl) };
+                if (ReferenceEquals(bundle, null))
+                {
+                    bundle = AssetBundle.FromBytes(data, Path.GetFileNameWithoutExtension(new Uri(requestUrl).AbsolutePath));
+                    if (bundle == null) Debug.LogError("The asset bundle '" + requestUrl + "' can't be loaded because it was not built with the right version or build target.");
+                }
                 return bundle;
             }
         }
     }
 
+    /// <summary>Stand-in for an asset bundle. A bundle file is text: the line "AssetBundle" (or "AssetBundle scene NAME"
+    /// for a scene bundle), then views in the prefab format, one root each asset (or each root object of the scene).</summary>
     public class AssetBundle : Object
     {
-        readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+        const string Signature = "AssetBundle";
+        readonly List<GameObject> assets;
 
-        internal AssetBundle() { }
+        AssetBundle(List<GameObject> assets) { this.assets = assets; }
+
+        internal static AssetBundle FromBytes(byte[] data, string name)
+        {
+            var lines = Encoding.UTF8.GetString(data).Split('\n');
+            var header = lines[0].Trim().Split(' ');
+            if (header[0] != Signature || (header.Length != 1 && (header.Length != 3 || header[1] != "scene"))) return null;
+            var bundle = new AssetBundle(ViewLoader.LoadRoots(lines.Skip(1), name)) { name = name };
+            if (header.Length == 3) World.AddBundleScene(header[2], bundle.assets);
+            return bundle;
+        }
 
         public Object Load(string name) { return Load(name, typeof(Object)); }
 
         public Object Load(string name, Type type)
         {
-            var key = name + "|" + type.FullName;
-            Object asset;
-            if (!loaded.TryGetValue(key, out asset) || !asset)
-                loaded[key] = asset = Resources.Placeholder(name, type == typeof(Object) ? typeof(GameObject) : type);
-            return asset;
+            var go = assets.Find(a => a && a.name == name);
+            if (go == null) return null;
+            return type == typeof(Object) || type == typeof(GameObject) ? (Object)go : go.GetComponent(type);
         }
 
-        public Object[] LoadAll() { return new Object[0]; }
+        public Object[] LoadAll() { return assets.FindAll(a => a).ToArray(); }
 
         public void Unload(bool unloadAllLoadedObjects)
         {
-            if (unloadAllLoadedObjects) foreach (var asset in loaded.Values) DestroyImmediate(asset);
-            loaded.Clear();
+            if (unloadAllLoadedObjects) foreach (var asset in assets) DestroyImmediate(asset);
             destroyed = true;
         }
     }

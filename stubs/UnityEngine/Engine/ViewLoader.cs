@@ -25,15 +25,24 @@ namespace UnityEngineInternal
             public string member;
             public string value;
             public bool quoted;
+            public GameObject root;
         }
 
         public static GameObject Load(string file)
         {
-            GameObject root = null;
+            var roots = LoadRoots(File.ReadAllLines(file, Encoding.UTF8), file);
+            if (roots.Count != 1) throw new FormatException(file + ": a view has one root");
+            return roots[0];
+        }
+
+        /// <summary>Reads the objects of a view text, each root with its children; a bundle holds several.</summary>
+        public static List<GameObject> LoadRoots(IEnumerable<string> lines, string where)
+        {
+            var roots = new List<GameObject>();
             var stack = new List<GameObject>();
             var assignments = new List<Assignment>();
             int lineNo = 0;
-            foreach (var rawLine in File.ReadAllLines(file, Encoding.UTF8))
+            foreach (var rawLine in lines)
             {
                 lineNo++;
                 var trimmed = rawLine.Trim();
@@ -45,27 +54,28 @@ namespace UnityEngineInternal
                 var name = (colon < 0 ? trimmed : trimmed.Substring(0, colon)).Trim();
                 var go = new GameObject(name, true);
                 go.activeSelfValue = !inactive;
-                if (indent == 0)
-                {
-                    if (root != null) throw new FormatException(file + ":" + lineNo + ": a view has one root");
-                    root = go;
-                }
+                if (indent == 0) roots.Add(go);
                 else
                 {
-                    if (indent > stack.Count) throw new FormatException(file + ":" + lineNo + ": indentation skips a level");
+                    if (indent > stack.Count) throw new FormatException(where + ":" + lineNo + ": indentation skips a level");
                     go.transform.SetParent(stack[indent - 1].transform, false);
                 }
                 if (stack.Count > indent) stack.RemoveRange(indent, stack.Count - indent);
                 stack.Add(go);
-                if (colon >= 0) ParseComponents(go, trimmed.Substring(colon + 1), assignments, file + ":" + lineNo);
+                int first = assignments.Count;
+                if (colon >= 0) ParseComponents(go, trimmed.Substring(colon + 1), assignments, where + ":" + lineNo);
+                for (int i = first; i < assignments.Count; i++) assignments[i].root = stack[0];
             }
-            foreach (var a in assignments) Assign(a, root);
-            var all = new List<GameObject>();
-            root.Collect(all);
-            foreach (var g in all)
-                foreach (var c in g.components)
-                    if (!(c is Transform)) Cloner.ApplySerializedDefaults(c);
-            return root;
+            foreach (var a in assignments) Assign(a, a.root);
+            foreach (var root in roots)
+            {
+                var all = new List<GameObject>();
+                root.Collect(all);
+                foreach (var g in all)
+                    foreach (var c in g.components)
+                        if (!(c is Transform)) Cloner.ApplySerializedDefaults(c);
+            }
+            return roots;
         }
 
         static void ParseComponents(GameObject go, string text, List<Assignment> assignments, string where)

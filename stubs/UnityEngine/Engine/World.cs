@@ -2,6 +2,7 @@
 // destruction at the end of the frame, scene loading and the frame loop that the console player drives.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -12,6 +13,7 @@ namespace UnityEngineInternal
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Queue<Action> mainThreadQueue = new Queue<Action>();
+        static readonly Dictionary<string, List<GameObject>> bundleScenes = new Dictionary<string, List<GameObject>>();
         static string pendingLevel;
         static AsyncOperation pendingLevelOperation;
 
@@ -34,6 +36,8 @@ namespace UnityEngineInternal
             lock (mainThreadQueue) mainThreadQueue.Clear();
             pendingLevel = null;
             pendingLevelOperation = null;
+            bundleScenes.Clear();
+            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
             Scheduler.Clear();
             Messages.ClearCache();
             Time.Reset();
@@ -44,6 +48,14 @@ namespace UnityEngineInternal
         }
 
         internal static void Register(GameObject go) { objects.Add(go); }
+
+        /// <summary>The main thread's context, as a worker's posts (a BackgroundWorker's progress and completion) run at
+        /// the start of the next frame.</summary>
+        sealed class MainThreadContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) { QueueOnMainThread(() => d(state)); }
+            public override SynchronizationContext CreateCopy() { return this; }
+        }
 
         /// <summary>Runs an action on the main thread at the start of the next frame (native messages).</summary>
         public static void QueueOnMainThread(Action action) { lock (mainThreadQueue) mainThreadQueue.Enqueue(action); }
@@ -202,6 +214,9 @@ namespace UnityEngineInternal
         }
 
         // ---- scenes ----
+        /// <summary>A loaded scene bundle's scene: its root objects are built when the scene loads.</summary>
+        internal static void AddBundleScene(string name, List<GameObject> roots) { bundleScenes[name] = roots; }
+
         internal static AsyncOperation RequestLevel(string name)
         {
             pendingLevel = name;
@@ -218,7 +233,10 @@ namespace UnityEngineInternal
             foreach (var root in Roots)
                 if (!root.dontDestroyOnLoad && !root.destroyed) DestroyNow(root);
             Application.loadedLevelName = name;
-            if (SceneBuilder != null) SceneBuilder(name);
+            List<GameObject> sceneRoots;
+            if (bundleScenes.TryGetValue(name, out sceneRoots))
+                foreach (var root in sceneRoots) Object.Instantiate(root).name = root.name;
+            else if (SceneBuilder != null) SceneBuilder(name);
             operation.Finish();
         }
 

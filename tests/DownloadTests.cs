@@ -1,0 +1,106 @@
+// Downloads from the bundle server stand-in on a high-level device: the hero scene and the weapons' models at the
+// main menu, a weapon's parts in the weapon shop, a mission pack with its map blocks, a file that fails its MD5.
+using System.IO;
+using jalriNor.Excel;
+using jalriNor.Net;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class DownloadTests
+    {
+        const string High = "4,3072";
+
+        [Fact]
+        public void HeroSceneAndWeaponModelsDownloadAndStandBehindTheMainMenu()
+        {
+            using (var game = Game.AtMainMenu(High))
+            {
+                Assert.True(game.RunUntil(() => WeaponDetailHolder.sSceneManGo != null && WeaponDetailHolder.sSceneManGo.activeSelf, 30));
+                Assert.True(game.RunUntil(() => AssetBundleLoader.Instance.Downloaded(WeaponDetailHolder.sWeaponInfo.asName), 30));
+                game.Do("click main_right");
+                game.Do("click main_left");
+                Assert.Equal(WeaponDetailHolder.sWeaponInfo.model_id + "_asl(Clone)", WeaponDetailHolder.sWeaponGo.name);
+                Assert.Equal("Dummy002 R", WeaponDetailHolder.sWeaponGo.transform.parent.name);
+            }
+        }
+
+        [Fact]
+        public void WeaponShopDownloadsAWeaponsPartsAndLoadsThem()
+        {
+            using (var game = Game.AtMainMenu(High))
+            {
+                game.Do("click main_weaponbutton");
+                Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is WeaponTypeState && NGUIManager.Instance.CurrentState.IsAvailable, 5));
+                game.Do("click weapon_01_btn14");
+                Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is WeaponSelectState && NGUIManager.Instance.CurrentState.IsAvailable, 5));
+                game.Do("click weaponshop_01_arrow01");
+                Assert.Equal("WeaponInfo_02", WeaponDetailHolder.sWeaponInfo.ID);
+                Assert.True(game.RunUntil(() => WeaponDetailHolder.sWeaponGo.name == "sniper_rifle_02_all_asl(Clone)", 30));
+                Assert.True(game.RunUntil(() => WeaponDetailHolder.sWeaponGo.transform.Find("sniper_muzzle_02_asl(Clone)") != null
+                                              && WeaponDetailHolder.sWeaponGo.transform.Find("sniper_scope_02_asl(Clone)") != null, 5));
+            }
+        }
+
+        /// <summary>The mission screen on Downtown's first mission, its group unlocked by the missions done before.</summary>
+        static Game AtDowntown()
+        {
+            var game = new Game(start: false, device: High);
+            GameData.WorkaroundNewGenerator();
+            foreach (var id in new[] { "MissionInfo_01", "MissionInfo_02", "MissionInfo_03" })
+            {
+                var done = GameData.Instance.GetMissionInfo(id);
+                done.is_done = true;
+                GameData.Instance.Update(done);
+            }
+            GameData.Clear();
+            game.Host.Start();
+            Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is MainState && NGUIManager.Instance.CurrentState.IsAvailable));
+            game.Do("click main_playbutton");
+            Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is MissionState && NGUIManager.Instance.CurrentState.IsAvailable, 5));
+            game.Do("click mission_sniperbutton");
+            Assert.Equal("MissionInfo_07", NGUIManager.Instance.GetState<MissionState>().missionInfo.ID);
+            return game;
+        }
+
+        static string StartLabel()
+        {
+            return GameObject.Find("mission_startlabel").GetComponent<UILabel>().text;
+        }
+
+        [Fact]
+        public void MissionPackDownloadsPassesItsMd5AndItsMissionPlaysOnItsBlocks()
+        {
+            using (var game = AtDowntown())
+            {
+                Assert.Equal("DOWNLOAD", StartLabel());
+                UICamera.Click(GameObject.Find("mission_startbutton"));
+                Assert.True(NGUIManager.Instance.GetState<MissionState>().missionInfo.IsDownloading());
+                Assert.True(game.RunUntil(() => StartLabel() == "START", 30));
+                Assert.True(AssetBundleLoader.Instance.Downloaded("Downtown"));
+                game.Host.RunSeconds(0.2f);
+                game.Do("click mission_startbutton");
+                Assert.True(game.RunUntil(() => Application.loadedLevelName == "Playing" && SceneMapDistrict.Instance.transform.Find("downtown_02") != null, 30));
+                Assert.Equal("Playing", Application.loadedLevelName);
+            }
+        }
+
+        [Fact]
+        public void FileThatFailsItsMd5IsDeletedAndTheDownloadIsOfferedAgain()
+        {
+            using (var game = AtDowntown())
+            {
+                AssetBundleLoader.Instance.GetAssetBundleData("Downtown").md5 = "00000000000000000000000000000000";
+                game.Do("click mission_startbutton");
+                var downloader = NGUIManager.Instance.GetState<MissionState>().missionInfo.downloaders[0];
+                Assert.True(game.RunUntil(() => downloader.CurrentState == State.ErrorMd5, 30));
+                Assert.Empty(Directory.GetFiles(DownloadManager.DIR, "Downtown*"));
+                game.Host.RunSeconds(0.2f);
+                Assert.Equal("DOWNLOAD", StartLabel());
+                game.Do("click mission_startbutton");
+                Assert.Equal("Main", Application.loadedLevelName);
+            }
+        }
+    }
+}
