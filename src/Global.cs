@@ -51,6 +51,7 @@ public class Global : SingletonScript<Global> {
 		doodleLegion.UINext<LoadingState>();
 		
 		router.RegisterProvider("PROVIDER_TIME", timeProvider);
+		router.RegisterProvider(ObjectPoolProvider.PROVIDER_OBJECTPOOL, ObjectPoolProvider.Instance);
 		Singleton<GameContext>.Instance.Prepare();
 		GameData.WorkaroundNewGenerator();
 		yield return new WaitForThreadCoroutine(() => {

@@ -37,9 +37,10 @@ public class ObjectPoolProvider : AbsSingletonScriptProvider<ObjectPoolProvider>
         go_pool.transform.parent = transform;
 
         GameObjectRecycle gameObjectRecycle = go_pool.AddComponent<GameObjectRecycle>();
-        
+        gameObjectRecycle.originObj = go;
         gameObjectRecycle.max = count;
         gameObjectRecycle.WarmUp();
+        gameObjectRecycles.Add(gameObjectRecycle);
 
         return gameObjectRecycle;
     }
@@ -101,7 +102,7 @@ public class CreateRecyclePoolAction : AbsObjectPoolAction, IAction_Result , IAc
     public CreateRecyclePoolAction(ObjectPoolProvider provider) : base(provider) {}
 
     public object ActWithResult(params object[] data) {
-        return SwitchType<GameObjectRecycle>.On(data).Case<GameObject, GameObjectRecycle>(go => {
+        return SwitchType<GameObjectRecycle>.On<GameObjectRecycle>(data).Case<GameObject, GameObjectRecycle>(go => {
             return provider.CreateRecyclePool(go);
         }).Case<GameObject, int, GameObjectRecycle>((go, count) => {
             return provider.CreateRecyclePool(go, count);

@@ -96,6 +96,10 @@ namespace Player
                     RunSeconds(seconds);
                     return "";
                 case "screen": return Screen();
+                case "add":
+                    if (parts.Length < 2) return "add needs a view or a component type\n";
+                    output = Add(string.Join(" ", parts, 1, parts.Length - 1));
+                    break;
                 case "key":
                     KeyCode key;
                     if (parts.Length < 2 || !Enum.TryParse(parts[1], true, out key)) return "no key the game reads is named " + (parts.Length < 2 ? "" : parts[1]) + "\n";
@@ -109,6 +113,21 @@ namespace Player
             return output;
         }
 
+        /// <summary>The editor's part of placing a script in a scene: instantiates the view of that name where one
+        /// exists, else creates an active object carrying the component type of that name.</summary>
+        string Add(string name)
+        {
+            if (File.Exists(Path.Combine(dataDir, "Resources", name + ".prefab")))
+            {
+                var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(name, typeof(GameObject)));
+                go.name = name.Substring(name.LastIndexOf('/') + 1);
+                return "";
+            }
+            if (TypeFinder.Find(name, typeof(Component)) == null) return "no view or component named " + name + "\n";
+            new GameObject(name).AddComponent(name);
+            return "";
+        }
+
         public string Screen()
         {
             var sb = new StringBuilder();
@@ -118,6 +137,8 @@ namespace Player
             sb.Append("ui state: ").Append(state == null ? "-" : state.Key()).Append('\n');
             sb.Append("time scale: ").Append(Time.timeScale.ToString(CultureInfo.InvariantCulture)).Append('\n');
             Ui.Describe(sb);
+            sb.Append("scene objects:\n");
+            Ui.DescribeScene(sb);
             return sb.ToString();
         }
     }

@@ -1,6 +1,6 @@
 // The console player's entry: dotnet run --project stubs/Player [--data DIR] [--save DIR] [--speed N]
 // [--device PROCESSORS,MEMORY_MB], then one
-// command a line on standard input (click, press, release, drag, hover, pinch, key, wait, screen, quit).
+// command a line on standard input (click, press, release, drag, hover, pinch, key, wait, screen, add, quit).
 using System;
 using System.IO;
 

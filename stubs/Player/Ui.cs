@@ -1,6 +1,7 @@
 // The console player's touch screen: NGUI clicks, presses, drags and hovers by object name or path through NGUI's
-// camera stand-in, pinches through the gesture stand-in, and a text picture of the active UI.
+// camera stand-in, pinches through the gesture stand-in, and a text picture of the active UI and of the scene.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using UnityEngine;
@@ -55,9 +56,86 @@ namespace Player
                 if (root.name == "UI Root" && root.activeInHierarchy) Describe(sb, root.transform, 0);
         }
 
-        static void Describe(StringBuilder sb, Transform t, int depth)
+        /// <summary>Every object outside the UI root, as the cameras would show it: its scripts, place, mesh,
+        /// materials and lightmap, camera, particles and widget layout; an inactive one by its name alone.</summary>
+        public static void DescribeScene(StringBuilder sb)
+        {
+            foreach (var root in World.Roots)
+                if (root.name != "UI Root") Describe(sb, root.transform, 0, true);
+        }
+
+        static string V(params float[] values)
+        {
+            return string.Join(",", Array.ConvertAll(values, v => v.ToString("0.###", CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>A script's type and, for the game's own scripts, the objects its fields hold.</summary>
+        static void DescribeScript(StringBuilder sb, Component c)
+        {
+            sb.Append(' ').Append(c.GetType().Name);
+            if (c.GetType().Assembly != typeof(NGUIManager).Assembly) return;
+            var wired = new StringBuilder();
+            foreach (var f in Cloner.SerializedFields(c.GetType()))
+            {
+                var value = f.GetValue(c);
+                var objects = value is System.Collections.IList ? (System.Collections.IList)value : new[] { value };
+                var names = new List<string>();
+                foreach (var o in objects)
+                    if (o is GameObject || o is Component) names.Add((UnityEngine.Object)o ? ((UnityEngine.Object)o).name : "null");
+                if (names.Count > 0) wired.Append(wired.Length == 0 ? "" : " ").Append(f.Name).Append('=').Append(string.Join("|", names));
+            }
+            if (wired.Length > 0) sb.Append('{').Append(wired).Append('}');
+        }
+
+        static void DescribeSceneObject(StringBuilder sb, GameObject go)
+        {
+            var t = go.transform;
+            var scripts = Array.FindAll(go.GetComponents(typeof(Component)), c => !(c is Transform));
+            if (scripts.Length > 0) sb.Append(':');
+            foreach (var c in scripts) DescribeScript(sb, c);
+            if (t.localPosition != Vector3.zero) sb.Append(" at ").Append(V(t.localPosition.x, t.localPosition.y, t.localPosition.z));
+            var e = t.localEulerAngles;
+            if (e != Vector3.zero) sb.Append(" turned ").Append(V(e.x, e.y, e.z));
+            var filter = go.GetComponent<MeshFilter>();
+            if (filter != null && filter.sharedMesh != null)
+                sb.Append(" mesh ").Append(filter.sharedMesh.vertices.Length).Append(" vertices ").Append(filter.sharedMesh.triangles.Length / 3).Append(" triangles");
+            var renderer = go.GetComponent<Renderer>();
+            if (renderer != null)
+            {
+                sb.Append(renderer.enabled ? " shows" : " hidden");
+                foreach (var m in renderer.sharedMaterials)
+                {
+                    if (m == null) { sb.Append(" [no material]"); continue; }
+                    var tex = m.mainTexture;
+                    sb.Append(" [").Append(m.name).Append(tex == null ? "" : " " + tex.width + "x" + tex.height);
+                    if (!m.mainTextureScale.Equals(Vector2.one)) sb.Append(" scale ").Append(V(m.mainTextureScale.x, m.mainTextureScale.y));
+                    if (!m.mainTextureOffset.Equals(Vector2.zero)) sb.Append(" offset ").Append(V(m.mainTextureOffset.x, m.mainTextureOffset.y));
+                    sb.Append(']');
+                }
+                if (renderer.lightmapIndex != 255)
+                {
+                    var o = renderer.lightmapTilingOffset;
+                    sb.Append(" lightmap ").Append(renderer.lightmapIndex).Append(" at ").Append(V(o.x, o.y, o.z, o.w));
+                }
+            }
+            var camera = go.GetComponent<Camera>();
+            if (camera != null && camera.enabled) sb.Append(camera.orthographic ? " ortho size " + V(camera.orthographicSize) : " fov " + V(camera.fieldOfView));
+            var particles = go.GetComponent<ParticleSystem>();
+            if (particles != null) sb.Append(" particles delay ").Append(V(particles.startDelay)).Append(" at ").Append(V(particles.time)).Append('s');
+            var widget = go.GetComponent<UIWidget>();
+            if (widget != null && widget.alpha != 1f) sb.Append(" alpha ").Append(V(widget.alpha));
+            var sprite = go.GetComponent<UISprite>();
+            if (sprite != null && sprite.fillAmount != 1f) sb.Append(" filled ").Append(V(sprite.fillAmount));
+            var anchor = go.GetComponent<UIAnchor>();
+            if (anchor != null) sb.Append(" anchored ").Append(V(anchor.relativeOffset.x, anchor.relativeOffset.y));
+            var stretch = go.GetComponent<UIStretch>();
+            if (stretch != null) sb.Append(" stretched ").Append(V(stretch.relativeSize.x, stretch.relativeSize.y));
+        }
+
+        static void Describe(StringBuilder sb, Transform t, int depth, bool scene = false)
         {
             var go = t.gameObject;
+            if (scene && !go.activeInHierarchy) sb.Append(' ', depth * 2).Append(go.name).Append(" (inactive)\n");
             if (!go.activeInHierarchy) return;
             sb.Append(' ', depth * 2).Append(go.name);
             var label = go.GetComponent<UILabel>();
@@ -66,8 +144,9 @@ namespace Player
             if (sprite != null && sprite.enabled) sb.Append(" [").Append(sprite.spriteName).Append(']');
             var collider = go.GetComponent<Collider>();
             if (collider != null && collider.enabled) sb.Append(" (click)");
+            if (scene) DescribeSceneObject(sb, go);
             sb.Append('\n');
-            foreach (Transform child in t) Describe(sb, child, depth + 1);
+            foreach (Transform child in t) Describe(sb, child, depth + 1, scene);
         }
     }
 }

@@ -291,8 +291,22 @@ namespace UnityEngine
     public class Mesh : Object
     {
         internal Vector3[] vertexData = new Vector3[0];
+        int[] triangleData = new int[0];
         Vector2[] uvData = new Vector2[0];
 
+        // A blank stand-in for a model's mesh: a unit quad facing -z, with its uv over the whole texture.
+        internal static Mesh Blank()
+        {
+            return new Mesh
+            {
+                vertexData = new[] { new Vector3(-0.5f, -0.5f, 0f), new Vector3(0.5f, -0.5f, 0f), new Vector3(-0.5f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0f) },
+                triangleData = new[] { 0, 2, 1, 2, 3, 1 },
+                uvData = new[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(0f, 1f), new Vector2(1f, 1f) },
+            };
+        }
+
+        public Vector3[] vertices { get { return (Vector3[])vertexData.Clone(); } }
+        public int[] triangles { get { return (int[])triangleData.Clone(); } }
         public Vector2[] uv { get { return (Vector2[])uvData.Clone(); } set { uvData = value == null ? new Vector2[0] : (Vector2[])value.Clone(); } }
 
         public Bounds bounds
@@ -309,14 +323,17 @@ namespace UnityEngine
         public void CombineMeshes(CombineInstance[] combine)
         {
             var verts = new List<Vector3>();
+            var tris = new List<int>();
             var uvs = new List<Vector2>();
             foreach (var c in combine)
             {
                 if (c.mesh == null) continue;
+                foreach (var t in c.mesh.triangleData) tris.Add(verts.Count + t);
                 foreach (var v in c.mesh.vertexData) verts.Add(c.transform.MultiplyPoint3x4(v));
                 for (int i = 0; i < c.mesh.vertexData.Length; i++) uvs.Add(i < c.mesh.uvData.Length ? c.mesh.uvData[i] : Vector2.zero);
             }
             vertexData = verts.ToArray();
+            triangleData = tris.ToArray();
             uvData = uvs.ToArray();
         }
 
@@ -324,6 +341,7 @@ namespace UnityEngine
         {
             var copy = (Mesh)base.CloneAsset();
             copy.vertexData = (Vector3[])vertexData.Clone();
+            copy.triangleData = (int[])triangleData.Clone();
             copy.uvData = (Vector2[])uvData.Clone();
             return copy;
         }
@@ -366,19 +384,24 @@ namespace UnityEngine
         [SerializeField] bool m_EnableEmission = true;
         [SerializeField] float m_StartDelay;
         bool playing;
+        float playbackTime;
 
         public bool enableEmission { get { return m_EnableEmission; } set { m_EnableEmission = value; } }
         public float startDelay { get { return m_StartDelay; } set { m_StartDelay = value; } }
+        public float time { get { return playbackTime; } }
 
         public void Play() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = true; }
         public void Stop() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = false; }
         public void Clear() { }
 
-        // Fast-forwards, then leaves the system paused, as Unity does.
+        // Fast-forwards the playback time, then leaves the system paused, as Unity does.
         public void Simulate(float t, bool withChildren, bool restart)
         {
-            if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = false;
-            else playing = false;
+            foreach (var p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
+            {
+                p.playbackTime = (restart ? 0f : p.playbackTime) + t;
+                p.playing = false;
+            }
         }
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity's Resources: Resources/<path>.prefab is a view (a GameObject template, see ViewLoader),
 // Resources/<path>.txt a TextAsset; anything else, and art, is a blank placeholder of the asked type named after
-// the path.
+// the path, or, asked for any type, of the kind of the placeholder file there (.mat a material, .png a texture).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,7 +47,26 @@ namespace UnityEngine
             }
             if (File.Exists(text) && (type == typeof(Object) || type == typeof(TextAsset)))
                 return new TextAsset(File.ReadAllText(text)) { name = Path.GetFileName(path) };
-            return Placeholder(path, type == typeof(Object) ? typeof(GameObject) : type);
+            return Placeholder(path, type == typeof(Object) ? Kind(path) : type);
+        }
+
+        static readonly Dictionary<string, Type> kinds = new Dictionary<string, Type>
+        {
+            { ".mat", typeof(Material) }, { ".png", typeof(Texture2D) },
+        };
+
+        /// <summary>The asset kind of the placeholder file at the path; a model (GameObject) where there is none.</summary>
+        static Type Kind(string path)
+        {
+            var file = FilePath(path, "");
+            var dir = Path.GetDirectoryName(file);
+            if (Directory.Exists(dir))
+                foreach (var f in Directory.GetFiles(dir, Path.GetFileName(file) + ".*"))
+                {
+                    Type kind;
+                    if (kinds.TryGetValue(Path.GetExtension(f).ToLowerInvariant(), out kind)) return kind;
+                }
+            return typeof(GameObject);
         }
 
         /// <summary>A blank stand-in for art (a model, texture, material, sound...) of the asked type.</summary>
@@ -60,7 +79,7 @@ namespace UnityEngine
                 var go = new GameObject(name, true);
                 return go.AddComponent(type);
             }
-            var asset = (Object)Activator.CreateInstance(type, true);
+            var asset = type == typeof(Mesh) ? Mesh.Blank() : (Object)Activator.CreateInstance(type, true);
             asset.name = name;
             return asset;
         }

@@ -101,7 +101,6 @@ namespace jalriNor.Ioc.Injectors
 		static bool IsInHerit(Type type1, Type type2)
 		{
 			if (type1 == type2) {return true;}
-			if(type1.BaseType != null) { return IsInHerit (type1.BaseType, type2); }
 			if(type2.BaseType != null) { return IsInHerit (type1, type2.BaseType); }
 			return false;
 		}
@@ -202,6 +201,7 @@ namespace jalriNor.Ioc.Injectors
 		/// <param name="attr">Attribute.</param>
 		public static void AddExporter (object instance, ExportAttribute attr)
 		{
+			if (instance == null) { return; }
 			var type = instance.GetType ();
 
 			if (type.IsGenericType || type.IsArray) {
