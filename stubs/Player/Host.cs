@@ -123,8 +123,9 @@ namespace Player
                 go.name = name.Substring(name.LastIndexOf('/') + 1);
                 return "";
             }
-            if (TypeFinder.Find(name, typeof(Component)) == null) return "no view or component named " + name + "\n";
-            new GameObject(name).AddComponent(name);
+            var type = TypeFinder.Find(name, typeof(Component));
+            if (type == null || type.IsAbstract) return "no view or component named " + name + "\n";
+            new GameObject(name).AddComponent(type);
             return "";
         }
 
