@@ -42,13 +42,13 @@ public class DownloadTest : MonoBehaviour
 
     IEnumerator LoadC()
     {
-        string path = "file://" + Application.persistentDataPath + "/Terrain_Cargo_2-Cargo_1.unity3d";
+        string path = "file://" + DownloadManager.DIR + "Terrain_Cargo_2-Cargo_1.unity3d";
         WWW w = new WWW(path);
         yield return w;
 
         Logger.D(w.assetBundle.name);
 
-        Application.LoadLevelAsync("Terrain_City_2-City_1");
+        Application.LoadLevelAsync("Terrain_Cargo_2-Cargo_1");
 
         yield return null;
     }
