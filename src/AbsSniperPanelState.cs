@@ -2,7 +2,8 @@
  * A full screen of the game: its views (NGUICompHolder) under the screen, every button of a view
  * routed to the screen and to that view, a black fade on the way in, Reset with the messages the
  * screen was opened with, and its ads shown on the way in and hidden on the way out. A dialog
- * that opens over the screen leaves it visible.
+ * that opens over the screen leaves it visible, and the screen comes back from it without a fade;
+ * a screen that is left back (UILast) is hidden, whichever kind the next one is.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -79,23 +80,23 @@ public abstract class AbsSniperPanelState : AbsNGUIState
 		return panelState != null && panelState.IsBlackIn() ? SingletonScript<BlackUIMask>.Instance.GetBlackInTime() : 0f;
 	}
 
-	private IEnumerator In(params object[] messages)
+	private IEnumerator In(bool blackIn, params object[] messages)
 	{
-		if (IsBlackIn())
+		if (blackIn && IsBlackIn())
 		{
 			SingletonScript<BlackUIMask>.Instance.Play();
 		}
-		yield return new WaitForRealSeconds(BlackInTime(this));
+		yield return new WaitForRealSeconds(blackIn ? BlackInTime(this) : 0f);
 		Active(true);
 		Reset(messages);
 		OnShowAds();
 	}
 
-	private IEnumerator Out(IUIState nextState)
+	private IEnumerator Out(IUIState nextState, bool keepVisible)
 	{
 		yield return new WaitForRealSeconds(BlackInTime(nextState));
 		OnHideAds();
-		if (!(nextState is AbsSniperDialogState))
+		if (!keepVisible)
 		{
 			Active(false);
 		}
@@ -103,22 +104,22 @@ public abstract class AbsSniperPanelState : AbsNGUIState
 
 	public override IEnumerator PushIn(IUIState state, params object[] messages)
 	{
-		return In(messages);
+		return In(true, messages);
 	}
 
 	public override IEnumerator PopIn(IUIState state, params object[] messages)
 	{
-		return In(messages);
+		return In(!(state is AbsSniperDialogState), messages);
 	}
 
 	public override IEnumerator PushOut(IUIState state, params object[] messages)
 	{
-		return Out(state);
+		return Out(state, state is AbsSniperDialogState);
 	}
 
 	public override IEnumerator PopOut(IUIState state, params object[] messages)
 	{
-		return Out(state);
+		return Out(state, false);
 	}
 
 	public override void Destroy()

@@ -1,0 +1,32 @@
+// The menu screens: missions, their recommendations and the weapon screens, driven as the player drives them.
+using System;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class MenuTests
+    {
+        [Fact]
+        public void RecommendationsUpgradeOpensTheUpgradeScreenOnTheMissingPart()
+        {
+            using (var game = Game.AtMainMenu())
+            {
+                var manager = NGUIManager.Instance;
+                game.Do("click main_playbutton");
+                Assert.True(game.RunUntil(() => manager.CurrentState is MissionState && manager.CurrentState.IsAvailable && !manager.IsLocked, 5));
+                game.Do("click mission_blackopsbutton");
+                game.Do("click mission_startbutton");
+                Assert.True(game.RunUntil(() => manager.CurrentState is RecommendState && manager.CurrentState.IsAvailable, 5));
+                var mission = manager.GetState<MissionState>();
+                var part = mission.weaponInfo.Check(mission.recommendInfos);
+                game.Do("click recommend_01_upgradebtn");
+                Assert.True(game.RunUntil(() => manager.CurrentState is WeaponUpgradeState && manager.CurrentState.IsAvailable, 5));
+                var style = Array.IndexOf(new[] { "muzzle", "body", "scope", "magazine" }, part) + 1;
+                var button = manager.GetState<WeaponUpgradeState>().GetCompHolder("upgrade_01panel")
+                    .GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle0" + style + "/upgrade_01_bg_" + part);
+                Assert.Equal("btn_03_P", button.spriteName);
+            }
+        }
+    }
+}
