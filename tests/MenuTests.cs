@@ -1,5 +1,7 @@
 // The menu screens: missions, their recommendations and the weapon screens, driven as the player drives them.
 using System;
+using jalriNor.Cs;
+using jalriNor.Legion;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +9,17 @@ namespace Tests
 {
     public class MenuTests
     {
+        [Fact]
+        public void QuitOnTheMainMenuEndsTheRun()
+        {
+            using (var game = Game.AtMainMenu())
+            {
+                Singleton<DoodleLegion>.Instance.UILast();
+                Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is QuitState && NGUIManager.Instance.CurrentState.IsAvailable, 5));
+                Assert.Null(game.Do("click quit_yes"));
+            }
+        }
+
         [Fact]
         public void RecommendationsUpgradeOpensTheUpgradeScreenOnTheMissingPart()
         {

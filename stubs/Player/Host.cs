@@ -78,10 +78,10 @@ namespace Player
         public void RunSeconds(float seconds)
         {
             int frames = (int)Math.Round(seconds / Time.FrameSeconds);
-            for (int i = 0; i < frames; i++) Frame();
+            for (int i = 0; i < frames && !World.Quitted; i++) Frame();
         }
 
-        /// <summary>Runs one typed command; returns what it prints, or null to quit.</summary>
+        /// <summary>Runs one typed command; returns what it prints, or null once the run ends (quit, or the game quits).</summary>
         public string Execute(string line)
         {
             var parts = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
@@ -94,7 +94,7 @@ namespace Player
                     float seconds;
                     if (parts.Length < 2 || !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return "wait needs seconds\n";
                     RunSeconds(seconds);
-                    return "";
+                    return World.Quitted ? null : "";
                 case "screen": return Screen();
                 case "key":
                     KeyCode key;
@@ -106,7 +106,7 @@ namespace Player
                     break;
             }
             RunSeconds(0.2f);
-            return output;
+            return World.Quitted ? null : output;
         }
 
         public string Screen()

@@ -1,5 +1,5 @@
 // Stand-in for Unity 4's Application: the data and save folders the player gives, and scene loading through the
-// player's scene table.
+// player's scene table; Quit ends the run, as the app ends on a device.
 namespace UnityEngine
 {
     public static class Application
@@ -18,6 +18,6 @@ namespace UnityEngine
 
         public static void LoadLevel(string name) { UnityEngineInternal.World.RequestLevel(name); }
         public static AsyncOperation LoadLevelAsync(string levelName) { return UnityEngineInternal.World.RequestLevel(levelName); }
-        public static void Quit() { Debug.Log("Application.Quit"); }
+        public static void Quit() { Debug.Log("Application.Quit"); UnityEngineInternal.World.Quitted = true; }
     }
 }

@@ -21,6 +21,9 @@ namespace UnityEngineInternal
         /// <summary>The player's scene table: builds the contents of the named scene.</summary>
         public static Action<string> SceneBuilder;
 
+        /// <summary>Set when the game quits (Application.Quit): the player runs no more frames and ends.</summary>
+        public static bool Quitted;
+
         /// <summary>Forgets every object and all engine state: a fresh start of the player.</summary>
         public static void Reset(string dataPath, string persistentDataPath)
         {
@@ -34,6 +37,7 @@ namespace UnityEngineInternal
             lock (mainThreadQueue) mainThreadQueue.Clear();
             pendingLevel = null;
             pendingLevelOperation = null;
+            Quitted = false;
             Scheduler.Clear();
             Messages.ClearCache();
             Time.Reset();
