@@ -1,7 +1,7 @@
 /*
  * The bar at the top of the menus: the player's gold, bucks, energy, level with its progress and
- * VIP level, read from the data and shown again whenever an item changes; and its back buttons,
- * hidden on the main menu.
+ * VIP level, read from the data and shown again whenever an item changes; its level button, which
+ * opens the player's info; and its back buttons, hidden on the main menu.
  */
 using UnityEngine;
 using jalriNor.Cs;
@@ -58,6 +58,9 @@ public class TopBarHolder : NGUICompHolder
 			case "main_backbutton":
 			case "main_backbutton1":
 				Singleton<DoodleLegion>.Instance.UILast();
+				break;
+			case "main_levelbutton":
+				Singleton<DoodleLegion>.Instance.UINext<PlayerInfoState>();
 				break;
 		}
 	}

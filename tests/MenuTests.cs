@@ -21,14 +21,53 @@ namespace Tests
         }
 
         [Fact]
-        public void RecommendationsUpgradeOpensTheUpgradeScreenOnTheMissingPart()
+        public void LevelButtonOpensPlayerInfoWhereADoneAchievementPaysOnce()
+        {
+            using (var game = Game.AtMainMenu())
+            {
+                var manager = NGUIManager.Instance;
+                Singleton<GameContext>.Instance.st_enemy_killed_total = 10;
+                game.Do("click main_levelbutton");
+                Assert.True(game.RunUntil(() => manager.CurrentState is PlayerInfoState && manager.CurrentState.IsAvailable, 5));
+                game.Do("click playerinfo_btn07");
+                var gold = GameData.Instance.GetItemInfo(GameData.ID_GOLDS);
+                var before = gold.count;
+                game.Do("click achieve_goldbtn03");
+                Assert.True(game.RunUntil(() => manager.CurrentState is RewardState && manager.CurrentState.IsAvailable, 5));
+                Assert.Equal(before + 200, gold.count);
+                game.Do("click reward_okbtn");
+                Assert.True(game.RunUntil(() => manager.CurrentState is PlayerInfoState && manager.CurrentState.IsAvailable, 5));
+                game.Do("wait 1");
+                game.Do("click achieve_goldbtn03");
+                Assert.Equal(before + 200, gold.count);
+            }
+        }
+
+        [Fact]
+        public void ALockedMissionTypeOrMissionCannotBeChosen()
         {
             using (var game = Game.AtMainMenu())
             {
                 var manager = NGUIManager.Instance;
                 game.Do("click main_playbutton");
                 Assert.True(game.RunUntil(() => manager.CurrentState is MissionState && manager.CurrentState.IsAvailable && !manager.IsLocked, 5));
-                game.Do("click mission_blackopsbutton");
+                game.Do("click mission_blackopsicon");
+                game.Do("click mission_assaultmissonicon");
+                game.Do("click mission_missionright");
+                Assert.Equal("MissionInfo_01", manager.GetState<MissionState>().missionInfo.ID);
+            }
+        }
+
+        [Fact]
+        public void RecommendationsUpgradeOpensTheUpgradeScreenOnTheMissingPart()
+        {
+            using (var game = Game.AtMainMenu())
+            {
+                var manager = NGUIManager.Instance;
+                GameData.Instance.GetMissionInfo("MissionInfo_05").is_done = true;
+                game.Do("click main_playbutton");
+                Assert.True(game.RunUntil(() => manager.CurrentState is MissionState && manager.CurrentState.IsAvailable && !manager.IsLocked, 5));
+                game.Do("click mission_blackopsicon");
                 game.Do("click mission_startbutton");
                 Assert.True(game.RunUntil(() => manager.CurrentState is RecommendState && manager.CurrentState.IsAvailable, 5));
                 var mission = manager.GetState<MissionState>();

@@ -64,8 +64,7 @@ namespace Player
             if (label != null && label.enabled) sb.Append(" \"").Append(label.text).Append('"');
             var sprite = go.GetComponent<UISprite>();
             if (sprite != null && sprite.enabled) sb.Append(" [").Append(sprite.spriteName).Append(']');
-            var collider = go.GetComponent<Collider>();
-            if (collider != null && collider.enabled) sb.Append(" (click)");
+            if (UICamera.TakesTouch(go)) sb.Append(" (click)");
             sb.Append('\n');
             foreach (Transform child in t) Describe(sb, child, depth + 1);
         }

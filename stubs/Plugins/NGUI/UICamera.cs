@@ -1,4 +1,6 @@
 // Stands in for NGUI's UICamera: the event camera that delivers the console player's touches to the frontmost collider.
+// A touch lands on the middle of the named object's box; a box of the same panel nearer the camera there (an overlay)
+// takes it, and a widget that is not drawn takes no touch.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngineInternal;
@@ -27,7 +29,7 @@ public class UICamera : MonoBehaviour
             bool match = !nameOrPath.Contains("/") ? go.name == nameOrPath
                 : nameOrPath.StartsWith("/") ? entry.Value == nameOrPath.Substring(1)
                 : entry.Value == nameOrPath || entry.Value.EndsWith("/" + nameOrPath);
-            if (!match || !HasEnabledCollider(go)) continue;
+            if (!match || !TakesTouch(go)) continue;
             int panel = PanelDepth(entry.Key);
             var widget = go.GetComponent<UIWidget>();
             int widgetDepth = widget != null ? widget.depth : 0;
@@ -38,11 +40,34 @@ public class UICamera : MonoBehaviour
                 bestWidget = widgetDepth;
             }
         }
-        return best;
+        return best == null ? null : Front(best);
     }
 
-    static bool HasEnabledCollider(GameObject go)
+    static GameObject Front(GameObject target)
     {
+        var box = target.GetComponent<BoxCollider>();
+        if (box == null) return target;
+        var point = target.transform.TransformPoint(box.center);
+        var front = target;
+        var panel = target.transform;
+        while (panel.parent != null && panel.GetComponent<UIPanel>() == null) panel = panel.parent;
+        foreach (var other in panel.GetComponentsInChildren<BoxCollider>())
+        {
+            var center = other.transform.TransformPoint(other.center);
+            var half = Vector3.Scale(other.size, other.transform.lossyScale) / 2;
+            if (center.z < point.z && Mathf.Abs(center.x - point.x) <= half.x && Mathf.Abs(center.y - point.y) <= half.y && TakesTouch(other.gameObject))
+            {
+                front = other.gameObject;
+                point.z = center.z;
+            }
+        }
+        return front;
+    }
+
+    public static bool TakesTouch(GameObject go)
+    {
+        var widget = go.GetComponent<UIWidget>();
+        if (widget != null && !widget.enabled) return false;
         foreach (var c in go.GetComponents(typeof(Collider)))
             if (((Collider)c).enabled) return true;
         return false;
