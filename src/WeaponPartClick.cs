@@ -21,8 +21,8 @@ public class WeaponPartClick : AbsSniperTutorial {
 	public override void OnClick(GameObject go, object obj) {
 		switch (go.name) {
 		case "upgrade_01_bg_magazine":
-			GetState<WeaponUpgradeState>().SetPart("magazine");
 			EndTutorial();
+			GetState<WeaponUpgradeState>().SetPart("magazine");
 			SingletonScript<SoundManager>.Instance.PlayEffect("button");
 			break;
 		}

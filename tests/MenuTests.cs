@@ -59,6 +59,25 @@ namespace Tests
         }
 
         [Fact]
+        public void TheUpgradeTutorialFollowsThePartTutorial()
+        {
+            using (var game = new Game(start: false))
+            {
+                PlayerPrefs.SetInt("T_MainPlay", 1);
+                PlayerPrefs.Save();
+                game.Host.Start();
+                var manager = NGUIManager.Instance;
+                Assert.True(game.RunUntil(() => manager.CurrentState is DailyState && manager.CurrentState.IsAvailable, 60));
+                game.Do("click dailybonus_01_close");
+                Assert.True(game.RunUntil(() => manager.CurrentState is MainState && manager.CurrentState.IsAvailable, 5));
+                game.Do("click main_frame");
+                Assert.True(game.RunUntil(() => SniperTutorialManager.Instance.CurrentTutorial is WeaponPartClick, 5));
+                game.Do("click upgrade_01_bg_magazine");
+                Assert.IsType<WeaponPartUpgradeClick>(SniperTutorialManager.Instance.CurrentTutorial);
+            }
+        }
+
+        [Fact]
         public void RecommendationsUpgradeOpensTheUpgradeScreenOnTheMissingPart()
         {
             using (var game = Game.AtMainMenu())
