@@ -59,7 +59,7 @@ namespace Tests
             Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is MainState && NGUIManager.Instance.CurrentState.IsAvailable));
             game.Do("click main_playbutton");
             Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is MissionState && NGUIManager.Instance.CurrentState.IsAvailable, 5));
-            game.Do("click mission_sniperbutton");
+            game.Do("click mission_snipermissonicon");
             Assert.Equal("MissionInfo_07", NGUIManager.Instance.GetState<MissionState>().missionInfo.ID);
             return game;
         }

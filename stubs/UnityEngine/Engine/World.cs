@@ -23,6 +23,9 @@ namespace UnityEngineInternal
         /// <summary>The player's scene table: builds the contents of the named scene.</summary>
         public static Action<string> SceneBuilder;
 
+        /// <summary>Set when the game quits (Application.Quit): the player runs no more frames and ends.</summary>
+        public static bool Quitted;
+
         /// <summary>Forgets every object and all engine state: a fresh start of the player.</summary>
         public static void Reset(string dataPath, string persistentDataPath)
         {
@@ -38,6 +41,7 @@ namespace UnityEngineInternal
             pendingLevelOperation = null;
             bundleScenes.Clear();
             SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
+            Quitted = false;
             Scheduler.Clear();
             Messages.ClearCache();
             Time.Reset();
