@@ -56,12 +56,13 @@ public class AbsSpawnItem : AbsItem
 		{
 			return;
 		}
-		spawnInfo.Update();
+		// The item's clock runs from the frame after it woke, once its own wake-up has run.
 		SpawnInfo.AbsAITrigger aiTrigger = spawnInfo.NextAITrigger();
 		if (aiTrigger != null)
 		{
 			OnAITrigger(aiTrigger);
 		}
+		spawnInfo.Update();
 	}
 
 	public virtual void OnAITrigger(SpawnInfo.AbsAITrigger aiTrigger)

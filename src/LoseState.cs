@@ -1,7 +1,7 @@
 /*
  * The mission result after a loss: why it failed, the time used and kills. Restart plays the
  * mission again for its energy (the energy dialog opens when there is not enough); back goes to
- * the mission list on this mission.
+ * the mission list on this mission; upgrade opens the upgrade of the mission's weapon type.
  */
 using UnityEngine;
 using jalriNor.Cs;
@@ -61,6 +61,12 @@ public class LoseState : AbsSniperPanelState
 				mainSceneParam.missionInfo = missionInfo;
 				Load("Main", mainSceneParam);
 				break;
+			case "lose_01_upgrade":
+				MainSceneParam upgradeSceneParam = new MainSceneParam();
+				upgradeSceneParam.nextState = MainSceneParam.STATE_UPGRADE;
+				upgradeSceneParam.gunType = missionInfo.weapon_type;
+				Load("Main", upgradeSceneParam);
+				break;
 		}
 	}
 
@@ -68,7 +74,7 @@ public class LoseState : AbsSniperPanelState
 	{
 		Time.timeScale = 1;
 		DoodleLegion.Instance.UINext<LoadingState>();
-		DoodleLegion.Instance.SceneLoadAsync(sceneName, "", sceneParam);
+		DoodleLegion.Instance.SceneLoadAsync(sceneName, "Loading", sceneParam);
 		SingletonScript<NGUIManager>.Instance.IsLocked = true;
 	}
 

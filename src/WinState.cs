@@ -91,7 +91,7 @@ public class WinState : AbsSniperPanelState
 		mainSceneParam.nextState = nextState;
 		mainSceneParam.missionInfo = nextMissionInfo;
 		DoodleLegion.Instance.UINext<LoadingState>();
-		DoodleLegion.Instance.SceneLoadAsync("Main", "", mainSceneParam);
+		DoodleLegion.Instance.SceneLoadAsync("Main", "Loading", mainSceneParam);
 		SingletonScript<NGUIManager>.Instance.IsLocked = true;
 	}
 

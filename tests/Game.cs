@@ -38,6 +38,42 @@ namespace Tests
             return game;
         }
 
+        /// <summary>Starts a mission from the mission screen as a player who has won the missions before it: its
+        /// type's button, its place in the list, start; runs until the player stands at his vantage point with the HUD
+        /// open.</summary>
+        public static Game InMission(string missionId, string device = "2,2048")
+        {
+            var game = AtMainMenu(device);
+            var mission = GameData.Instance.GetMissionInfo(missionId);
+            foreach (var m in GameData.Instance.GetMissionInfos())
+                if (m.mission_order < mission.mission_order) { m.is_done = true; GameData.Instance.Update(m); }
+            Func<bool> ready = () => !NGUIManager.Instance.IsLocked && NGUIManager.Instance.CurrentState.IsAvailable;
+            game.Do("click main_playbutton");
+            Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is MissionState && ready(), 10f));
+            game.Do("click mission_" + new[] { "", "sniper", "assault", "pistol", "daily", "blackops" }[mission.type] + "button");
+            var title = NGUIManager.Instance.GetState<MissionState>().GetCompHolder("missionpanel").GetComponent<UILabel>("mission_detail/mission_panelmission/mission_title");
+            for (int i = 0; i < 5 && title.text != mission.name && game.RunUntil(ready, 5f); i++) game.Do("click mission_missionright");
+            Assert.True(game.RunUntil(ready, 5f));
+            game.Do("click mission_startbutton");
+            Assert.True(game.RunUntil(() => Application.loadedLevelName == "Playing" && GameManager.Instance.timer.CurrentTime > 0.5f
+                && GameManager.Instance.playerController.aimPosition != null && !NGUIManager.Instance.IsLocked, 60f));
+            return game;
+        }
+
+        /// <summary>Drags the view so that the shot's ray points at the point (the drag turns the view by a share of
+        /// the real camera's field of view, as PlayingState and the player work it out), then lets the camera settle.</summary>
+        public void AimAt(Vector3 point)
+        {
+            var player = GameManager.Instance.playerController;
+            var dir = point - player.transform.position;
+            double yaw = Math.Atan2(dir.x, dir.z) * 180 / Math.PI, pitch = -Math.Atan2(dir.y, Math.Sqrt(dir.x * dir.x + dir.z * dir.z)) * 180 / Math.PI;
+            float degreesPerPixel = 20f / Screen.dpi * (player.realCamera.fieldOfView / 24f - 0.033f);
+            var dx = ((yaw - player.viewLocalEuler.y) / degreesPerPixel).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            var dy = ((player.viewLocalEuler.x - pitch) / degreesPerPixel).ToString(System.Globalization.CultureInfo.InvariantCulture);
+            Do("drag playing_rotateview " + dx + " " + dy);
+            Host.RunSeconds(1f);
+        }
+
         /// <summary>Runs frames until the condition holds, at most for the given virtual seconds.</summary>
         public bool RunUntil(Func<bool> condition, float seconds = 60f)
         {

@@ -18,7 +18,7 @@ namespace Player
         {
             { "Loading", new[] { "_Global" } },
             { "Main", new[] { "_GunCameraParent" } },
-            { "Playing", new string[0] },
+            { "Playing", new[] { "_GameManager", "InputPlayerController", "_BulletRecycle", "_EffectManager" } },
         };
 
         readonly string dataDir;

@@ -119,19 +119,28 @@ namespace UnityEngine
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
+    // The project's layers by name, read from ProjectSettings/TagManager.txt beside Resources/ as a Unity
+    // project keeps them: a number and a name a line.
     public struct LayerMask
     {
+        static string file;
+        static readonly Dictionary<string, int> layers = new Dictionary<string, int>();
+
         public static int NameToLayer(string layerName)
         {
-            switch (layerName)
+            var path = System.IO.Path.Combine(Application.dataPath, "ProjectSettings", "TagManager.txt");
+            if (path != file)
             {
-                case "Default": return 0;
-                case "TransparentFX": return 1;
-                case "Ignore Raycast": return 2;
-                case "Water": return 4;
-                case "UI": return 5;
-                default: return -1;
+                file = path;
+                layers.Clear();
+                foreach (var line in System.IO.File.ReadAllLines(path))
+                {
+                    var parts = line.Split(new[] { ' ' }, 2);
+                    if (!line.StartsWith("#") && parts.Length == 2) layers[parts[1].Trim()] = int.Parse(parts[0]);
+                }
             }
+            int layer;
+            return layers.TryGetValue(layerName, out layer) ? layer : -1;
         }
     }
 

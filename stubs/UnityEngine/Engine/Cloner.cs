@@ -48,7 +48,8 @@ namespace UnityEngineInternal
             return t.IsSerializable && (t.Namespace == null || !t.Namespace.StartsWith("System"));
         }
 
-        /// <summary>Null serialized List&lt;&gt; and array fields become empty ones.</summary>
+        /// <summary>Null serialized List&lt;&gt; and array fields become empty ones, and a null field of a
+        /// [Serializable] class a new item whose strings are empty.</summary>
         public static void ApplySerializedDefaults(object target)
         {
             foreach (var f in SerializedFields(target.GetType()))
@@ -57,6 +58,13 @@ namespace UnityEngineInternal
                 var t = f.FieldType;
                 if (t.IsArray) f.SetValue(target, Array.CreateInstance(t.GetElementType(), 0));
                 else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
+                else if (t.IsClass && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    var item = Activator.CreateInstance(t);
+                    foreach (var s in SerializedFields(t))
+                        if (s.FieldType == typeof(string) && s.GetValue(item) == null) s.SetValue(item, "");
+                    f.SetValue(target, item);
+                }
             }
         }
 

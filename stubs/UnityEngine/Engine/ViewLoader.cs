@@ -2,7 +2,7 @@
 // A line is an object (two spaces of indentation per level, a leading ! for inactive): its name, then after ':'
 // its components as Type or Type{field=value ...}. Values are numbers, booleans, enum names, words or "quoted
 // strings", vectors and colors as x,y[,z[,w]], lists as a|b|c, references @path from the root (@. is the root),
-// for asset fields a Resources path, and items of [Serializable] types as {field=value ...}.
+// for asset fields a Resources path, items of [Serializable] types as {field=value ...}, and layers by name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -162,6 +162,11 @@ namespace UnityEngineInternal
 
         static void Assign(Assignment a, GameObject root)
         {
+            if (a.target is GameObject && a.member == "layer")
+            {
+                ((GameObject)a.target).layer = LayerMask.NameToLayer(a.value);
+                return;
+            }
             var type = a.target.GetType();
             var field = FindField(type, a.member);
             if (field != null)

@@ -1,7 +1,7 @@
 /*
  * Scene loading for the scene provider: loads a level through Application.LoadLevelAsync on the
  * Handler, reporting start, progress and finish, and keeps one parameter object per scene name.
- * When a loading scene is named, it is shown first and the target follows it.
+ * When a loading scene is named, it is shown first, the start is reported there, and the target follows it.
  */
 using System;
 using System.Collections;
@@ -46,7 +46,6 @@ namespace jalriNor.Unity.Scenes
 
         private IEnumerator LoadC(string targetSceneName, string loadingSceneName, Action onStart, Action<float> onProgress, Action onFinish)
         {
-            onStart();
             if (!string.IsNullOrEmpty(loadingSceneName))
             {
                 AsyncOperation loadingOperation = Application.LoadLevelAsync(loadingSceneName);
@@ -55,6 +54,7 @@ namespace jalriNor.Unity.Scenes
                     yield return null;
                 }
             }
+            onStart();
             AsyncOperation operation = Application.LoadLevelAsync(targetSceneName);
             while (!operation.isDone)
             {
