@@ -76,13 +76,18 @@ public abstract class AbsFSMController<TEnum> : AbsSpawnItem
 	}
 
 	/// <summary>
-	/// Drops every queued state, then changes to this one.
+	/// Drops every queued state and breaks off the state being run (the loop, started by name,
+	/// starts again), then changes to this one.
 	/// </summary>
 	public virtual void ResetState(TEnum fsmEnum, params object[] messageParams)
 	{
+		StopCoroutine("MainLoopC");
 		fsmMachine.waitForChangeStates.Clear();
 		fsmMachine.waitForInterruptStates.Clear();
+		fsmMachine.changingState = null;
+		fsmMachine.interruptingState = null;
 		fsmMachine.ChangeState(fsmEnum, messageParams);
+		StartCoroutine("MainLoopC");
 	}
 
 	public void LastState()

@@ -45,7 +45,7 @@ namespace Tests
         {
             var game = AtMainMenu(device);
             var mission = GameData.Instance.GetMissionInfo(missionId);
-            foreach (var m in GameData.Instance.GetMissionInfos())
+            foreach (var m in GameData.Instance.GetMissionInfos().ToArray())
                 if (m.mission_order < mission.mission_order) { m.is_done = true; GameData.Instance.Update(m); }
             Func<bool> ready = () => !NGUIManager.Instance.IsLocked && NGUIManager.Instance.CurrentState.IsAvailable;
             game.Do("click main_playbutton");
@@ -55,8 +55,9 @@ namespace Tests
             for (int i = 0; i < 5 && title.text != mission.name && game.RunUntil(ready, 5f); i++) game.Do("click mission_missionright");
             Assert.True(game.RunUntil(ready, 5f));
             game.Do("click mission_startbutton");
-            Assert.True(game.RunUntil(() => Application.loadedLevelName == "Playing" && GameManager.Instance.timer.CurrentTime > 0.5f
-                && GameManager.Instance.playerController.aimPosition != null && !NGUIManager.Instance.IsLocked, 60f));
+            Assert.True(game.RunUntil(() => Application.loadedLevelName == "Playing" && GameManager.Instance.playerController.aimPosition != null, 60f));
+            game.Host.RunSeconds(3f);
+            Assert.False(NGUIManager.Instance.IsLocked);
             return game;
         }
 

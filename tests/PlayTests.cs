@@ -32,5 +32,78 @@ namespace Tests
                 Assert.Contains("win_01_nub201 \"200\"", game.Do("screen"));
             }
         }
+
+        [Fact]
+        public void TheHostagesDeathLosesTheMission()
+        {
+            using (var game = Game.InMission("MissionInfo_05"))
+            {
+                var hostage = Man("MissionInfo_05_SpawnInfo_002");
+                game.AimAt(hostage.transform.position + new Vector3(0f, 0.75f, 0f));
+                game.Do("press play_01_firebtn01");
+                Assert.True(game.RunUntil(() => hostage.fsmMachine.CurrentEnum == ManState.Dead, 3f));
+                game.Do("release play_01_firebtn01");
+                Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is LoseState && NGUIManager.Instance.CurrentState.IsAvailable, 5f));
+                Assert.Equal(0, Singleton<GameContext>.Instance.og_kill_target_count);
+                Assert.False(GameData.Instance.GetMissionInfo("MissionInfo_05").is_done);
+            }
+        }
+
+        [Fact]
+        public void AHeadShotCountsOnce()
+        {
+            using (var game = Game.InMission("MissionInfo_05"))
+            {
+                var target = Man("MissionInfo_05_SpawnInfo_001");
+                game.AimAt(target.headTrans.position);
+                game.Do("press play_01_firebtn01");
+                game.Do("release play_01_firebtn01");
+                Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is WinState && NGUIManager.Instance.CurrentState.IsAvailable, 20f));
+                var context = Singleton<GameContext>.Instance;
+                Assert.Equal(1, context.og_headshot_count);
+                Assert.Equal(1, context.st_headshot_total);
+                Assert.Equal(1, context.og_kill_count);
+            }
+        }
+
+        [Fact]
+        public void PauseStopsTimeAndResumeRestartsIt()
+        {
+            using (var game = Game.InMission("MissionInfo_04"))
+            {
+                var timer = GameManager.Instance.timer;
+                game.Do("click play_01_pause01");
+                Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is PauseState && NGUIManager.Instance.CurrentState.IsAvailable, 5f));
+                var paused = timer.CurrentTime;
+                game.Host.RunSeconds(2f);
+                Assert.Equal(0f, Time.timeScale);
+                Assert.Equal(paused, timer.CurrentTime);
+                game.Do("click pause_startbutton");
+                Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is PlayingState && NGUIManager.Instance.CurrentState.IsAvailable, 5f));
+                game.Host.RunSeconds(2f);
+                Assert.Equal(1f, Time.timeScale);
+                Assert.True(timer.CurrentTime > paused + 1.5f);
+            }
+        }
+
+        [Fact]
+        public void TheTimersEndLosesAndARetryPlaysAgainWithTheHud()
+        {
+            using (var game = Game.InMission("MissionInfo_05"))
+            {
+                game.Host.Speed = 100f;
+                Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is LoseState && NGUIManager.Instance.CurrentState.IsAvailable, 100f));
+                Assert.True(Singleton<GameContext>.Instance.og_time_used >= 90);
+                game.Host.Speed = 10f;
+                game.Do("click lose_01_restart");
+                Assert.True(game.RunUntil(() => Application.loadedLevelName == "Playing" && NGUIManager.Instance.CurrentState is PlayingState
+                    && GameManager.Instance.timer.CurrentTime > 0.5f && !NGUIManager.Instance.IsLocked, 60f));
+                Assert.Contains("play_01_firebtn01 [play_01_firebtn01] (click)", game.Do("screen"));
+                var target = Man("MissionInfo_05_SpawnInfo_001");
+                game.AimAt(target.transform.position + new Vector3(0f, 0.75f, 0f));
+                game.Do("press play_01_firebtn01");
+                Assert.True(game.RunUntil(() => target.fsmMachine.CurrentEnum == ManState.Dead, 3f));
+            }
+        }
     }
 }
