@@ -23,6 +23,9 @@ namespace Tests
                 var target = Man("MissionInfo_01_SpawnInfo_002");
                 game.AimAt(target.transform.position + new Vector3(0f, 0.75f, 0f));
                 Assert.IsType<Mission1Fire>(SniperTutorialManager.Instance.CurrentTutorial);
+                var marker = SniperTutorialManager.Instance.target.GetComponent<UIAnchor>().relativeOffset;
+                Assert.InRange(marker.x, 0.45f, 0.55f);
+                Assert.InRange(marker.y, 0.55f, 1f);
                 game.Do("click play_01_firebtn01");
                 Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is WinState && NGUIManager.Instance.CurrentState.IsAvailable, 20f));
                 Assert.Equal(ManState.Dead, target.fsmMachine.CurrentEnum);
