@@ -1,6 +1,7 @@
 /*
- * The daily login rewards: one day a DailyRewardInfo row. The streak moves on when the server time
- * arrives, once the data is ready (canReset); show tells the main menu to open the daily screen.
+ * The daily login rewards: one day a DailyRewardInfo row, and with it the VIP level's daily extra.
+ * The streak moves on when the server time arrives, once the data is ready (canReset); show tells
+ * the main menu to open the daily screen.
  */
 using jalriNor.Achievements;
 using jalriNor.Excel;
@@ -32,5 +33,6 @@ public class Daily : AbsDaily
 	{
 		DailyRewardInfo info = GameData.Instance.GetDailyRewardInfo(dayIndex);
 		GameData.Instance.UpdateItemInfo(info.GetRewardId(), info.GetRewardCount());
+		GameData.Instance.VipReward();
 	}
 }

@@ -3,7 +3,6 @@
  * price; when the player lacks that money the shop opens on it. Close goes back.
  */
 using UnityEngine;
-using jalriNor.Cs;
 using jalriNor.Excel;
 using jalriNor.Legion;
 using jalriNor.Legion.UI;
@@ -67,7 +66,6 @@ public class PowerUpsBuyState : AbsSniperDialogState
 	{
 		if (bought)
 		{
-			Singleton<GameContext>.Instance.st_powerup_purchase++;
 			Reset();
 		}
 		else

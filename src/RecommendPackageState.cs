@@ -1,7 +1,7 @@
 /*
  * A limited-time package offered over the menus (message: the LtoInfo): buying it goes through
- * GameData.BuyLtoInfo and closes the dialog; without the money the shop opens on it. Close goes
- * back.
+ * GameData.BuyLtoInfo and closes the dialog, and one paid in game money shows what it gave, as the
+ * shop does; without the money the shop opens on it. Close goes back.
  */
 using UnityEngine;
 using jalriNor.Excel;
@@ -42,6 +42,14 @@ public class RecommendPackageState : AbsSniperDialogState
 				if (GameData.Instance.BuyLtoInfo(ltoInfo))
 				{
 					DoodleLegion.Instance.UILast();
+					if (!GameData.ID_USD.Equals(ltoInfo.price))
+					{
+						LtoInfo bought = ltoInfo;
+						Handler.Instance.HandleDelay(() =>
+						{
+							DoodleLegion.Instance.UINext<RewardState>(bought.name, GameData.Instance.GetItemInfos(bought));
+						}, 0.1f);
+					}
 				}
 				else
 				{
