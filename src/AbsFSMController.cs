@@ -100,9 +100,10 @@ public abstract class AbsFSMController<TEnum> : AbsSpawnItem
 		yield break;
 	}
 
+	// A state takes a frame to leave, as the player's states do.
 	public virtual IEnumerator StateExit(ControllerFSMState state)
 	{
-		yield break;
+		yield return null;
 	}
 
 	public virtual IEnumerator StatePause(ControllerFSMState state)

@@ -16,6 +16,7 @@ public class SceneMapBlock : MonoBehaviour {
 				return trans.position;
 			}
 		}
-		return Vector3.zero;
+		// Below -1000: SceneMapDistrict reads that as "not in this block".
+		return new Vector3(0, -10000, 0);
 	}
 }
