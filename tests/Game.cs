@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using jalriNor.Cs;
 using UnityEngine;
 using Xunit;
 
@@ -46,7 +45,6 @@ namespace Tests
         {
             var game = AtMainMenu(device);
             var mission = GameData.Instance.GetMissionInfo(missionId);
-            if (mission.type == 4) Singleton<GameContext>.Instance.SetKvPref<string>(GameContext.DAILY_MISSION, missionId);
             foreach (var m in GameData.Instance.GetMissionInfos().ToArray())
                 if (m.mission_order < mission.mission_order) { m.is_done = true; GameData.Instance.Update(m); }
             Func<bool> ready = () => !NGUIManager.Instance.IsLocked && NGUIManager.Instance.CurrentState.IsAvailable;
