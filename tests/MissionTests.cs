@@ -83,9 +83,9 @@ namespace Tests
         }
 
         [Fact]
-        public void ASkillFromItsButtonUsesOneItem()
+        public void ASkillFromItsButtonUsesOneItemAndWithNoneOpensThePowerUpShop()
         {
-            using (var game = Game.InMission("MissionInfo_04"))
+            using (var game = Game.InMission("MissionInfo_04", "4,3072"))
             {
                 var used = Singleton<GameContext>.Instance.st_powerup_used;
                 game.Do("click play_01_skill01P/play_01_skilbtn01");
@@ -95,6 +95,9 @@ namespace Tests
                 Assert.Contains("play_01_skilbtn01 [skillbtn_01P]", game.Do("screen"));
                 game.Do("click play_01_skill01P/play_01_skilbtn01");
                 Assert.Equal(0, GameData.Instance.GetItemInfo("item05").count);
+                GameData.Instance.UpdateItemInfo("item04", -GameData.Instance.GetItemInfo("item04").count, true);
+                game.Do("click play_01_skill02P/play_01_skilbtn01");
+                Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is PowerUpsBuyState, 5));
             }
         }
     }
