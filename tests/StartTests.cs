@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MainMenuCyclesTurnsAndEnlargesTheWeaponAndRunsItsTutorialAndOfferTimer()
+        public void MainMenuShowsTheEquippedWeaponsItsTutorialAndTheOffersTimeLeft()
         {
             using (var game = Game.AtMainMenu())
             {
@@ -54,7 +54,9 @@ namespace Tests
 
                 var timer = main.GetCompHolder("mainpanel").GetComponent<UILabel>("main_recommend/main_recommendlabel");
                 var before = timer.text;
-                System.Threading.Thread.Sleep(1100);
+                // A minute of the device's clock passes while the menu runs its frames.
+                foreach (var offer in GameData.Instance.GetOfferingLtoInfos())
+                    TimeProvider.Instance.GetBgTimer("TIMER_LTO_" + offer.key).time -= System.TimeSpan.FromMinutes(1);
                 game.Host.RunSeconds(0.1f);
                 Assert.True(string.CompareOrdinal(timer.text, before) < 0, before + " then " + timer.text);
             }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player (host): loads scenes from the scene table, runs frames and takes the typed
-// input of DESIGN section 5 (clicks, drags, keys, waits) as a player would.
+// commands of the README (clicks, drags, keys, waits, screen, add) as a player would.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,4 +1,4 @@
-// The console player's entry: dotnet run --project stubs/Player [--data DIR] [--save DIR] [--speed N]
+// Stand-in for the Unity player: its entry. dotnet run --project stubs/Player [--data DIR] [--save DIR] [--speed N]
 // [--device PROCESSORS,MEMORY_MB], then one
 // command a line on standard input (click, press, release, drag, hover, pinch, key, wait, screen, add, quit).
 using System;

@@ -1,4 +1,4 @@
-// The console player's touch screen: NGUI clicks, presses, drags and hovers by object name or path through NGUI's
+// Stand-in for the Unity player's touch screen and display: NGUI clicks, presses, drags and hovers by object name or path through NGUI's
 // camera stand-in, pinches through the gesture stand-in, and a text picture of the active UI and of the scene.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's prefab assets: reads a view file (DESIGN section 4) into a GameObject template.
+// Stand-in for Unity's prefab assets: reads a view file into a GameObject template.
 // A line is an object (two spaces of indentation per level, a leading ! for inactive): its name, then after ':'
 // its components as Type or Type{field=value ...}. Values are numbers, booleans, enum names, words or "quoted
 // strings", vectors and colors as x,y[,z[,w]], lists as a|b|c, references @path from the root (@. is the root),
