@@ -50,8 +50,6 @@ namespace BundleServer
             });
         }
 
-        public void Stop() { listener.Stop(); }
-
         void Serve(TcpClient client)
         {
             using (client)

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         readonly object target;
         readonly Type type;
@@ -47,8 +47,6 @@ namespace UnityEngine
             if (wanted == typeof(AndroidJavaObject) && value != null) return new AndroidJavaObject(value, value.GetType());
             return value;
         }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

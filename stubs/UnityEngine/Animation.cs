@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's legacy Animation and AnimationState: any clip name has a state (clips are art, 1 s long); states advance lazily by scaled time.
+// Stand-in for Unity 4's legacy Animation and AnimationState: any clip name has a state (clips are art, 1 s long); states advance lazily by scaled time and stop at the clip's end; poses are not drawn.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class Animation : Behaviour, IEnumerable
     {
-        [SerializeField] WrapMode m_WrapMode = WrapMode.Default;
         readonly List<AnimationState> states = new List<AnimationState>();
         float lastTime = -1f;
 
@@ -15,7 +14,7 @@ namespace UnityEngine
         AnimationState State(string name)
         {
             var state = states.Find(s => s.stateName == name);
-            if (state == null) states.Add(state = new AnimationState(this, name, m_WrapMode));
+            if (state == null) states.Add(state = new AnimationState(this, name));
             return state;
         }
 
@@ -44,15 +43,6 @@ namespace UnityEngine
             if (state != null) state.Halt();
         }
 
-        public bool IsPlaying(string name)
-        {
-            Advance();
-            var state = states.Find(s => s.stateName == name);
-            return state != null && state.on;
-        }
-
-        public bool isPlaying { get { Advance(); return states.Exists(s => s.on); } }
-
         public IEnumerator GetEnumerator() { Advance(); return new List<AnimationState>(states).GetEnumerator(); }
 
         internal void Advance()
@@ -65,9 +55,7 @@ namespace UnityEngine
             {
                 if (!s.on) continue;
                 if (running) s.timeValue += dt * s.speedValue;
-                bool once = s.mode == WrapMode.Once || s.mode == WrapMode.Default;
-                if (once && (s.timeValue >= AnimationState.ClipLength || s.timeValue < 0f)) s.Halt();
-                else if (s.mode == WrapMode.ClampForever) s.timeValue = Mathf.Clamp(s.timeValue, 0f, AnimationState.ClipLength);
+                if (s.timeValue >= AnimationState.ClipLength || s.timeValue < 0f) s.Halt();
             }
         }
     }
@@ -80,14 +68,11 @@ namespace UnityEngine
         internal bool on;
         internal float timeValue, speedValue = 1f, weightValue;
         internal int layerValue;
-        internal WrapMode mode;
-        internal readonly List<Transform> mixingTransforms = new List<Transform>();
 
-        internal AnimationState(Animation owner, string name, WrapMode mode)
+        internal AnimationState(Animation owner, string name)
         {
             this.owner = owner;
             stateName = name;
-            this.mode = mode;
         }
 
         internal void Halt()
@@ -104,6 +89,6 @@ namespace UnityEngine
         public float weight { get { return weightValue; } set { weightValue = value; } }
         public int layer { get { return layerValue; } set { layerValue = value; } }
 
-        public void AddMixingTransform(Transform mix) { mixingTransforms.Add(mix); }
+        public void AddMixingTransform(Transform mix) { }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
             System.IO.Directory.CreateDirectory(persistent);
         }
 
-        public static void LoadLevel(string name) { UnityEngineInternal.World.RequestLevel(name); }
         public static AsyncOperation LoadLevelAsync(string levelName) { return UnityEngineInternal.World.RequestLevel(levelName); }
         public static void Quit() { Debug.Log("Application.Quit"); UnityEngineInternal.World.Quitted = true; }
     }

@@ -4,16 +4,14 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         AudioClip() { }
-        public float length { get; internal set; } = 1f;
+        public float length { get; } = 1f;
     }
 
     public class AudioSource : Behaviour
     {
         [SerializeField] AudioClip m_Clip;
         [SerializeField] float m_Volume = 1f;
-        [SerializeField] float m_Pitch = 1f;
         [SerializeField] bool m_Loop;
-        [SerializeField] bool m_PlayOnAwake = true;
         bool playing, paused;
         float endTime, remaining;
 
@@ -33,8 +31,7 @@ namespace UnityEngine
         public void Play()
         {
             if (m_Clip == null || !enabled || !gameObject.activeInHierarchy) return;
-            float rate = Mathf.Abs(m_Pitch);
-            endTime = Time.time + (paused ? remaining : rate > 0f ? m_Clip.length / rate : float.PositiveInfinity);
+            endTime = Time.time + (paused ? remaining : m_Clip.length);
             playing = true;
             paused = false;
         }
@@ -50,7 +47,7 @@ namespace UnityEngine
 
         public void Stop() { playing = paused = false; }
 
-        void OnEnable() { if (m_PlayOnAwake) Play(); }
+        void OnEnable() { Play(); }
         void OnDisable() { playing = paused = false; }
     }
 }

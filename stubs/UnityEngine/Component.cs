@@ -20,11 +20,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() where T : Component { return gameObjectRef.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            gameObjectRef.SendMessage(methodName, value, options);
-        }
-
         [Obsolete] public Renderer renderer { get { return GetComponent<Renderer>(); } }
         [Obsolete] public Animation animation { get { return GetComponent<Animation>(); } }
         [Obsolete] public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }

@@ -148,7 +148,6 @@ namespace UnityEngine
         // ---- legacy shortcuts ----
         [Obsolete] public Camera camera { get { return GetComponent<Camera>(); } }
         [Obsolete] public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        [Obsolete] public Animation animation { get { return GetComponent<Animation>(); } }
 
         internal override Object CloneAsset() { return World.Clone(this); }
     }

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         static readonly List<KeyCode> pressQueue = new List<KeyCode>();
@@ -18,15 +17,15 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            held.Clear(); down.Clear(); up.Clear(); pressQueue.Clear();
+            down.Clear(); up.Clear(); pressQueue.Clear();
         }
 
         internal static void BeginFrame()
         {
             up.Clear();
-            foreach (var key in down) { held.Remove(key); up.Add(key); }
+            foreach (var key in down) up.Add(key);
             down.Clear();
-            foreach (var key in pressQueue) { down.Add(key); held.Add(key); }
+            foreach (var key in pressQueue) down.Add(key);
             pressQueue.Clear();
         }
     }

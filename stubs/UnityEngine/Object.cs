@@ -50,12 +50,6 @@ namespace UnityEngine
             foreach (var o in World.FindObjectsOfType(type)) return o;
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object[] FindObjectsOfType(Type type) { return World.FindObjectsOfType(type).ToArray(); }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return World.FindObjectsOfType(typeof(T)).ConvertAll(o => (T)o).ToArray();
-        }
 
         /// <summary>Copy of a non-scene asset (material, texture...), named as Unity names clones.</summary>
         internal virtual Object CloneAsset()

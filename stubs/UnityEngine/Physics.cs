@@ -43,18 +43,15 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        [SerializeField] Vector3 m_Center = Vector3.zero;
         [SerializeField] float m_Radius = 0.5f;
 
-        public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
 
         internal override Shape GetShape()
         {
             var t = transform;
             var s = t.lossyScale;
-            var c = t.TransformPoint(m_Center);
-            return Shape.Capsule(c, c, m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))));
+            return Shape.Capsule(t.position, t.position, m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))));
         }
     }
 
@@ -63,24 +60,18 @@ namespace UnityEngine
         [SerializeField] Vector3 m_Center = Vector3.zero;
         [SerializeField] float m_Radius = 0.5f;
         [SerializeField] float m_Height = 2f;
-        [SerializeField] int m_Direction = 1;
 
         public Vector3 center { get { return m_Center; } set { m_Center = value; } }
         public float radius { get { return m_Radius; } set { m_Radius = value; } }
         public float height { get { return m_Height; } set { m_Height = value; } }
-        public int direction { get { return m_Direction; } set { m_Direction = value; } }
 
         internal override Shape GetShape()
         {
             var t = transform;
             var s = t.lossyScale;
-            int d = Mathf.Clamp(m_Direction, 0, 2);
-            float along = Mathf.Abs(s[d]), across = Mathf.Max(Mathf.Abs(s[(d + 1) % 3]), Mathf.Abs(s[(d + 2) % 3]));
-            float r = m_Radius * across;
-            float half = Mathf.Max(0f, m_Height * along * 0.5f - r);
-            var axis = Vector3.zero;
-            axis[d] = 1f;
-            axis = t.rotation * axis;
+            float r = m_Radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.z));
+            float half = Mathf.Max(0f, m_Height * Mathf.Abs(s.y) * 0.5f - r);
+            var axis = t.up;
             var c = t.TransformPoint(m_Center);
             return Shape.Capsule(c - axis * half, c + axis * half, r);
         }

@@ -54,7 +54,6 @@ namespace UnityEngine
                 for (int i = 0; i < m.Length; i++) Instance(i);
                 return (Material[])m.Clone();
             }
-            set { sharedMaterials = value; for (int i = 0; i < instanced.Length; i++) instanced[i] = true; }
         }
 
         public Material material
@@ -385,25 +384,21 @@ namespace UnityEngine
     {
         [SerializeField] bool m_EnableEmission = true;
         [SerializeField] float m_StartDelay;
-        bool playing;
         float playbackTime;
 
         public bool enableEmission { get { return m_EnableEmission; } set { m_EnableEmission = value; } }
         public float startDelay { get { return m_StartDelay; } set { m_StartDelay = value; } }
         public float time { get { return playbackTime; } }
 
-        public void Play() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = true; }
-        public void Stop() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = false; }
+        public void Play() { }
+        public void Stop() { }
         public void Clear() { }
 
-        // Fast-forwards the playback time, then leaves the system paused, as Unity does.
+        // Fast-forwards the playback time, as Unity does.
         public void Simulate(float t, bool withChildren, bool restart)
         {
             foreach (var p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
-            {
                 p.playbackTime = (restart ? 0f : p.playbackTime) + t;
-                p.playing = false;
-            }
         }
     }
 
@@ -497,8 +492,6 @@ namespace UnityEngine
         }
 
         public bool isDone { get { return done; } }
-
-        public string error { get { return errorText; } }
 
         /// <summary>The bundle the downloaded bytes hold; null, with an error logged, when they hold none.</summary>
         public AssetBundle assetBundle

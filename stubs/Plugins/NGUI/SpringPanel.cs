@@ -4,13 +4,12 @@ using UnityEngine;
 public class SpringPanel : MonoBehaviour
 {
     public Vector3 target = Vector3.zero;
-    public float strength = 10f;
 
     void Update()
     {
         float delta = Mathf.Min(RealTime.deltaTime, 1f);
         int ms = Mathf.RoundToInt(delta * 1000f);
-        float amount = 1f - Mathf.Pow(1f - Mathf.Clamp01(0.001f * strength), ms);
+        float amount = 1f - Mathf.Pow(0.99f, ms);
         Vector3 after = Vector3.Lerp(transform.localPosition, target, amount);
         if ((after - target).sqrMagnitude < 0.01f)
         {

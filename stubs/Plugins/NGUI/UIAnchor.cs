@@ -10,7 +10,7 @@ public class UIAnchor : MonoBehaviour
 
 public class UIStretch : MonoBehaviour
 {
-    public enum Style { None, Vertical, Both }
+    public enum Style { None, Both }
 
     public Camera uiCamera;
     public GameObject container;

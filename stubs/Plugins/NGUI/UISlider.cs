@@ -8,8 +8,6 @@ public class UISlider : MonoBehaviour
 
     public Transform thumb;
     public Direction direction = Direction.Horizontal;
-    public GameObject eventReceiver;
-    public string functionName = "OnSliderChange";
     public OnValueChange onValueChange;
 
     [SerializeField] float mValue = 1f;
@@ -29,8 +27,6 @@ public class UISlider : MonoBehaviour
     public void ForceUpdate()
     {
         if (onValueChange != null) onValueChange(mValue);
-        if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-            eventReceiver.SendMessage(functionName, mValue, SendMessageOptions.DontRequireReceiver);
     }
 
     void Start()

@@ -87,14 +87,8 @@ public class iTween : MonoBehaviour
 
 public class iTweenPath : MonoBehaviour
 {
-    static readonly Dictionary<string, iTweenPath> paths = new Dictionary<string, iTweenPath>();
-
     public string pathName = "";
     public List<Vector3> nodes = new List<Vector3>();
 
-    /// <summary>Registers this path under its (lower-case) name.</summary>
-    public void AddToPath()
-    {
-        paths[pathName.ToLower()] = this;
-    }
+    public void AddToPath() { }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's coroutine scheduler: a coroutine runs at once up to its first yield, then resumes
-// as Unity 4 resumes it for what it yielded (a frame, scaled seconds, the end of the frame, a fixed step, another
+// as Unity 4 resumes it for what it yielded (a frame, scaled seconds, the end of the frame, another
 // coroutine, a download or a scene load). Nested IEnumerators are not run: they wait one frame, as any unknown value.
 using System;
 using System.Collections;
@@ -10,7 +10,7 @@ namespace UnityEngineInternal
 {
     public static class Scheduler
     {
-        public enum Phase { FixedUpdate, Update, EndOfFrame }
+        public enum Phase { Update, EndOfFrame }
 
         static readonly List<Coroutine> running = new List<Coroutine>();
 
@@ -55,7 +55,6 @@ namespace UnityEngineInternal
         static bool Ready(Coroutine c, Phase phase)
         {
             var wait = c.waitFor;
-            if (wait is WaitForFixedUpdate) return phase == Phase.FixedUpdate;
             if (wait is WaitForEndOfFrame) return phase == Phase.EndOfFrame;
             if (phase != Phase.Update) return false;
             if (wait is WaitForSeconds) return Time.time >= c.resumeTime;
@@ -99,7 +98,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public class AsyncOperation : YieldInstruction
     {

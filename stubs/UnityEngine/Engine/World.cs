@@ -271,7 +271,6 @@ namespace UnityEngineInternal
             {
                 ForEachBehaviour(m => m.started, "FixedUpdate");
                 Physics.Step();
-                Scheduler.Resume(Scheduler.Phase.FixedUpdate);
             }
 
             foreach (var m in LiveBehaviours())

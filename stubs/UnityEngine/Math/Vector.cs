@@ -41,7 +41,6 @@ namespace UnityEngine
         public float this[int index]
         {
             get { switch (index) { case 0: return x; case 1: return y; case 2: return z; default: throw new IndexOutOfRangeException("Invalid Vector3 index!"); } }
-            set { switch (index) { case 0: x = value; break; case 1: y = value; break; case 2: z = value; break; default: throw new IndexOutOfRangeException("Invalid Vector3 index!"); } }
         }
 
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
