@@ -32,8 +32,7 @@ public abstract class AbsGun : MonoBehaviour
 	public AimCurve aimCurve;
 
 	/// <summary>
-	/// Fills the magazine, makes sure the curves exist (loaded from Resources when the model
-	/// has none) and loads the weapon's parts.
+	/// Fills the magazine, gives the gun its curves (the curve views) and loads the weapon's parts.
 	/// </summary>
 	public virtual void Init(string partName = "")
 	{
@@ -46,10 +45,10 @@ public abstract class AbsGun : MonoBehaviour
 		{
 			aimTrans = transform;
 		}
-		recoilCurve = LoadCurve(recoilCurve, "items/RecoilCurve/RecoilCurve");
-		recoilCurveSlow = LoadCurve(recoilCurveSlow, "items/RecoilCurve/RecoilCurve");
-		recoilOffsetCurve = LoadCurve(recoilOffsetCurve, "items/RecoilCurve/RecoilCurve");
-		aimCurve = LoadCurve(aimCurve, "items/AimCurve/AimCurve");
+		recoilCurve = LoadCurve<RecoilCurve>("items/RecoilCurve/RecoilCurve");
+		recoilCurveSlow = LoadCurve<RecoilCurve>("items/RecoilCurve/RecoilCurve");
+		recoilOffsetCurve = LoadCurve<RecoilCurve>("items/RecoilCurve/RecoilCurve");
+		aimCurve = LoadCurve<AimCurve>("items/AimCurve/AimCurve");
 		// The part models that the weapon's data names by their bundles, each under the gun.
 		for (int i = 0; i < weaponInfo.partAsNames.Length; i++)
 		{
@@ -63,34 +62,11 @@ public abstract class AbsGun : MonoBehaviour
 		}
 	}
 
-	private T LoadCurve<T>(T curve, string path) where T : Component
+	private T LoadCurve<T>(string path) where T : Component
 	{
-		if (curve != null)
-		{
-			return curve;
-		}
-		GameObject prefab = Resources.Load(path) as GameObject;
-		GameObject go = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject(typeof(T).Name);
+		GameObject go = (GameObject)Instantiate(Resources.Load(path));
 		go.transform.parent = transform;
-		curve = go.GetComponent<T>();
-		if (curve == null)
-		{
-			curve = go.AddComponent<T>();
-		}
-		// A curve without keys gives no offset.
-		if (curve is RecoilCurve)
-		{
-			RecoilCurve recoil = curve as RecoilCurve;
-			recoil.xCurve = recoil.xCurve ?? new AnimationCurve();
-			recoil.yCurve = recoil.yCurve ?? new AnimationCurve();
-		}
-		else if (curve is AimCurve)
-		{
-			AimCurve aim = curve as AimCurve;
-			aim.xCurve = aim.xCurve ?? new AnimationCurve();
-			aim.yCurve = aim.yCurve ?? new AnimationCurve();
-		}
-		return curve;
+		return go.GetComponent<T>();
 	}
 
 	public void Show()

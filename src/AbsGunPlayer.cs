@@ -63,9 +63,9 @@ public abstract class AbsGunPlayer : AbsGun
 			current_cart--;
 		}
 		OnFire(user);
-		FireCurve(recoilCurve);
-		FireCurve(recoilCurveSlow);
-		FireCurve(recoilOffsetCurve);
+		recoilCurve.Fire();
+		recoilCurveSlow.Fire();
+		recoilOffsetCurve.Fire();
 		if (shotInfo == null)
 		{
 			yield break;
@@ -97,25 +97,17 @@ public abstract class AbsGunPlayer : AbsGun
 		}
 	}
 
-	private void FireCurve(RecoilCurve curve)
-	{
-		if (curve != null)
-		{
-			curve.Fire();
-		}
-	}
-
 	/// <summary>
 	/// The hit box is the head, or lies under the man's head bone.
 	/// </summary>
 	private bool IsHeadShot(ShotInfo shotInfo)
 	{
 		AbsManController man = shotInfo.target as AbsManController;
-		if (man is WrapperManController && ((WrapperManController)man).targetItem != null)
+		if (man is WrapperManController)
 		{
 			man = ((WrapperManController)man).targetItem;
 		}
-		if (man == null || man.headTrans == null)
+		if (man == null)
 		{
 			return false;
 		}
@@ -175,7 +167,7 @@ public abstract class AbsGunPlayer : AbsGun
 	private IEnumerator BulletC(AbsItem user, ShotInfo shotInfo, int damage, bool headShot, bool kill)
 	{
 		CompRecycleItem<Bullet> recycleItem = BulletRecycle.Instance.Retain();
-		if (recycleItem == null || recycleItem.comp == null)
+		if (recycleItem == null)
 		{
 			Hit(user, shotInfo, damage, headShot, kill);
 			yield break;
@@ -183,10 +175,6 @@ public abstract class AbsGunPlayer : AbsGun
 		Bullet bullet = recycleItem.comp;
 		bullet.recycleItem = recycleItem;
 		Transform from = user.Handle<Transform>(user, MessageType.GetFirePosition);
-		if (from == null)
-		{
-			from = fireTrans;
-		}
 		Vector3 point = shotInfo.raycastHit.point;
 		bullet._transform.position = from.position;
 		bullet._transform.LookAt(point);

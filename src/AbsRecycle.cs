@@ -23,7 +23,7 @@ public abstract class AbsRecycle<TItem> : MonoBehaviour where TItem : AbsRecycle
 	/// </summary>
 	public void WarmUp()
 	{
-		while (originObj != null && recycleItems.Count < max)
+		while (recycleItems.Count < max)
 		{
 			recycleItems.Add(NewItem());
 		}
@@ -37,13 +37,13 @@ public abstract class AbsRecycle<TItem> : MonoBehaviour where TItem : AbsRecycle
 		for (int i = 0; i < recycleItems.Count; i++)
 		{
 			TItem item = recycleItems[i];
-			if (item != null && !item.IsUsing())
+			if (!item.IsUsing())
 			{
 				item.Retain();
 				return item;
 			}
 		}
-		if (originObj != null && recycleItems.Count < max)
+		if (recycleItems.Count < max)
 		{
 			TItem item = NewItem();
 			recycleItems.Add(item);

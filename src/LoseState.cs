@@ -24,10 +24,6 @@ public class LoseState : AbsSniperPanelState
 	{
 		base.Reset(messages);
 		missionInfo = Global.Instance.GetSceneParam<PlayingSceneParam>("Playing").missionInfo;
-		if (missionInfo == null)
-		{
-			return;
-		}
 		GameContext gameContext = Singleton<GameContext>.Instance;
 		int time = Mathf.Max(0, gameContext.og_time_used);
 		NGUICompHolder holder = GetCompHolder("lose_01panel");

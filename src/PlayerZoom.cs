@@ -52,14 +52,8 @@ public class PlayerZoom : SingletonScript<PlayerZoom>
 	public override void Awake()
 	{
 		base.Awake();
-		if (slider != null)
-		{
-			slider.onValueChange += OnZoom;
-		}
-		if (reloadingGo != null)
-		{
-			reloadingGo.SetActiveRecursively(false);
-		}
+		slider.onValueChange += OnZoom;
+		reloadingGo.SetActiveRecursively(false);
 	}
 
 	private void OnZoom(float value)
@@ -72,7 +66,7 @@ public class PlayerZoom : SingletonScript<PlayerZoom>
 
 	private void Update()
 	{
-		if (distanceLabel != null && Player != null)
+		if (Player != null)
 		{
 			distanceLabel.text = string.Format("{0}m", Mathf.RoundToInt(Player.GetAimDistance()));
 		}
@@ -80,42 +74,28 @@ public class PlayerZoom : SingletonScript<PlayerZoom>
 
 	public void UpdateCart(int current, int max, bool unlimited)
 	{
-		if (ammoLabel != null)
-		{
-			ammoLabel.text = unlimited ? "--" : current.ToString();
-		}
-		if (ammoMaxLabel != null)
-		{
-			ammoMaxLabel.text = max.ToString();
-		}
+		ammoLabel.text = unlimited ? "--" : current.ToString();
+		ammoMaxLabel.text = max.ToString();
 	}
 
 	public void ShowAssault()
 	{
-		SetActive(assaultAim, true);
+		assaultAim.SetActiveRecursively(true);
 	}
 
 	public void HideAssault()
 	{
-		SetActive(assaultAim, false);
+		assaultAim.SetActiveRecursively(false);
 	}
 
 	public void ShowSniperScope()
 	{
-		SetActive(sniperScope, true);
+		sniperScope.SetActiveRecursively(true);
 	}
 
 	public void HideSniperScope()
 	{
-		SetActive(sniperScope, false);
-	}
-
-	private void SetActive(GameObject go, bool active)
-	{
-		if (go != null)
-		{
-			go.SetActiveRecursively(active);
-		}
+		sniperScope.SetActiveRecursively(false);
 	}
 
 	/// <summary>
@@ -129,42 +109,28 @@ public class PlayerZoom : SingletonScript<PlayerZoom>
 
 	private IEnumerator ReloadC(float seconds)
 	{
-		SetActive(reloadingGo, true);
+		reloadingGo.SetActiveRecursively(true);
 		float time = 0f;
 		while (time < seconds)
 		{
-			if (reloadingBar != null)
-			{
-				reloadingBar.fillAmount = time / seconds;
-			}
+			reloadingBar.fillAmount = time / seconds;
 			time += Time.deltaTime;
 			yield return null;
 		}
-		SetActive(reloadingGo, false);
+		reloadingGo.SetActiveRecursively(false);
 	}
 
 	public void FireAssault(float fireRate)
 	{
-		if (aimParts == null)
-		{
-			return;
-		}
 		for (int i = 0; i < aimParts.Count; i++)
 		{
-			Transform part = aimParts[i];
-			if (part != null)
-			{
-				StartCoroutine(KickC(part, BasePosition(part).normalized * aimSpread, fireRate));
-			}
+			StartCoroutine(KickC(aimParts[i], BasePosition(aimParts[i]).normalized * aimSpread, fireRate));
 		}
 	}
 
 	public void FireSniper(float fireRate)
 	{
-		if (sniperScope != null)
-		{
-			StartCoroutine(KickC(sniperScope.transform, new Vector3(0f, -aimSpread, 0f), fireRate));
-		}
+		StartCoroutine(KickC(sniperScope.transform, new Vector3(0f, -aimSpread, 0f), fireRate));
 	}
 
 	private Vector3 BasePosition(Transform trans)

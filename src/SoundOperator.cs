@@ -20,10 +20,6 @@ public class SoundOperator : MonoBehaviour
 
 	private void Awake()
 	{
-		if (audioSource == null)
-		{
-			audioSource = GetComponent<AudioSource>();
-		}
 		Singleton<DoodleLegion>.Instance.EventRegister<OperatorType>(OnOperator);
 	}
 
@@ -34,7 +30,7 @@ public class SoundOperator : MonoBehaviour
 
 	private void OnOperator(OperatorType operatorType)
 	{
-		if (ignoreOperator || audioSource == null)
+		if (ignoreOperator)
 		{
 			return;
 		}

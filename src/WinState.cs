@@ -30,10 +30,6 @@ public class WinState : AbsSniperPanelState
 	{
 		base.Reset(messages);
 		missionInfo = Global.Instance.GetSceneParam<PlayingSceneParam>("Playing").missionInfo;
-		if (missionInfo == null)
-		{
-			return;
-		}
 		if (messages.Length > 0 && messages[0] is bool && (bool)messages[0])
 		{
 			Settle();
@@ -45,11 +41,7 @@ public class WinState : AbsSniperPanelState
 		holder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub01/win_01_nub201").text = string.Format("{0:00}:{1:00}", time / 60, time % 60);
 		holder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub02/win_01_nub201").text = gameContext.og_kill_count.ToString();
 		holder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub03/win_01_nub201").text = gameContext.og_headshot_count.ToString();
-		ItemInfo rewardInfo = GameData.Instance.GetItemInfo(missionInfo.reward_type);
-		if (rewardInfo != null)
-		{
-			NGUIRes.SetIcon(holder.GetComponent<UISprite>("win_01_panelwin01/win_01_panelnub04/win_01_gold101"), rewardInfo.icon);
-		}
+		NGUIRes.SetIcon(holder.GetComponent<UISprite>("win_01_panelwin01/win_01_panelnub04/win_01_gold101"), GameData.Instance.GetItemInfo(missionInfo.reward_type).icon);
 		holder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub04/win_01_nub201").text = rewardCount.ToString();
 		holder.GetComponent<UILabel>("win_01_panelwin01/win_01_panelnub05/win_01_nub201").text = expCount.ToString();
 	}

@@ -52,7 +52,7 @@ namespace jalriNor.Excel
                 {
                     var seed = new SeedTable { type = type, columns = new List<string>() };
                     TextAsset asset = Resources.Load<TextAsset>("Data/" + type.Name);
-                    string[] lines = asset == null ? new string[0] : asset.text.Replace("\r", string.Empty).Split('\n');
+                    string[] lines = asset.text.Replace("\r", string.Empty).Split('\n');
                     for (int i = 0; i < lines.Length; i++)
                     {
                         if (lines[i].Trim().Length == 0)
@@ -85,7 +85,7 @@ namespace jalriNor.Excel
             YxSqliteHelper database = ((YxSqliteOrmHelper)sqliteHelper).sqliteHelper;
             bool upgrade = database.UserVersion != GetVersion();
             MethodInfo generateTable = GetType().GetMethod("GenerateTable", BindingFlags.NonPublic | BindingFlags.Instance);
-            foreach (SeedTable seed in generateInfos ?? GetGenerateInfos())
+            foreach (SeedTable seed in generateInfos)
             {
                 generateTable.MakeGenericMethod(seed.type).Invoke(this, new object[] { sqliteHelper, seed, upgrade });
             }

@@ -13,26 +13,16 @@ namespace jalriNor.Legion.UI
 
         public NGUICompHolder(string prefabName) : base(prefabName)
         {
-            UIAnchor anchor = go.GetComponent<UIAnchor>();
-            UIStretch stretch = go.GetComponent<UIStretch>();
-            relativeOffset = anchor != null ? anchor.relativeOffset : new Vector2(0.5f, 0.5f);
-            relativeSize = stretch != null ? stretch.relativeSize : Vector2.one;
+            relativeOffset = go.GetComponent<UIAnchor>().relativeOffset;
+            relativeSize = go.GetComponent<UIStretch>().relativeSize;
         }
 
         public NGUICompHolder(string prefabName, Vector2 relativeOffset, Vector2 relativeSize) : base(prefabName)
         {
             this.relativeOffset = relativeOffset;
             this.relativeSize = relativeSize;
-            UIAnchor anchor = go.GetComponent<UIAnchor>();
-            if (anchor != null)
-            {
-                anchor.relativeOffset = relativeOffset;
-            }
-            UIStretch stretch = go.GetComponent<UIStretch>();
-            if (stretch != null)
-            {
-                stretch.relativeSize = relativeSize;
-            }
+            go.GetComponent<UIAnchor>().relativeOffset = relativeOffset;
+            go.GetComponent<UIStretch>().relativeSize = relativeSize;
         }
 
         /// <summary>
