@@ -85,6 +85,18 @@ namespace Tests
             Host.RunSeconds(1f);
         }
 
+        /// <summary>Starts the game of a player who has done the main menu's first tutorial, and runs it until the
+        /// daily bonus it then opens is up.</summary>
+        public static Game AtDailyBonus()
+        {
+            var game = new Game(start: false);
+            PlayerPrefs.SetInt("T_MainPlay", 1);
+            PlayerPrefs.Save();
+            game.Host.Start();
+            Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is DailyState && NGUIManager.Instance.CurrentState.IsAvailable, 60));
+            return game;
+        }
+
         /// <summary>Runs frames until the condition holds, at most for the given virtual seconds.</summary>
         public bool RunUntil(Func<bool> condition, float seconds = 60f)
         {

@@ -61,13 +61,9 @@ namespace Tests
         [Fact]
         public void TheUpgradeTutorialFollowsThePartTutorial()
         {
-            using (var game = new Game(start: false))
+            using (var game = Game.AtDailyBonus())
             {
-                PlayerPrefs.SetInt("T_MainPlay", 1);
-                PlayerPrefs.Save();
-                game.Host.Start();
                 var manager = NGUIManager.Instance;
-                Assert.True(game.RunUntil(() => manager.CurrentState is DailyState && manager.CurrentState.IsAvailable, 60));
                 game.Do("click dailybonus_01_close");
                 Assert.True(game.RunUntil(() => manager.CurrentState is MainState && manager.CurrentState.IsAvailable, 5));
                 game.Do("click main_frame");

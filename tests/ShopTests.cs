@@ -1,6 +1,5 @@
 // The shop, offer and daily screens, driven as the player drives them.
 using jalriNor.Cs;
-using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -55,13 +54,8 @@ namespace Tests
         [Fact]
         public void TheDailyBonusPaysTheVipGoldOnceADay()
         {
-            using (var game = new Game(start: false))
+            using (var game = Game.AtDailyBonus())
             {
-                PlayerPrefs.SetInt("T_MainPlay", 1);
-                PlayerPrefs.Save();
-                game.Host.Start();
-                var manager = NGUIManager.Instance;
-                Assert.True(game.RunUntil(() => manager.CurrentState is DailyState && manager.CurrentState.IsAvailable, 60));
                 Singleton<GameContext>.Instance.st_vippoint = 100;
                 var gold = GameData.Instance.GetItemInfo(GameData.ID_GOLDS);
                 var before = gold.count;

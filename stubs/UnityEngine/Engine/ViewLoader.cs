@@ -131,20 +131,30 @@ namespace UnityEngineInternal
                 }
                 else
                 {
-                    int depth = 0;
-                    bool inQuotes = false;
-                    for (; i < text.Length; i++)
-                    {
-                        char c = text[i];
-                        if (c == '"') inQuotes = !inQuotes;
-                        else if (!inQuotes && c == '{') depth++;
-                        else if (!inQuotes && c == '}') { if (depth == 0) break; depth--; }
-                        else if (!inQuotes && depth == 0 && char.IsWhiteSpace(c)) break;
-                        value.Append(c);
-                    }
+                    int end = ValueEnd(text, i, char.IsWhiteSpace);
+                    value.Append(text, i, end - i);
+                    i = end;
                 }
                 assignments.Add(new Assignment { target = target, member = member, value = value.ToString(), quoted = quoted });
             }
+        }
+
+        /// <summary>Where a value that starts at i ends: at a character that stop accepts, or at the brace that
+        /// closes the enclosing item, either outside braces and quotes.</summary>
+        static int ValueEnd(string text, int i, Predicate<char> stop)
+        {
+            int depth = 0;
+            bool inQuotes = false;
+            for (; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (c == '"') inQuotes = !inQuotes;
+                else if (inQuotes) continue;
+                else if (c == '{') depth++;
+                else if (c == '}') { if (depth == 0) break; depth--; }
+                else if (depth == 0 && stop(c)) break;
+            }
+            return i;
         }
 
         /// <summary>Splits a list value at the bars that lie outside braces and quotes.</summary>
@@ -152,22 +162,13 @@ namespace UnityEngineInternal
         {
             var items = new List<string>();
             if (value.Length == 0) return items;
-            int depth = 0, start = 0;
-            bool inQuotes = false;
-            for (int i = 0; i < value.Length; i++)
+            for (int start = 0; ; start++)
             {
-                char c = value[i];
-                if (c == '"') inQuotes = !inQuotes;
-                else if (!inQuotes && c == '{') depth++;
-                else if (!inQuotes && c == '}') depth--;
-                else if (!inQuotes && depth == 0 && c == '|')
-                {
-                    items.Add(value.Substring(start, i - start));
-                    start = i + 1;
-                }
+                int end = ValueEnd(value, start, c => c == '|');
+                items.Add(value.Substring(start, end - start));
+                if (end >= value.Length) return items;
+                start = end;
             }
-            items.Add(value.Substring(start));
-            return items;
         }
 
         static void Assign(Assignment a, GameObject root)
