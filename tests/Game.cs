@@ -33,7 +33,7 @@ namespace Tests
             SaveDir = saveDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
             Statics.Reset();
             var dataDir = Player.Host.FindDataDir(AppContext.BaseDirectory);
-            Host = new Player.Host(dataDir, SaveDir) { Speed = 10f };
+            Host = new Player.Host(dataDir, SaveDir);
             UnityEngineInternal.World.Reset(dataDir, SaveDir);
             // The download folder lies in the save folder, as a fresh process works it out.
             jalriNor.Net.DownloadManager.DIR = DoodlePlatform.GetStorageRoot() + "/SniperKiller/Downloads/";
@@ -64,6 +64,8 @@ namespace Tests
             var title = NGUIManager.Instance.GetState<MissionState>().GetCompHolder("missionpanel").GetComponent<UILabel>("mission_detail/mission_panelmission/mission_title");
             for (int i = 0; i < 5 && title.text != mission.name && game.RunUntil(ready, 5f); i++) game.Do("click mission_missionright");
             Assert.True(game.RunUntil(ready, 5f));
+            // GameManager takes no ending in the first seven seconds since the start; no player ends a mission so soon.
+            game.RunUntil(() => Time.realtimeSinceStartup > 7f, 7f);
             game.Do("click mission_startbutton");
             Assert.True(game.RunUntil(() => Application.loadedLevelName == "Playing" && GameManager.Instance.playerController.aimPosition != null, 60f));
             game.Host.RunSeconds(3f);

@@ -94,10 +94,8 @@ namespace Tests
         {
             using (var game = Game.InMission("MissionInfo_05"))
             {
-                game.Host.Speed = 100f;
                 Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is LoseState && NGUIManager.Instance.CurrentState.IsAvailable, 100f));
                 Assert.True(Singleton<GameContext>.Instance.og_time_used >= 90);
-                game.Host.Speed = 10f;
                 game.Do("click lose_01_restart");
                 Assert.True(game.RunUntil(() => Application.loadedLevelName == "Playing" && NGUIManager.Instance.CurrentState is PlayingState
                     && GameManager.Instance.timer.CurrentTime > 0.5f && !NGUIManager.Instance.IsLocked, 60f));

@@ -2,7 +2,6 @@
 // commands of the README (clicks, drags, keys, waits, screen, add) as a player would.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -23,11 +22,6 @@ namespace Player
 
         readonly string dataDir;
         readonly string saveDir;
-        readonly Stopwatch clock = Stopwatch.StartNew();
-
-        /// <summary>How many times faster than the wall clock virtual time may run, so that the game's
-        /// worker threads get their share of time as on a device.</summary>
-        public float Speed = 10f;
 
         public Host(string dataDir, string saveDir)
         {
@@ -54,7 +48,6 @@ namespace Player
         {
             World.Reset(dataDir, saveDir);
             World.SceneBuilder = BuildScene;
-            clock.Restart();
             World.LoadLevelNow("Loading");
         }
 
@@ -71,8 +64,25 @@ namespace Player
 
         public void Frame()
         {
-            while (Time.realtimeSinceStartup > clock.Elapsed.TotalSeconds * Speed) System.Threading.Thread.Sleep(1);
+            while (WorkersBusy()) System.Threading.Thread.Sleep(1);
             World.Frame();
+        }
+
+        /// <summary>Whether another thread of this process (the game's workers, a download, the runtime's own) is
+        /// running or waiting on the disk. A frame waits for them, so that virtual time never outruns work started
+        /// before it, whatever the machine's speed or load.</summary>
+        static bool WorkersBusy()
+        {
+            if (!Directory.Exists("/proc/self/task")) return false;
+            var self = Path.GetFileName(File.ResolveLinkTarget("/proc/thread-self", false).FullName);
+            foreach (var task in Directory.GetDirectories("/proc/self/task"))
+            {
+                string stat;
+                try { stat = File.ReadAllText(Path.Combine(task, "stat")); } catch (IOException) { continue; }
+                var state = stat[stat.LastIndexOf(')') + 2];
+                if ((state == 'R' || state == 'D') && Path.GetFileName(task) != self) return true;
+            }
+            return false;
         }
 
         public void RunSeconds(float seconds)

@@ -1,6 +1,5 @@
-// Stand-in for the Unity player: its entry. dotnet run --project stubs/Player [--data DIR] [--save DIR] [--speed N]
-// [--device PROCESSORS,MEMORY_MB], then one
-// command a line on standard input (click, press, release, drag, hover, pinch, key, wait, screen, add, quit).
+// Stand-in for the Unity player: its entry. dotnet run --project stubs/Player [--data DIR] [--save DIR]
+// [--device PROCESSORS,MEMORY_MB], then one command a line on standard input (click, press, release, drag, hover, pinch, key, wait, screen, add, quit).
 using System;
 using System.IO;
 
@@ -11,15 +10,13 @@ namespace Player
         public static int Main(string[] args)
         {
             string data = null, save = Path.Combine(Directory.GetCurrentDirectory(), "PlayerData");
-            float speed = 10f;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 if (args[i] == "--data") data = args[i + 1];
                 else if (args[i] == "--save") save = args[i + 1];
                 else if (args[i] == "--device") Host.SetDevice(args[i + 1]);
-                else if (args[i] == "--speed") speed = float.Parse(args[i + 1], System.Globalization.CultureInfo.InvariantCulture);
             }
-            var host = new Host(data ?? Host.FindDataDir(Directory.GetCurrentDirectory()), Path.GetFullPath(save)) { Speed = speed };
+            var host = new Host(data ?? Host.FindDataDir(Directory.GetCurrentDirectory()), Path.GetFullPath(save));
             host.Start();
             string line;
             while ((line = Console.ReadLine()) != null)
