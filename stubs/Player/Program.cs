@@ -1,5 +1,6 @@
 // Stand-in for the Unity player: its entry. dotnet run --project stubs/Player [--data DIR] [--save DIR]
-// [--device PROCESSORS,MEMORY_MB], then one command a line on standard input (click, press, release, drag, hover, pinch, key, wait, screen, add, quit).
+// [--device PROCESSORS,MEMORY_MB], then one command a line on standard input (click, press, release, drag,
+// hover, pinch, key, wait, screen, add, quit).
 using System;
 using System.IO;
 
