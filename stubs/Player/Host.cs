@@ -69,10 +69,12 @@ namespace Player
         }
 
         /// <summary>Whether another thread of this process (the game's workers, a download, the runtime's own) is
-        /// running or waiting on the disk. A frame waits for them, so that virtual time never outruns work started
-        /// before it, whatever the machine's speed or load.</summary>
+        /// running or waiting on the disk, or work waits in the thread pool for a thread (the pool adds one only after
+        /// a wall-clock delay when its threads are all blocked). A frame waits for them, so that virtual time never
+        /// outruns work started before it, whatever the machine's speed or load.</summary>
         static bool WorkersBusy()
         {
+            if (System.Threading.ThreadPool.PendingWorkItemCount > 0) return true;
             if (!Directory.Exists("/proc/self/task")) return false;
             var self = Path.GetFileName(File.ResolveLinkTarget("/proc/thread-self", false).FullName);
             foreach (var task in Directory.GetDirectories("/proc/self/task"))
