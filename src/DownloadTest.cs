@@ -48,7 +48,7 @@ public class DownloadTest : MonoBehaviour
 
         Logger.D(w.assetBundle.name);
 
-        Application.LoadLevelAsync("Terrain_Cargo_2-Cargo_1");
+        Application.LoadLevelAsync("Terrain_City_2-City_1");
 
         yield return null;
     }

@@ -52,7 +52,6 @@ public class Global : SingletonScript<Global> {
 		doodleLegion.UINext<LoadingState>();
 		
 		router.RegisterProvider("PROVIDER_TIME", timeProvider);
-		router.RegisterProvider(ObjectPoolProvider.PROVIDER_OBJECTPOOL, ObjectPoolProvider.Instance);
 		Singleton<DownloadManager>.Instance.onFinish += downloader => doodleLegion.EventPost(downloader);
 		Singleton<GameContext>.Instance.Prepare();
 		GameData.WorkaroundNewGenerator();

@@ -254,7 +254,7 @@ public class NGUIManager : AbsUIManager<NGUIManager>
             stateKey = CurrentState.LastState.Key();
         }
         IUIState state = GetState(stateKey);
-        if (state == null && !string.IsNullOrEmpty(stateKey))
+        if (state == null && !string.IsNullOrEmpty(key))
         {
             AddState(System.Activator.CreateInstance(System.Type.GetType(stateKey)) as AbsNGUIState);
         }

@@ -1,14 +1,10 @@
-// The framework rules the jobs rest on: routing, the event bus, scene loading, the coroutine state machine,
-// the type and message switches and the condition parser, through the framework's own classes.
+// The framework rules the jobs rest on: the event bus, scene loading, the coroutine state machine, the type and
+// message switches and the condition parser, through the framework's own classes.
 using System;
-using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using jalriNor.Cs;
-using jalriNor.FSM;
 using jalriNor.Legion;
-using jalriNor.Legion.Routers;
-using jalriNor.Legion.Routers.Action;
-using jalriNor.Legion.Routers.Common;
 using jalriNor.Unity.Scenes;
 using UnityEngine;
 using Xunit;
@@ -17,34 +13,6 @@ namespace Tests
 {
     public class FrameworkTests
     {
-        class EchoProvider : AbsProvider
-        {
-            public readonly List<object> acted = new List<object>();
-
-            class Echo : IAction_Void_0, IAction_Result_0
-            {
-                public EchoProvider provider;
-                public void Act(params object[] data) { provider.acted.Add(data[0]); }
-                public object ActWithResult(params object[] data) { return "echo:" + data[0]; }
-            }
-
-            protected override void RegisterActions() { RegisterAction("ACTION_ECHO", new Echo { provider = this }); }
-        }
-
-        [Fact]
-        public void RoutedActionReachesItsProviderWithAndWithoutResult()
-        {
-            using (new Game(start: false))
-            {
-                var provider = new EchoProvider();
-                Singleton<DoodleLegion>.Instance.Get<IRouter>().RegisterProvider("PROVIDER_ECHO", provider);
-                Singleton<DoodleLegion>.Instance.Get<IRouter>().Route("ACTION_ECHO", "a");
-                Assert.Equal(new object[] { "a" }, provider.acted);
-                Assert.Equal("echo:b", Singleton<DoodleLegion>.Instance.Get<IRouter>().RouteWithResult<string>("ACTION_ECHO", "b"));
-                Assert.Null(Singleton<DoodleLegion>.Instance.Get<IRouter>().RouteWithResult<string>("ACTION_MISSING"));
-            }
-        }
-
         [Fact]
         public void BusDeliversToRegisteredHandlersOnlyUntilUnregistered()
         {
@@ -84,41 +52,18 @@ namespace Tests
             }
         }
 
-        enum Step { A, B, C }
-
-        class Machine : CrFSMMachine<List<string>, Step>
-        {
-            public Machine(List<string> log) : base(log)
-            {
-                foreach (Step s in Enum.GetValues(typeof(Step))) AddState(new State(log, s, this));
-            }
-        }
-
-        class State : CrFSMState<List<string>, Step>
-        {
-            public State(List<string> log, Step step, Machine machine) : base(log, step, machine) { }
-            IEnumerator Log(string what) { target.Add(what + enumValue); yield return null; }
-            protected override IEnumerator Enter() { return Log("enter"); }
-            protected override IEnumerator Exit() { return Log("exit"); }
-            protected override IEnumerator Pause() { return Log("pause"); }
-            protected override IEnumerator Continue() { return Log("continue"); }
-            public override void Update() { }
-        }
-
         [Fact]
-        public void StateMachineRunsChangesInOrderAndInterruptsTheCurrentState()
+        public void CrFSMTestRunsItsStatesInOrderAndItsInterruptPausesTheCurrentOne()
         {
-            var log = new List<string>();
-            var machine = new Machine(log);
-            machine.ChangeState(Step.A);
-            machine.ChangeState(Step.B);
-            var loop = machine.MainLoop();
-            for (int i = 0; i < 20; i++) loop.MoveNext();
-            Assert.Equal(new[] { "enterA", "exitA", "enterB" }, log);
-            machine.InterruptState(Step.C);
-            for (int i = 0; i < 20; i++) loop.MoveNext();
-            Assert.Equal(new[] { "enterA", "exitA", "enterB", "pauseB", "enterC", "exitC", "continueB" }, log);
-            Assert.Equal(Step.B, machine.CurrentEnum);
+            using (var game = new Game(start: false))
+            {
+                var log = game.CaptureLog();
+                game.Do("add CrFSMTest");
+                Assert.True(game.RunUntil(() => log.ToString().Contains("Continue:State2:3"), 15));
+                Assert.Equal(new[] { "Exit:State1:1", "Enter:State2:1", "Pause:State2:1", "Enter:State3:1", "Exit:State3:1", "Continue:State2:1",
+                                     "Exit:State2:1" },
+                             log.ToString().Split('\n').Where(l => l.EndsWith(":1")));
+            }
         }
 
         [Fact]

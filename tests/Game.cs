@@ -112,8 +112,19 @@ namespace Tests
 
         public string Do(string command) { return Host.Execute(command); }
 
+        static readonly TextWriter stderr = Console.Error;
+
+        /// <summary>The log lines (standard error, where the player writes them) from now until the game ends.</summary>
+        public StringWriter CaptureLog()
+        {
+            var log = new StringWriter();
+            Console.SetError(log);
+            return log;
+        }
+
         public void Dispose()
         {
+            Console.SetError(stderr);
             GameData.Clear();
             try { Directory.Delete(SaveDir, true); } catch (IOException) { }
         }

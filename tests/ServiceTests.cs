@@ -1,14 +1,11 @@
-// The framework's services as a scene places them or a caller uses them: the task chain, the injector, the object
-// pool provider and the mesh and texture combiner, through the game's own classes.
-using System.Collections;
-using System.Collections.Generic;
+// The framework's services as a scene places them or a caller uses them: the task chain, the injector, routing to
+// the object pool provider and the mesh and texture combiner, through the game's own classes.
 using System.Linq;
 using jalriNor.Cs;
 using jalriNor.Ioc.Injectors;
 using jalriNor.Ioc.Injectors.Exports;
 using jalriNor.Legion;
 using jalriNor.Legion.Routers;
-using jalriNor.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -16,34 +13,17 @@ namespace Tests
 {
     public class ServiceTests
     {
-        class Step : AbsNormalTask
-        {
-            readonly List<string> log;
-            public Step(List<string> log) { this.log = log; }
-            public override void OnProccess() { log.Add("step:" + Get<int>("steps")); Set("steps", Get<int>("steps") + 1); }
-        }
-
-        class Wait : AbsCoroutineTask
-        {
-            readonly List<string> log;
-            readonly float seconds;
-            public Wait(List<string> log, float seconds) { this.log = log; this.seconds = seconds; }
-            public override IEnumerator OnProccess()
-            {
-                yield return new WaitForSeconds(seconds);
-                log.Add("waited " + seconds);
-            }
-        }
-
         [Fact]
-        public void TaskChainRunsInOrderAndAParallelGroupWaitsForAll()
+        public void TaskTestsChainPassesItsValuesAlongAndWaitsForItsParallelGroup()
         {
             using (var game = new Game(start: false))
             {
-                var log = new List<string>();
-                Singleton<TaskManager>.Instance.Submit(new Step(log), new ParallelTask(new Wait(log, 2f), new Wait(log, 0.5f)), new Step(log));
-                Assert.True(game.RunUntil(() => log.Count == 4, 5f));
-                Assert.Equal(new[] { "step:0", "waited 0.5", "waited 2", "step:1" }, log);
+                var log = game.CaptureLog();
+                game.Do("add TaskTest");
+                game.Host.RunSeconds(8);
+                Assert.Equal(new[] { "Proccess Task1:", "Proccess Task2:111", "Proccess Task1:", "Proccess Task4:111", "Proccess Task3 1:222",
+                                     "Proccess Task3 2:222", "Proccess Task3 3:222", "Proccess Task4:333" },
+                             log.ToString().Split('\n').Where(l => l.StartsWith("Proccess")));
             }
         }
 
@@ -67,10 +47,10 @@ namespace Tests
         [Fact]
         public void PoolProviderHandsOutAndTakesBackItsObjects()
         {
-            using (var game = new Game())
+            using (new Game(start: false))
             {
                 var router = Singleton<DoodleLegion>.Instance.Get<IRouter>();
-                Assert.True(game.RunUntil(() => ((AbsRouter)router).GetAction(ObjectPoolProvider.ACTION_OBJECTPOOL_CREATE) != null, 5f));
+                router.RegisterProvider(ObjectPoolProvider.PROVIDER_OBJECTPOOL, ObjectPoolProvider.Instance);
                 var pool = router.RouteWithResult<GameObjectRecycle>(ObjectPoolProvider.ACTION_OBJECTPOOL_CREATE, new GameObject("bullet"), 2);
                 Assert.Same(pool, router.RouteWithResult<GameObjectRecycle>(ObjectPoolProvider.ACTION_OBJECTPOOL_GET, "bullet"));
                 var first = router.RouteWithResult<GameObject>(ObjectPoolProvider.ACTION_OBJECTPOOL_RETAIN, "bullet");

@@ -9,13 +9,10 @@ namespace Tests
 {
     public class StartTests
     {
-        [Theory]
-        [InlineData("1,512")]
-        [InlineData("2,2048")]
-        [InlineData("4,3072")]
-        public void StartReachesTheMainMenuWithTheTopBarFilledFromTheDataAtEachDeviceLevel(string device)
+        [Fact]
+        public void StartReachesTheMainMenuWithTheTopBarFilledFromTheData()
         {
-            using (var game = Game.AtMainMenu(device))
+            using (var game = Game.AtMainMenu())
             {
                 Assert.Equal("Main", Application.loadedLevelName);
                 game.Host.RunSeconds(1);

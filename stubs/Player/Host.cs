@@ -12,12 +12,14 @@ namespace Player
 {
     public class Host
     {
-        /// <summary>The scene table: the views each scene holds that no code creates.</summary>
+        /// <summary>The scene table: the views each scene holds that no code creates (none in the terrain scene
+        /// that DownloadTest loads).</summary>
         public static readonly Dictionary<string, string[]> Scenes = new Dictionary<string, string[]>
         {
             { "Loading", new[] { "_Global" } },
             { "Main", new[] { "_GunCameraParent" } },
             { "Playing", new[] { "_GameManager", "InputPlayerController", "_BulletRecycle", "_EffectManager" } },
+            { "Terrain_City_2-City_1", new string[0] },
         };
 
         readonly string dataDir;

@@ -77,7 +77,7 @@ namespace jalriNor.Excel
 
         public virtual int GetVersion()
         {
-            return 8;
+            return 7;
         }
 
         public override void Generate(IOrm sqliteHelper, List<GenerateInfo> generateInfos)

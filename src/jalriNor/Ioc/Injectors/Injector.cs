@@ -201,7 +201,6 @@ namespace jalriNor.Ioc.Injectors
 		/// <param name="attr">Attribute.</param>
 		public static void AddExporter (object instance, ExportAttribute attr)
 		{
-			if (instance == null) { return; }
 			var type = instance.GetType ();
 
 			if (type.IsGenericType || type.IsArray) {
