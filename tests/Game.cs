@@ -49,8 +49,8 @@ namespace Tests
         }
 
         /// <summary>Starts a mission from the mission screen as a player who has won the missions before it: its
-        /// type's button, its place in the list, start; runs until the player stands at his vantage point with the HUD
-        /// open.</summary>
+        /// district by the arrow, its type's button, its place in the list, start (first a download, for a pack not
+        /// yet downloaded); runs until the player stands at his vantage point with the HUD open.</summary>
         public static Game InMission(string missionId, string device = "2,2048")
         {
             var game = AtMainMenu(device);
@@ -60,10 +60,18 @@ namespace Tests
             Func<bool> ready = () => !NGUIManager.Instance.IsLocked && NGUIManager.Instance.CurrentState.IsAvailable;
             game.Do("click main_playbutton");
             Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is MissionState && ready(), 10f));
+            var state = NGUIManager.Instance.GetState<MissionState>();
+            for (int i = 0; i < 3 && mission.mission_group != jalriNor.Excel.MissionInfo.GROUP_DAILY && state.missionGroupIndex < mission.mission_group - 1 && game.RunUntil(ready, 5f); i++)
+                game.Do("click mission_arrowright");
             game.Do("click " + new[] { "", "mission_snipermissonicon", "mission_assaultmissonicon", "mission_pistolmissonicon", "mission_dailymissonicon", "mission_blackopsicon" }[mission.type]);
-            var title = NGUIManager.Instance.GetState<MissionState>().GetCompHolder("missionpanel").GetComponent<UILabel>("mission_detail/mission_panelmission/mission_title");
+            var title = state.GetCompHolder("missionpanel").GetComponent<UILabel>("mission_detail/mission_panelmission/mission_title");
             for (int i = 0; i < 5 && title.text != mission.name && game.RunUntil(ready, 5f); i++) game.Do("click mission_missionright");
             Assert.True(game.RunUntil(ready, 5f));
+            if (!state.missionInfo.IsDownloaded())
+            {
+                game.Do("click mission_startbutton");
+                Assert.True(game.RunUntil(() => state.missionInfo.IsDownloaded() && ready(), 30f));
+            }
             // GameManager takes no ending in the first seven seconds since the start; no player ends a mission so soon.
             game.RunUntil(() => Time.realtimeSinceStartup > 7f, 7f);
             game.Do("click mission_startbutton");

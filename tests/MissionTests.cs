@@ -57,6 +57,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ABlocksStaticRendererTakesItsBlocksLightmap()
+        {
+            using (var game = Game.InMission("MissionInfo_04"))
+            {
+                var block = SceneMapDistrict.Instance.transform.Find("b03");
+                var lightmap = block.GetComponent<LightmapItem>().lightmaps[0].lightmapFar;
+                Assert.NotNull(lightmap);
+                Assert.Same(lightmap, LightmapSettings.lightmaps[block.Find("ground").GetComponent<Renderer>().lightmapIndex].lightmapFar);
+            }
+        }
+
+        [Fact]
         public void ACarDiesWithItsDriver()
         {
             using (var game = Game.InMission("MissionInfo_05"))

@@ -37,6 +37,20 @@ namespace Tests
         }
 
         [Fact]
+        public void DowntownsAssaultMissionDownloadsItsPackAndIsWonOnItsBlocks()
+        {
+            using (var game = Game.InMission("MissionInfo_08", "4,3072"))
+            {
+                Assert.NotNull(SceneMapDistrict.Instance.transform.Find("downtown_01"));
+                var target = Man("MissionInfo_08_SpawnInfo_001");
+                game.AimAt(target.transform.position + new Vector3(0f, 0.75f, 0f));
+                game.Do("press play_01_firebtn01");
+                game.Do("release play_01_firebtn01");
+                Assert.True(game.RunUntil(() => NGUIManager.Instance.CurrentState is WinState, 20f));
+            }
+        }
+
+        [Fact]
         public void TheHostagesDeathLosesTheMission()
         {
             using (var game = Game.InMission("MissionInfo_05"))
