@@ -1014,7 +1014,7 @@ public class GameData:SqliteOrmModel,IGameData
 		int n = 0;
 		while (n < 10 ) {
 			n++;
-			MissionInfo info = tmpMissionInfos [Random.Range (0, tmpMissionInfos.Count - 1)];
+			MissionInfo info = tmpMissionInfos [Random.Range (0, tmpMissionInfos.Count)];
 			if(info.mission_group==999)
 				{
 				
@@ -1206,6 +1206,18 @@ public class GameData:SqliteOrmModel,IGameData
 			itemInfos.Add(info);
 		}
 		return itemInfos;
+	}
+
+	/// <summary>What a package paid in game money gave, to show. A weapon sale has no reward rows, as the weapon's
+	/// own screens grant it; bought as a package, its weapon is granted and equipped here.</summary>
+	public List<ItemInfo> GiveLtoItemInfos(LtoInfo ltoInfo) {
+		if (ltoInfo.type != LtoInfo.TYPE_WEAPON) {
+			return GetItemInfos(ltoInfo);
+		}
+		WeaponInfo weaponInfo = GetWeaponInfo(ltoInfo.trigger);
+		UpdateItemInfo(weaponInfo.ID, 1, true);
+		SetEquipedWeaponInfo(weaponInfo);
+		return new List<ItemInfo> { GetItemInfo(weaponInfo.ID) };
 	}
 	
 	#endregion

@@ -1,7 +1,8 @@
 /*
  * The shop: the offered package and the six packs of bucks and of gold, one tab each. A pack is
  * bought through the platform's billing (bucks pack i is purchase i, gold pack i is 6 + i), which
- * credits it later through SniperUnityHandler; the package through GameData.BuyLtoInfo.
+ * credits it later through SniperUnityHandler; the package through GameData.BuyLtoInfo, and one paid in
+ * game money shows what it gave (a weapon sale gives its weapon through GameData.GiveLtoItemInfos).
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -47,7 +48,7 @@ public class PaymentState : AbsSniperPanelState
 				{
 					if (!GameData.ID_USD.Equals(ltoInfo.price))
 					{
-						DoodleLegion.Instance.UINext<RewardState>(ltoInfo.name, GameData.Instance.GetItemInfos(ltoInfo));
+						DoodleLegion.Instance.UINext<RewardState>(ltoInfo.name, GameData.Instance.GiveLtoItemInfos(ltoInfo));
 					}
 				}
 				else

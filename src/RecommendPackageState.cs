@@ -1,8 +1,9 @@
 /*
  * A limited-time package offered over the menus (message: the LtoInfo): buying it goes through
- * GameData.BuyLtoInfo and closes the dialog, and one paid in game money shows what it gave, as the
- * shop does; without the money the shop opens on it. Close goes back.
+ * GameData.BuyLtoInfo and closes the dialog, and one paid in game money shows what it gave (a weapon
+ * sale gives its weapon), as the shop does; without the money the shop opens on it. Close goes back.
  */
+using System.Collections.Generic;
 using UnityEngine;
 using jalriNor.Excel;
 using jalriNor.Legion;
@@ -45,9 +46,10 @@ public class RecommendPackageState : AbsSniperDialogState
 					if (!GameData.ID_USD.Equals(ltoInfo.price))
 					{
 						LtoInfo bought = ltoInfo;
+						List<ItemInfo> items = GameData.Instance.GiveLtoItemInfos(bought);
 						Handler.Instance.HandleDelay(() =>
 						{
-							DoodleLegion.Instance.UINext<RewardState>(bought.name, GameData.Instance.GetItemInfos(bought));
+							DoodleLegion.Instance.UINext<RewardState>(bought.name, items);
 						}, 0.1f);
 					}
 				}

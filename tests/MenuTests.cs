@@ -1,5 +1,6 @@
 // The menu screens: missions, their recommendations and the weapon screens, driven as the player drives them.
 using System;
+using System.Collections.Generic;
 using jalriNor.Cs;
 using jalriNor.Legion;
 using UnityEngine;
@@ -40,6 +41,22 @@ namespace Tests
                 game.Do("wait 1");
                 game.Do("click achieve_goldbtn03");
                 Assert.Equal(before + 200, gold.count);
+            }
+        }
+
+        [Fact]
+        public void TheDailyDrawCanGiveEachDailyMission()
+        {
+            using (var game = Game.AtMainMenu())
+            {
+                var drawn = new SortedSet<string>();
+                for (int i = 0; i < 40; i++)
+                {
+                    // A new save draws its daily mission when the first screen asks for it.
+                    Singleton<GameContext>.Instance.SetKvPref<string>(GameContext.DAILY_MISSION, string.Empty);
+                    drawn.Add(GameData.Instance.GetDailyMission().name);
+                }
+                Assert.Equal(new[] { "Daily hunt", "Daily patrol" }, drawn);
             }
         }
 

@@ -52,6 +52,26 @@ namespace Tests
         }
 
         [Fact]
+        public void TheWeaponSaleBoughtAsAPackageGivesTheWeaponOnce()
+        {
+            using (var game = Game.AtMainMenu())
+            {
+                var manager = NGUIManager.Instance;
+                var context = Singleton<GameContext>.Instance;
+                foreach (var lto in GameData.Instance.GetLtoInfos().ToArray()) { lto.Offering(lto.key == "LTO_03" || lto.key == "LTO_04"); GameData.Instance.Update(lto); }
+                GameData.Instance.GetItemInfo(GameData.ID_BUCKS).count = 100;
+                var owned = context.st_sniper_owned;
+                game.Do("click main_shopbutton");
+                Assert.True(game.RunUntil(() => manager.CurrentState is PaymentState && manager.CurrentState.IsAvailable, 5));
+                game.Do("click shop_goldbtn03");
+                Assert.Equal(70, GameData.Instance.GetItemInfo(GameData.ID_BUCKS).count);
+                Assert.Equal(1, GameData.Instance.GetItemInfo("WeaponInfo_02").count);
+                Assert.Equal(owned + 1, context.st_sniper_owned);
+                Assert.Equal("WeaponInfo_02", context.GetKvPref<string>(GameContext.PLAYER_EQUIPED_SNIPER));
+            }
+        }
+
+        [Fact]
         public void TheDailyBonusPaysTheVipGoldOnceADay()
         {
             using (var game = Game.AtDailyBonus())
