@@ -49,14 +49,17 @@ public abstract class AbsGun : MonoBehaviour
 		recoilCurveSlow = LoadCurve<RecoilCurve>("items/RecoilCurve/RecoilCurve");
 		recoilOffsetCurve = LoadCurve<RecoilCurve>("items/RecoilCurve/RecoilCurve");
 		aimCurve = LoadCurve<AimCurve>("items/AimCurve/AimCurve");
-		// The part models that the weapon's data names by their bundles, each under the gun.
+		// The part models that the weapon's data names by their bundles, each under the gun; a part that arrives for a
+		// gun already destroyed (the shop has drawn the gun again) goes too.
 		for (int i = 0; i < weaponInfo.partAsNames.Length; i++)
 		{
 			if (!string.IsNullOrEmpty(weaponInfo.partAsNames[i]))
 			{
 				weaponInfo.LoadWeaponPart(weaponInfo.partAsNames[i].Replace(AssetBundleLoader.sSuffix, string.Empty), part =>
 				{
-					if (part != null) part.transform.parent = transform;
+					if (part == null) return;
+					if (this == null) Destroy(part);
+					else part.transform.parent = transform;
 				});
 			}
 		}

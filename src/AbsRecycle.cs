@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A pool of up to max copies of originObj, kept hidden under this object until retained.
+/// A pool of up to max copies of originObj, kept hidden until retained. The copies stand apart from this object, so
+/// that showing or hiding the object that holds the pool (a car spawner woken, or hiding its pools) leaves them be.
 /// </summary>
 public abstract class AbsRecycle<TItem> : MonoBehaviour where TItem : AbsRecycleItem
 {
@@ -57,7 +58,6 @@ public abstract class AbsRecycle<TItem> : MonoBehaviour where TItem : AbsRecycle
 	{
 		GameObject go = (GameObject)Instantiate(originObj);
 		go.name = originObj.name;
-		go.transform.parent = transform;
 		go.SetActiveRecursively(false);
 		return NewRecycleItem(go);
 	}

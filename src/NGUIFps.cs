@@ -16,5 +16,15 @@ public class NGUIFps : MonoBehaviour
 
     void Update()
     {
+        timeleft -= Time.deltaTime;
+        accum += Time.timeScale / Time.deltaTime;
+        ++frames;
+        if (timeleft <= 0f)
+        {
+            uiLabel.text = string.Format("{0:F2} FPS", accum / frames);
+            timeleft = updateInterval;
+            accum = 0f;
+            frames = 0;
+        }
     }
 }

@@ -27,7 +27,7 @@ namespace Tests
         }
 
         [Fact]
-        public void WeaponShopDownloadsAWeaponsPartsAndLoadsThem()
+        public void WeaponShopDownloadsAWeaponsPartsOntoTheGunItShowsAndLeavesNoneBehind()
         {
             using (var game = Game.AtMainMenu(High))
             {
@@ -40,6 +40,8 @@ namespace Tests
                 Assert.True(game.RunUntil(() => WeaponDetailHolder.sWeaponGo.name == "sniper_rifle_02_all_asl(Clone)", 30));
                 Assert.True(game.RunUntil(() => WeaponDetailHolder.sWeaponGo.transform.Find("sniper_muzzle_02_asl(Clone)") != null
                                               && WeaponDetailHolder.sWeaponGo.transform.Find("sniper_scope_02_asl(Clone)") != null, 5));
+                // The guns drawn before it, on the downloads that came first, left none of their parts behind.
+                Assert.DoesNotContain("\nsniper_muzzle_02_asl(Clone)", game.Do("screen"));
             }
         }
 

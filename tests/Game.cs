@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using jalriNor.Cs;
 using UnityEngine;
 using Xunit;
 
@@ -48,13 +49,14 @@ namespace Tests
             return game;
         }
 
-        /// <summary>Starts a mission from the mission screen as a player who has won the missions before it: its
-        /// type's button, its place in the list, start; runs until the player stands at his vantage point with the HUD
-        /// open.</summary>
+        /// <summary>Starts a mission from the mission screen as a player who has won the missions before it (and whose
+        /// daily mission it is, for a daily one): its type's button, its place in the list, start; runs until the player
+        /// stands at his vantage point with the HUD open.</summary>
         public static Game InMission(string missionId, string device = "2,2048")
         {
             var game = AtMainMenu(device);
             var mission = GameData.Instance.GetMissionInfo(missionId);
+            if (mission.type == 4) Singleton<GameContext>.Instance.SetKvPref<string>(GameContext.DAILY_MISSION, missionId);
             foreach (var m in GameData.Instance.GetMissionInfos().ToArray())
                 if (m.mission_order < mission.mission_order) { m.is_done = true; GameData.Instance.Update(m); }
             Func<bool> ready = () => !NGUIManager.Instance.IsLocked && NGUIManager.Instance.CurrentState.IsAvailable;

@@ -64,11 +64,23 @@ namespace Tests
                 var car = Item<CarController>("MissionInfo_05_SpawnInfo_004");
                 var driver = Item<AbsManController>("MissionInfo_05_SpawnInfo_005");
                 game.AimAt(driver.headTrans.position);
-                game.Do("press play_01_firebtn01");
-                game.Do("release play_01_firebtn01");
+                game.Do("click play_01_firebtn01");
                 Assert.True(game.RunUntil(() => !car.gameObject.activeSelf, 3f));
                 Assert.Equal(ManState.Dead, driver.fsmMachine.CurrentEnum);
                 Assert.Equal(CarState.Dead, car.fsmMachine.CurrentEnum);
+            }
+        }
+
+        [Fact]
+        public void APooledCarIsHiddenUntilTheSpawnerTakesIt()
+        {
+            using (var game = Game.InMission("MissionInfo_Daily_05"))
+            {
+                var spawner = Item<CarSpawner>("MissionInfo_Daily_05_SpawnInfo_008");
+                game.Host.RunSeconds(5f);
+                foreach (var pool in spawner.gameObjectRecycles)
+                    foreach (var car in pool.recycleItems)
+                        Assert.Equal(car.isUsing, car.go.activeInHierarchy);
             }
         }
 

@@ -76,7 +76,6 @@ namespace Tests
                 var first = router.RouteWithResult<GameObject>(ObjectPoolProvider.ACTION_OBJECTPOOL_RETAIN, "bullet");
                 var second = router.RouteWithResult<GameObject>(ObjectPoolProvider.ACTION_OBJECTPOOL_RETAIN, "bullet");
                 Assert.NotSame(first, second);
-                Assert.Same(pool.transform, first.transform.parent);
                 router.Route(ObjectPoolProvider.ACTION_OBJECTPOOL_RELEASE, "bullet", first);
                 Assert.Same(first, router.RouteWithResult<GameObject>(ObjectPoolProvider.ACTION_OBJECTPOOL_RETAIN, "bullet"));
                 router.Route(ObjectPoolProvider.ACTION_OBJECTPOOL_DELETE, "bullet");

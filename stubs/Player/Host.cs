@@ -118,7 +118,7 @@ namespace Player
                     Input.QueuePress(key);
                     break;
                 default:
-                    output = Ui.Execute(parts);
+                    output = Ui.Execute(parts, Frame);
                     break;
             }
             RunSeconds(0.2f);

@@ -88,9 +88,12 @@ public class UICamera : MonoBehaviour
         if (go != null && go.activeInHierarchy) go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
     }
 
-    public static void Click(GameObject go)
+    /// <summary>A tap: the press, then the release and the click; a touch on a device lasts at least one frame,
+    /// which the player runs between them.</summary>
+    public static void Click(GameObject go, System.Action touchFrame = null)
     {
         Notify(go, "OnPress", true);
+        if (touchFrame != null) touchFrame();
         Notify(go, "OnPress", false);
         Notify(go, "OnClick", null);
     }
