@@ -1208,8 +1208,8 @@ public class GameData:SqliteOrmModel,IGameData
 		return itemInfos;
 	}
 
-	/// <summary>What a package paid in game money gave, to show. A weapon sale has no reward rows, as the weapon's
-	/// own screens grant it; bought as a package, its weapon is granted and equipped here.</summary>
+	/// <summary>What a package paid in game money gave, to show. A weapon sale has no reward rows, as the weapon shop
+	/// grants it itself; bought anywhere else, its weapon is granted and equipped here.</summary>
 	public List<ItemInfo> GiveLtoItemInfos(LtoInfo ltoInfo) {
 		if (ltoInfo.type != LtoInfo.TYPE_WEAPON) {
 			return GetItemInfos(ltoInfo);

@@ -52,8 +52,7 @@ public class RecommendWeaponState : AbsSniperDialogState
 				{
 					if (!GameData.ID_USD.Equals(ltoInfo.price))
 					{
-						GameData.Instance.UpdateItemInfo(weaponInfo.ID, 1, true);
-						GameData.Instance.SetEquipedWeaponInfo(weaponInfo);
+						GameData.Instance.GiveLtoItemInfos(ltoInfo);
 					}
 					DoodleLegion.Instance.UILast();
 				}
