@@ -84,6 +84,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ATapOnFireSpendsOnePistolRound()
+        {
+            using (var game = Game.InMission("MissionInfo_05"))
+            {
+                var gun = GameManager.Instance.playerController.gun;
+                var rounds = gun.current_cart;
+                game.Do("click play_01_firebtn01");
+                game.Host.RunSeconds(4f);
+                Assert.Equal(rounds - 1, gun.current_cart);
+            }
+        }
+
+        [Fact]
         public void APooledCarIsHiddenUntilTheSpawnerTakesIt()
         {
             using (var game = Game.InMission("MissionInfo_Daily_05"))

@@ -120,7 +120,7 @@ namespace Player
                     Input.QueuePress(key);
                     break;
                 default:
-                    output = Ui.Execute(parts, Frame);
+                    output = Ui.Execute(parts, () => RunSeconds(0.1f));
                     break;
             }
             RunSeconds(0.2f);

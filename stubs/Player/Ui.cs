@@ -25,13 +25,13 @@ namespace Player
             return string.Join(" ", parts, from, parts.Length - from - lessAtEnd);
         }
 
-        public static string Execute(string[] parts, Action frame)
+        public static string Execute(string[] parts, Action touch)
         {
             try
             {
                 switch (parts[0])
                 {
-                    case "click": UICamera.Click(Target(Rest(parts, 1, 0)), frame); break;
+                    case "click": UICamera.Click(Target(Rest(parts, 1, 0)), touch); break;
                     case "press": UICamera.Press(Target(Rest(parts, 1, 0)), true); break;
                     case "release": UICamera.Press(Target(Rest(parts, 1, 0)), false); break;
                     case "drag":

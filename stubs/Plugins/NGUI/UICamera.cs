@@ -88,7 +88,7 @@ public class UICamera : MonoBehaviour
         if (go != null && go.activeInHierarchy) go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
     }
 
-    /// <summary>A tap: the press, then the release and the click; a touch on a device lasts at least one frame,
+    /// <summary>A tap: the press, then the release and the click; a finger's tap lasts about a tenth of a second,
     /// which the player runs between them.</summary>
     public static void Click(GameObject go, System.Action touchFrame = null)
     {
