@@ -90,10 +90,10 @@ public class UICamera : MonoBehaviour
 
     /// <summary>A tap: the press, then the release and the click; a finger's tap lasts about a tenth of a second,
     /// which the player runs between them.</summary>
-    public static void Click(GameObject go, System.Action touchFrame = null)
+    public static void Click(GameObject go, System.Action touch = null)
     {
         Notify(go, "OnPress", true);
-        if (touchFrame != null) touchFrame();
+        if (touch != null) touch();
         Notify(go, "OnPress", false);
         Notify(go, "OnClick", null);
     }
