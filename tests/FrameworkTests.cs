@@ -1,5 +1,6 @@
 // The framework rules the jobs rest on: the event bus, scene loading, the coroutine state machine, the type and
-// message switches and the condition parser, through the framework's own classes.
+// message switches, the condition parser, the extensible enum, the injector and the key-value dictionary, through
+// the framework's own classes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -96,6 +97,58 @@ namespace Tests
             Assert.True(Yx("2+3>4&&1<2"));
             Assert.False(Yx("1<2&&2+3<4"));
             Assert.True(Yx("1+1==2||1>2"));
+        }
+
+        [Fact]
+        public void ConditionParserSubtractsMultipliesDividesMixedNumbersAndNegates()
+        {
+            Assert.True(Yx("5-2==3"));
+            Assert.True(Yx("2*3-1==5&&8/2==4"));
+            Assert.True(Yx("1+0.5>1.2"));
+            Assert.True(Yx("3>=-1"));
+            var not = new jalriNor.Cs.Expressions.NotExpressionNode();
+            not.AddNode(new GameContextBoolYxExpression("").Parse("1>2"));
+            Assert.True(not.Result());
+        }
+
+        [Fact]
+        public void HEnumMembersWithAValueAreFoundByItAndCompareWithNull()
+        {
+            var member = new HEnum("seven thousand", 7000);
+            Assert.Same(member, (HEnum) 7000);
+            Assert.Contains(member, new HashSet<HEnum> { member });
+            Assert.False(member == null);
+            Assert.True(member != null);
+        }
+
+        public class Part { }
+        public class Muzzle : Part { }
+        public class Holder
+        {
+            [jalriNor.Ioc.Injectors.Exports.Export] public Muzzle spare;
+            [jalriNor.Ioc.Injectors.Imports.Import] public Part[] parts;
+        }
+
+        [Fact]
+        public void InjectorSkipsAnEmptyExportAndFillsABaseClassArrayWithDerivedExports()
+        {
+            var muzzle = new Muzzle();
+            jalriNor.Ioc.Injectors.Injector.AddExporter(muzzle, new jalriNor.Ioc.Injectors.Exports.ExportAttribute());
+            var holder = new Holder();
+            jalriNor.Ioc.Injectors.Injector.Add(holder);
+            Assert.Equal(new Part[] { muzzle }, holder.parts);
+            jalriNor.Ioc.Injectors.Injector.Remove(holder);
+            jalriNor.Ioc.Injectors.Injector.RemoveExporter(muzzle);
+        }
+
+        [Fact]
+        public void KeyValueDictKeepsValuesOfTypesWithTheSameName()
+        {
+            var dict = new jalriNor.Cs.KeyValue.KeyValueDict();
+            dict.SetValue("a", new List<int> { 1 });
+            dict.SetValue("a", new List<string> { "b" });
+            Assert.Equal(new[] { 1 }, dict.GetValue<string, List<int>>("a"));
+            Assert.Equal(new[] { "b" }, dict.GetValue<string, List<string>>("a"));
         }
     }
 }

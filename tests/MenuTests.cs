@@ -112,5 +112,29 @@ namespace Tests
                 Assert.Equal("btn_03_P", button.spriteName);
             }
         }
+
+        [Fact]
+        public void RecommendationsPassOverAPartAtItsHighestLevel()
+        {
+            using (var game = Game.AtMainMenu())
+            {
+                var manager = NGUIManager.Instance;
+                GameData.Instance.GetMissionInfo("MissionInfo_05").is_done = true;
+                game.Do("click main_playbutton");
+                Assert.True(game.RunUntil(() => manager.CurrentState is MissionState && manager.CurrentState.IsAvailable && !manager.IsLocked, 5));
+                game.Do("click mission_blackopsicon");
+                var weapon = manager.GetState<MissionState>().weaponInfo;
+                weapon.partMuzzleLevel = weapon.muzzleUpgrades.Count - 1;
+                GameData.Instance.WeaponInfoCalc(weapon);
+                manager.GetState<MissionState>().recommendInfos[0].value = weapon.GetDamageCurrent() + 1;
+                game.Do("click mission_startbutton");
+                Assert.True(game.RunUntil(() => manager.CurrentState is RecommendState && manager.CurrentState.IsAvailable, 5));
+                game.Do("click recommend_01_upgradebtn");
+                Assert.True(game.RunUntil(() => manager.CurrentState is WeaponUpgradeState && manager.CurrentState.IsAvailable, 5));
+                var panel = manager.GetState<WeaponUpgradeState>().GetCompHolder("upgrade_01panel");
+                Assert.NotEqual("btn_03_P", panel.GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_bg_muzzle").spriteName);
+                Assert.Equal("btn_03_P", panel.GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_bg_body").spriteName);
+            }
+        }
     }
 }

@@ -44,8 +44,10 @@ namespace jalriNor.Cs
 
         public HEnum(string name, int value) : this(name)
         {
+            if (ReferenceEquals(sHashTable[Value], this)) sHashTable.Remove(Value);
             Value = value;
             sCounter = value;
+            if (!sHashTable.ContainsKey(Value)) sHashTable.Add(Value, this);
         }
 
         /// <summary>
@@ -74,7 +76,7 @@ namespace jalriNor.Cs
 
         public bool Equals(HEnum other)
         {
-            return Value.Equals(other.Value);
+            return !ReferenceEquals(other, null) && Value.Equals(other.Value);
         }
 
         public override bool Equals(object obj)
@@ -104,7 +106,7 @@ namespace jalriNor.Cs
             //先在字典里面找，如果没找着才新创建个实例
             if (sHashTable.ContainsKey(i))
             {
-                return sMembers[i];
+                return (HEnum) sHashTable[i];
             }
             //如果没有
             return new HEnum(i.ToString(),i);
@@ -118,7 +120,7 @@ namespace jalriNor.Cs
 
         public static bool operator !=(HEnum e1, HEnum e2)
         {
-            return !(e1.Value == e2.Value);
+            return !(e1 == e2);
         }
 
         public static bool operator <(HEnum e1, HEnum e2)
@@ -133,7 +135,7 @@ namespace jalriNor.Cs
 
         public static bool operator ==(HEnum e1, HEnum e2)
         {
-            return e1.Value == e2.Value;
+            return ReferenceEquals(e1, null) ? ReferenceEquals(e2, null) : e1.Equals(e2);
         }
 
         public static bool operator >(HEnum e1, HEnum e2)

@@ -63,9 +63,9 @@ namespace jalriNor.Excel
             {
                 expression = GameContextBoolExpression.Get(condition);
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                jalriNor.Devs.Logger.E(e);
             }
         }
 

@@ -160,7 +160,7 @@ namespace jalriNor.Excel {
 				}
 				this.StartListening(callback);
 			}catch(Exception e){
-
+				jalriNor.Devs.Logger.E(e);
 			}
 		}
 

@@ -1060,19 +1060,21 @@ namespace jalriNor.Excel
 
         public string Check(System.Func<string, int> f)
         {
-            if (f(PART_MUZZLE) > 0)
+            // A part at its highest level is passed over while another can still be upgraded; with every
+            // part at its highest level the first is named, so the recommendation still offers a weapon.
+            if ((IsUpperLimit() || !IsUpperLimit(PART_MUZZLE)) && f(PART_MUZZLE) > 0)
             {
                 return PART_MUZZLE;
             }
-            else if (f(PART_BODY) > 0)
+            else if ((IsUpperLimit() || !IsUpperLimit(PART_BODY)) && f(PART_BODY) > 0)
             {
                 return PART_BODY;
             }
-            else if (f(PART_SCOPE) > 0)
+            else if ((IsUpperLimit() || !IsUpperLimit(PART_SCOPE)) && f(PART_SCOPE) > 0)
             {
                 return PART_SCOPE;
             }
-            else if (f(PART_MAGAZINE) > 0)
+            else if ((IsUpperLimit() || !IsUpperLimit(PART_MAGAZINE)) && f(PART_MAGAZINE) > 0)
             {
                 return PART_MAGAZINE;
             }

@@ -39,7 +39,7 @@ namespace jalriNor.Cs.Expressions
 		public override bool Result()
 		{
 			if (left != null)
-				return left.Result();
+				return !left.Result();
 			return false;
 		}
 	}

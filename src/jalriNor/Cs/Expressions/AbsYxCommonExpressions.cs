@@ -1,6 +1,6 @@
 /*
- * Arithmetic nodes for int and float that unbox both child results, combine them and box the
- * answer back as IComparable.
+ * Arithmetic nodes for int and float that unbox (the float nodes convert) both child results,
+ * combine them and box the answer back as IComparable.
  */
 namespace jalriNor.Cs.Expressions
 {
@@ -14,7 +14,7 @@ namespace jalriNor.Cs.Expressions
 		public override System.IComparable Result()
 		{
 			// Unboxing needs the exact type, so a float or string child here throws
-			// InvalidCastException; the float nodes likewise reject ints.
+			// InvalidCastException; the float nodes convert an int child to float.
 			return (int) left.Result() + (int) right.Result();
 		}
 	}
@@ -56,7 +56,7 @@ namespace jalriNor.Cs.Expressions
 	{
 		public override System.IComparable Result()
 		{
-			return (float) left.Result() + (float) right.Result();
+			return System.Convert.ToSingle(left.Result()) + System.Convert.ToSingle(right.Result());
 		}
 	}
 
@@ -64,7 +64,7 @@ namespace jalriNor.Cs.Expressions
 	{
 		public override System.IComparable Result()
 		{
-			return (float) left.Result() - (float) right.Result();
+			return System.Convert.ToSingle(left.Result()) - System.Convert.ToSingle(right.Result());
 		}
 	}
 
@@ -72,7 +72,7 @@ namespace jalriNor.Cs.Expressions
 	{
 		public override System.IComparable Result()
 		{
-			return (float) left.Result() * (float) right.Result();
+			return System.Convert.ToSingle(left.Result()) * System.Convert.ToSingle(right.Result());
 		}
 	}
 
@@ -80,8 +80,8 @@ namespace jalriNor.Cs.Expressions
 	{
 		public override System.IComparable Result()
 		{
-			var l = (float) left.Result();
-			var r = (float) right.Result();
+			var l = System.Convert.ToSingle(left.Result());
+			var r = System.Convert.ToSingle(right.Result());
 			return l / r;
 		}
 	}

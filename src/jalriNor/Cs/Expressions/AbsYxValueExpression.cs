@@ -53,16 +53,22 @@ namespace jalriNor.Cs.Expressions
 				using (var reader = new StringReader(str))
 				{
 					int i;
+					var afterOperand = false;
 					while ((i = reader.Peek()) > -1)
 					{
 						var c = (char) i;
-						// The operand test comes first, so a '-' always starts an operand such as
-						// a negative number and never reaches the operator branch.
-						if (IsOperand(c))
+						// The operand test comes first, so a '-' at the start, after an operator or
+						// after "(" starts an operand such as a negative number; after an operand
+						// or ")" it reaches the operator branch as a subtraction.
+						if (IsOperand(c) && !(c == '-' && afterOperand))
+						{
 							expressionStack.Push(ReadOperand(reader));
+							afterOperand = true;
+						}
 						else if (Operation.IsInDefined(c))
 						{
 							var operation = ReadOperation(reader);
+							afterOperand = false;
 							var currentOperation = (Operation) operation;
 							// Pops operators of equal or higher precedence, which makes operators
 							// left-associative. For "1+2*3" the '*' (2) does not pop '+' (1), so 2
@@ -89,6 +95,7 @@ namespace jalriNor.Cs.Expressions
 							// Discards the matching "("; with no "(" on the stack this Pop throws
 							// InvalidOperationException, so parentheses must balance.
 							operatorStack.Pop();
+							afterOperand = true;
 						}
 						else if (c == ' ')
 						{
@@ -400,19 +407,22 @@ namespace jalriNor.Cs.Expressions
 			}
 
 			/// <summary>
-			/// Chooses the node by the left node's declared result type, int before float; any
-			/// other type yields null. MulMethod and DivMethod follow the same rule.
+			/// Chooses the node by the operands' current values as AddMethod does: float if either
+			/// is a float, else int if either is an int; other value kinds yield null. MulMethod and
+			/// DivMethod follow the same rule.
 			/// </summary>
 			public static AbsYxExpression SubMethod(List<AbsYxExpression> nodes)
 			{
-				if (nodes[0] is AbsResultNode<int>)
+				var l = (nodes[0] as AbsResultNode<IComparable>)?.Result();
+				var r = (nodes[1] as AbsResultNode<IComparable>)?.Result();
+				if (!(l is float || r is float) && (l is int || r is int))
 				{
 					AbsYxExpression node = new IntSubExpressionNode();
 					node.AddNode(nodes[0]);
 					node.AddNode(nodes[1]);
 					return node;
 				}
-				else if (nodes[0] is AbsResultNode<float>)
+				else if (l is float || r is float)
 				{
 					AbsYxExpression node = new FloatSubExpressionNode();
 					node.AddNode(nodes[0]);
@@ -425,14 +435,16 @@ namespace jalriNor.Cs.Expressions
 
 			public static AbsYxExpression MulMethod(List<AbsYxExpression> nodes)
 			{
-				if (nodes[0] is AbsResultNode<int>)
+				var l = (nodes[0] as AbsResultNode<IComparable>)?.Result();
+				var r = (nodes[1] as AbsResultNode<IComparable>)?.Result();
+				if (!(l is float || r is float) && (l is int || r is int))
 				{
 					AbsYxExpression node = new IntMulExpressionNode();
 					node.AddNode(nodes[0]);
 					node.AddNode(nodes[1]);
 					return node;
 				}
-				else if (nodes[0] is AbsResultNode<float>)
+				else if (l is float || r is float)
 				{
 					AbsYxExpression node = new FloatMulExpressionNode();
 					node.AddNode(nodes[0]);
@@ -445,14 +457,16 @@ namespace jalriNor.Cs.Expressions
 
 			public static AbsYxExpression DivMethod(List<AbsYxExpression> nodes)
 			{
-				if (nodes[0] is AbsResultNode<int>)
+				var l = (nodes[0] as AbsResultNode<IComparable>)?.Result();
+				var r = (nodes[1] as AbsResultNode<IComparable>)?.Result();
+				if (!(l is float || r is float) && (l is int || r is int))
 				{
 					AbsYxExpression node = new IntDivExpressionNode();
 					node.AddNode(nodes[0]);
 					node.AddNode(nodes[1]);
 					return node;
 				}
-				else if (nodes[0] is AbsResultNode<float>)
+				else if (l is float || r is float)
 				{
 					AbsYxExpression node = new FloatDivExpressionNode();
 					node.AddNode(nodes[0]);

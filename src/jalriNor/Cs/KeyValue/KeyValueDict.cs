@@ -48,7 +48,7 @@ namespace jalriNor.Cs.KeyValue
         /// <returns></returns>
         public Dictionary<TKey, TValue> GetDict<TKey, TValue>()
         {
-            string key = typeof(TKey).Name + typeof(TValue).Name;
+            string key = typeof(TKey).FullName + typeof(TValue).FullName;
             IDictionary dict = null;
             if (!dictDict.TryGetValue(key, out dict))
             {

@@ -201,6 +201,7 @@ namespace jalriNor.Ioc.Injectors
 		/// <param name="attr">Attribute.</param>
 		public static void AddExporter (object instance, ExportAttribute attr)
 		{
+			if (instance == null) { return; }
 			var type = instance.GetType ();
 
 			if (type.IsGenericType || type.IsArray) {
@@ -298,7 +299,7 @@ namespace jalriNor.Ioc.Injectors
 
 		static object ConvertTo(object instance, Type type)
 		{
-			if (type.IsInterface) return instance;
+			if (type.IsInterface || type.IsInstanceOfType (instance)) return instance;
 
 			return Convert.ChangeType (instance, type);
 		}

@@ -94,7 +94,7 @@ namespace jalriNor.Datas.Sqlites.Orm {
 
         public override string GetColType()
         {
-            return "INTEGER";
+            return "FLOAT";
         }
 
         public override string GetStr(object obj)
@@ -128,7 +128,7 @@ namespace jalriNor.Datas.Sqlites.Orm {
         public override string GetStr(object obj)
         {
             object o = this.propertyInfo.GetValue(obj, null);
-            return "'"+ (o == null ? string.Empty :  o.ToString().Replace("''", "'").Replace("'", "''")) +"'";
+            return "'"+ (o == null ? string.Empty :  o.ToString().Replace("'", "''")) +"'";
         }
 
         public override void SetValue(object obj, ValueHolder valueHolder)
@@ -183,7 +183,7 @@ namespace jalriNor.Datas.Sqlites.Orm {
 
         public override string GetStr(object obj)
         {
-            return "'" + this.propertyInfo.GetValue(obj, null).ToString() + "'";
+            return "'" + ((DateTime) this.propertyInfo.GetValue(obj, null)).ToString("o") + "'";
         }
 
         public override void SetValue(object obj, ValueHolder valueHolder)
@@ -192,7 +192,7 @@ namespace jalriNor.Datas.Sqlites.Orm {
             if (!string.IsNullOrEmpty(columnName))
             {
                 string t = Convert.ToString(valueHolder.GetValue(columnName));
-                this.propertyInfo.SetValue(obj, DateTime.Parse(t), null);
+                this.propertyInfo.SetValue(obj, DateTime.Parse(t, null, System.Globalization.DateTimeStyles.RoundtripKind), null);
             }
         }
     }
