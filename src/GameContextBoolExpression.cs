@@ -122,6 +122,8 @@ public class GameContextBoolExpression : AbsBoolExpression
 	{
 		if (onTriggers != null)
 			onTriggers.Remove(onTrigger);
+		if (onTriggers != null && onTriggers.Count > 0)
+			return;
 		for (int i = 0; i < gameContextKeys.Count; i++)
 		{
 			Singleton<GameContext>.Instance.UnregisterKeyListener(gameContextKeys[i], OnKeyChange);

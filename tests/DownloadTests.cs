@@ -1,6 +1,11 @@
 // Downloads from the bundle server stand-in on a high-level device: the hero scene and the weapons' models at the
-// main menu, a weapon's parts in the weapon shop, a mission pack with its map blocks, a file that fails its MD5.
+// main menu, a weapon's parts in the weapon shop, a mission pack with its map blocks, a file that fails its MD5, and
+// one file's download as its server answers it: without a length, cut short, or again onto a file already there.
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using jalriNor.Excel;
 using jalriNor.Net;
 using UnityEngine;
@@ -102,6 +107,91 @@ namespace Tests
                 Assert.Equal("DOWNLOAD", StartLabel());
                 game.Do("click mission_startbutton");
                 Assert.Equal("Main", Application.loadedLevelName);
+            }
+        }
+
+        /// <summary>Downloads one file to the download folder, through a proxy at the given port when one is named, and
+        /// runs until the downloader reports its end.</summary>
+        static SingleDownloader DownloadOne(Game game, string name, string md5, int proxyPort = 0)
+        {
+            var proxy = WebRequest.DefaultWebProxy;
+            if (proxyPort != 0) WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + proxyPort);
+            try
+            {
+                var downloader = new SingleDownloader(name, DownloadManager.DOWNLOAD_DIR + name, DownloadManager.DIR + name, md5);
+                bool finished = false;
+                downloader.Start(d => finished = true);
+                Assert.True(game.RunUntil(() => finished, 30));
+                return downloader;
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = proxy;
+            }
+        }
+
+        /// <summary>A server on this machine that answers one request with the given head and body and then closes the
+        /// connection; returns its port.</summary>
+        static int AnswerOnce(string head, string body)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            new Thread(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                using (var stream = client.GetStream())
+                {
+                    var request = "";
+                    var buffer = new byte[4096];
+                    while (!request.Contains("\r\n\r\n"))
+                    {
+                        int read = stream.Read(buffer, 0, buffer.Length);
+                        if (read == 0) break;
+                        request += Encoding.ASCII.GetString(buffer, 0, read);
+                    }
+                    var answer = Encoding.ASCII.GetBytes(head + "\r\nConnection: close\r\n\r\n" + body);
+                    stream.Write(answer, 0, answer.Length);
+                }
+                listener.Stop();
+            }) { IsBackground = true }.Start();
+            return ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        [Fact]
+        public void FileServedWithoutALengthIsDownloadedWhole()
+        {
+            using (var game = new Game(start: false, device: High))
+            {
+                const string body = "AssetBundle\n0123456789abcdef\n";
+                var port = AnswerOnce("HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked", body.Length.ToString("x") + "\r\n" + body + "\r\n0\r\n\r\n");
+                var downloader = DownloadOne(game, "Chunked.assetbundle", "", port);
+                Assert.Equal(State.Completed, downloader.CurrentState);
+                Assert.Equal(body, File.ReadAllText(DownloadManager.DIR + "Chunked.assetbundle"));
+            }
+        }
+
+        [Fact]
+        public void FileCutShortIsAnErrorAndIsNotPutInPlace()
+        {
+            using (var game = new Game(start: false, device: High))
+            {
+                var port = AnswerOnce("HTTP/1.1 200 OK\r\nContent-Length: 100", "AssetBundle\n");
+                var downloader = DownloadOne(game, "Short.assetbundle", "", port);
+                Assert.Equal(State.Error, downloader.CurrentState);
+                Assert.Empty(Directory.GetFiles(DownloadManager.DIR, "Short*"));
+            }
+        }
+
+        [Fact]
+        public void FileDownloadedAgainOntoItsValidCopyCompletes()
+        {
+            using (var game = new Game(start: false, device: High))
+            {
+                var md5 = SingleDownloader.GetMd5Hash(Path.Combine(BundleServer.Server.FindRoot(), "v2", "ResourcesBundles", "Downtown.assetbundle"));
+                Assert.Equal(State.Completed, DownloadOne(game, "Downtown.assetbundle", md5).CurrentState);
+                var again = DownloadOne(game, "Downtown.assetbundle", md5);
+                Assert.Equal(State.Completed, again.CurrentState);
+                Assert.True(again.IsMatchMd5());
             }
         }
     }

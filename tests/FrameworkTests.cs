@@ -1,10 +1,16 @@
 // The framework rules the jobs rest on: the event bus, scene loading, the coroutine state machine, the type and
 // message switches and the condition parser, through the framework's own classes.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using jalriNor.Async;
+using jalriNor.Commands;
 using jalriNor.Cs;
+using jalriNor.FSM;
 using jalriNor.Legion;
+using jalriNor.UI;
+using jalriNor.Unity;
 using jalriNor.Unity.Scenes;
 using UnityEngine;
 using Xunit;
@@ -96,6 +102,225 @@ namespace Tests
             Assert.True(Yx("2+3>4&&1<2"));
             Assert.False(Yx("1<2&&2+3<4"));
             Assert.True(Yx("1+1==2||1>2"));
+        }
+
+        enum Step { A, B, C }
+
+        class StepState : CrFSMState<List<string>, Step>
+        {
+            public StepState(List<string> log, Step step, CrFSMMachine<List<string>, Step> machine) : base(log, step, machine) { }
+            IEnumerator Hook(string name)
+            {
+                target.Add(name + ":" + enumValue + ":1");
+                yield return null;
+                target.Add(name + ":" + enumValue + ":2");
+                yield return null;
+                target.Add(name + ":" + enumValue + ":3");
+            }
+            protected override IEnumerator Enter() { return Hook("Enter"); }
+            protected override IEnumerator Exit() { return Hook("Exit"); }
+            protected override IEnumerator Pause() { return Hook("Pause"); }
+            protected override IEnumerator Continue() { return Hook("Continue"); }
+            public override void Update() { }
+        }
+
+        [Fact]
+        public void InterruptDuringAStatesExitPausesTheChangeAndThenFinishesIt()
+        {
+            var log = new List<string>();
+            var machine = new CrFSMMachine<List<string>, Step>(log);
+            machine.AddState(new StepState(log, Step.A, machine), new StepState(log, Step.B, machine), new StepState(log, Step.C, machine));
+            machine.Current = machine.FindState(Step.A);
+            machine.ChangeState(new[] { Step.B });
+            var loop = machine.MainLoop();
+            loop.MoveNext();
+            Assert.Equal(new[] { "Exit:A:1" }, log);
+            machine.InterruptState(Step.C);
+            for (int i = 0; i < 50; i++) loop.MoveNext();
+            Assert.Equal(Step.B, machine.CurrentEnum);
+            Assert.Equal(new[] { "Exit:A:1", "Exit:A:2", "Exit:A:3", "Enter:B:1", "Enter:B:2", "Enter:B:3" },
+                         log.Where(l => l.StartsWith("Exit:A") || l.StartsWith("Enter:B")));
+            Assert.Contains("Exit:C:3", log);
+        }
+
+        [Fact]
+        public void PermissionCheckReportsWhatTheNativeSideAnswers()
+        {
+            using (new Game(start: false))
+            {
+                var activity = com.unity3d.player.UnityPlayer.currentActivity;
+                Assert.True(DoodlePlatform.CheckPermission());
+                activity.permissionDenied = true;
+                try
+                {
+                    Assert.False(DoodlePlatform.CheckPermission());
+                }
+                finally
+                {
+                    activity.permissionDenied = false;
+                }
+            }
+        }
+
+        [Fact]
+        public void ConditionKeepsTriggeringTheListenerThatStillListens()
+        {
+            using (new Game(start: false))
+            {
+                var legion = Singleton<DoodleLegion>.Instance;
+                var context = Singleton<GameContext>.Instance;
+                context.SetKv<int>("framework_test_count", 0);
+                var got = new List<string>();
+                Action<string, object[]> first = (k, m) => got.Add("first");
+                Action<string, object[]> second = (k, m) => got.Add("second");
+                legion.StartListening("framework_test_count>0", first);
+                legion.StartListening("framework_test_count>0", second);
+                legion.StopListening("framework_test_count>0", first);
+                context.SetKv<int>("framework_test_count", 1);
+                Assert.Equal(new[] { "second" }, got);
+            }
+        }
+
+        static IEnumerator Ticks(List<int> ticks, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                ticks.Add(i);
+                yield return null;
+            }
+        }
+
+        [Fact]
+        public void StoppedCoroutineRunsNoFurtherAndReportsAManualFinish()
+        {
+            using (var game = new Game(start: false))
+            {
+                var ticks = new List<int>();
+                bool? manual = null;
+                var coroutine = new CoroutineStoppable(Ticks(ticks, 100));
+                coroutine.onFinish += m => manual = m;
+                Assert.True(game.RunUntil(() => ticks.Count >= 3, 5));
+                coroutine.Stop();
+                var count = ticks.Count;
+                game.Host.RunSeconds(1);
+                Assert.Equal(count, ticks.Count);
+                Assert.True(manual);
+            }
+        }
+
+        static IEnumerator YieldInner(CoroutineStoppable inner, List<string> log)
+        {
+            yield return inner;
+            log.Add("after inner");
+        }
+
+        [Fact]
+        public void StoppableCoroutineYieldedFromAnotherHonoursItsPause()
+        {
+            using (var game = new Game(start: false))
+            {
+                var ticks = new List<int>();
+                var log = new List<string>();
+                var inner = new CoroutineStoppable(Ticks(ticks, 3), false);
+                inner.Pause();
+                new CoroutineStoppable(YieldInner(inner, log));
+                game.Host.RunSeconds(1);
+                Assert.Empty(ticks);
+                Assert.Empty(log);
+                inner.Continue();
+                Assert.True(game.RunUntil(() => log.Count > 0, 2));
+                Assert.Equal(new[] { 0, 1, 2 }, ticks);
+            }
+        }
+
+        class LogCommand : AbsCommand
+        {
+            readonly List<string> log;
+            public LogCommand(List<string> log) { this.log = log; }
+            public override void Execute(Commander commander, object obj)
+            {
+                log.Add("next command");
+                OnExecuteEnd(commander, obj);
+            }
+        }
+
+        static IEnumerator Slow(List<string> log)
+        {
+            log.Add("coroutine start");
+            yield return new WaitForSeconds(1);
+            log.Add("coroutine end");
+        }
+
+        [Fact]
+        public void CommandChainedAfterACoroutineCommandRunsWhenTheCoroutineEnds()
+        {
+            using (var game = new Game(start: false))
+            {
+                var log = new List<string>();
+                SingletonScript<Commander>.Instance.ExecuteCommandQueue(new CoroutineCommand(Slow(log)), new LogCommand(log));
+                Assert.True(game.RunUntil(() => log.Contains("next command"), 3));
+                Assert.Equal(new[] { "coroutine start", "coroutine end", "next command" }, log);
+            }
+        }
+
+        class IntList : AbsListAdapter<int>
+        {
+            public override void ResetView(int index, GameObject view) { }
+        }
+
+        [Fact]
+        public void ListResetOverTimeEndsAndHidesTheViewsLeftOverAfterTheListShrinks()
+        {
+            using (new Game(start: false))
+            {
+                var adapter = new GameObject("list").AddComponent<IntList>();
+                adapter.Items = new List<int> { 1, 2, 3 };
+                adapter.Reset();
+                Assert.Equal(3, adapter.GetViewCount());
+                adapter.Items = new List<int> { 1 };
+                var reset = adapter.ResetC();
+                int steps = 0;
+                while (steps < 100 && reset.MoveNext()) steps++;
+                Assert.True(steps < 100);
+                Assert.True(adapter.views[0].activeSelf);
+                Assert.False(adapter.views[1].activeSelf);
+                Assert.False(adapter.views[2].activeSelf);
+            }
+        }
+
+        class Toaster : AbsUIToaster<Toaster>
+        {
+            public readonly List<string> log = new List<string>();
+            public override void OnShow(UIToastEvent ute) { log.Add("show " + ute.content); }
+            public override void OnHide(UIToastEvent ute) { log.Add("hide " + (ute == null ? "none" : ute.content)); }
+        }
+
+        [Fact]
+        public void ImmediateToastIsShownForItsWholeTime()
+        {
+            using (var game = new Game(start: false))
+            {
+                var toaster = new GameObject("toaster").AddComponent<Toaster>();
+                toaster.OnToastEvent(new UIToastEvent("queued", null, UIToastType.Queue, 2));
+                game.Host.RunSeconds(1);
+                toaster.OnToastEvent(new UIToastEvent("now", null, UIToastType.Now, 2));
+                game.Host.RunSeconds(1.5f);
+                Assert.Equal(new[] { "show queued", "hide queued", "show now" }, toaster.log);
+                game.Host.RunSeconds(1);
+                Assert.Equal(new[] { "show queued", "hide queued", "show now", "hide now" }, toaster.log);
+            }
+        }
+
+        class UriManager : AbsUnityManager<UriManager> { }
+
+        [Fact]
+        public void QueryWithAKeyWithoutValueOrATrailingAmpersandIsParsed()
+        {
+            var query = UriManager.GetParams("?a=1&b&c=3&");
+            Assert.Equal(new[] { "a", "b", "c" }, query.AllKeys);
+            Assert.Equal("1", query["a"]);
+            Assert.Equal("", query["b"]);
+            Assert.Equal("3", query["c"]);
         }
     }
 }

@@ -71,7 +71,7 @@ namespace jalriNor.Async
 		{
 			if (wrapper != null)
 			{
-				while (isPaused || wrapper.MoveNext())
+				while (!isStopped && (isPaused || wrapper.MoveNext()))
 				{
 					if (isPaused)
 					{
@@ -106,9 +106,9 @@ namespace jalriNor.Async
 		public override IEnumerator CoroutineMethod()
 		{
 			var coroutineWrapper = CoroutineWrapper(coroutine);
-			while (coroutine.MoveNext())
+			while (coroutineWrapper.MoveNext())
 			{
-				yield return coroutine.Current;
+				yield return coroutineWrapper.Current;
 			}
 		}
 	}

@@ -34,7 +34,12 @@ namespace jalriNor.Commands
 		
 		public override void Execute(Commander commander, object obj)
 		{
-			commander.StartCoroutine(enumerator);
+			commander.StartCoroutine(ExecuteC(commander, obj));
+		}
+
+		private IEnumerator ExecuteC(Commander commander, object obj)
+		{
+			yield return commander.StartCoroutine(enumerator);
 			OnExecuteEnd(commander, obj);
 		}
 		

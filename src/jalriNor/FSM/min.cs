@@ -289,7 +289,7 @@ public class DoodlePlatform
 	{
 		try
 		{
-			CurrentActivity().Call<bool>("checkPermission");
+			return CurrentActivity().Call<bool>("checkPermission");
 		}
 		catch (Exception e)
 		{
@@ -562,7 +562,7 @@ namespace jalriNor.FSM
 								if (CrFSMUtils.CR_SKIP.Equals(step)) skip = true;
 								else yield return step;
 							}
-							Current.ExitCr = null;
+							if (CanChange()) Current.ExitCr = null;
 						}
 						if (CanChange())
 						{
@@ -576,9 +576,9 @@ namespace jalriNor.FSM
 								else yield return step;
 							}
 							Current.EnterCr = null;
+							changingState = null;
 						}
 					}
-					changingState = null;
 				}
 
 				if (CanUpdate())

@@ -94,13 +94,16 @@ namespace jalriNor.Net
         public IDownloader GetDownloader(string id)
         {
             IDownloader down = null;
-            if (downloadings.TryGetValue(id, out down))
+            lock (mutexDownLoadingObject)
             {
-                return down;
-            }
-            if (waitings.TryGetValue(id, out down))
-            {
-                return down;
+                if (downloadings.TryGetValue(id, out down))
+                {
+                    return down;
+                }
+                if (waitings.TryGetValue(id, out down))
+                {
+                    return down;
+                }
             }
             return null;
         }
@@ -114,23 +117,26 @@ namespace jalriNor.Net
 
             IDownloader down = null;
 
-            if (downloadings.TryGetValue(id, out down))
+            lock (mutexDownLoadingObject)
             {
-                Download(down);
-                return down;
-            }
-
-            if (waitings.TryGetValue(id, out down))
-            {
-                if (isNext)
+                if (downloadings.TryGetValue(id, out down))
                 {
-                    ReinsertWaiting(down);
+                    Download(down);
+                    return down;
                 }
-                StartNextDownloader();
-                return down;
-            }
 
-            return AddWaiting(id, src, dst, md5, isNext);
+                if (waitings.TryGetValue(id, out down))
+                {
+                    if (isNext)
+                    {
+                        ReinsertWaiting(down);
+                    }
+                    StartNextDownloader();
+                    return down;
+                }
+
+                return AddWaiting(id, src, dst, md5, isNext);
+            }
         }
 
         private void Download(IDownloader downloader, Action<IDownloader> onFinish = null, Action<IDownloader> onProgress = null)
@@ -148,8 +154,11 @@ namespace jalriNor.Net
             waitings.Remove(downloader.Id);
 
             downloader.Start(delegate(IDownloader d) {
-                downloadings.Remove(d.Id);
-                StartNextDownloader();
+                lock (mutexDownLoadingObject)
+                {
+                    downloadings.Remove(d.Id);
+                    StartNextDownloader();
+                }
 
                 if (this.onFinish != null)
                 {

@@ -276,7 +276,7 @@ namespace jalriNor.Net
                     CurrentSize = 0;
                     int lastPercent = 0;
 
-                    while (CurrentSize < TotalSize)
+                    while (TotalSize < 0 || CurrentSize < TotalSize)
                     {
                         if (child.CancellationPending)
                         {
@@ -286,11 +286,20 @@ namespace jalriNor.Net
                         else if (CurrentState == State.Downloading)
                         {
                             int readCount = stream.Read(bytes, 0, sBufferSize);
+                            if (readCount == 0)
+                            {
+                                if (TotalSize < 0)
+                                {
+                                    TotalSize = CurrentSize;
+                                    break;
+                                }
+                                throw new IOException("Connection closed after " + CurrentSize + " of " + TotalSize + " bytes");
+                            }
 
                             fs.Write(bytes, 0, readCount);
                             CurrentSize += readCount;
 
-                            if (CurrentSize > 0)
+                            if (CurrentSize > 0 && TotalSize > 0)
                             {
                                 lastPercent = (int)((CurrentSize * 100) / TotalSize);
                             }
@@ -311,13 +320,18 @@ namespace jalriNor.Net
                     stream.Close();
                     webResponse.Close();
 
-                    if (!IsMatchMd5(Dst + TMP))
+                    if (CurrentState == State.Error)
+                    {
+                        File.Delete(Dst + TMP);
+                    }
+                    else if (!IsMatchMd5(Dst + TMP))
                     {
                         CurrentState = State.ErrorMd5;
                         File.Delete(Dst + TMP);
                     }
                     else
                     {
+                        File.Delete(Dst);
                         File.Move(Dst + TMP, Dst);
                     }
 

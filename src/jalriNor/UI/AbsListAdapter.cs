@@ -152,9 +152,9 @@ namespace jalriNor.UI
                 }
                 yield return 0;
             }
-            while (GetViewCount() > GetItemCount())
+            for (int i = GetItemCount(); i < GetViewCount(); i++)
             {
-                RemoveView(GetViewCount() - 1);
+                RemoveView(i);
                 yield return 0;
             }
         }

@@ -57,7 +57,7 @@ namespace jalriNor.UI
             if (uiToastEvents.Count > 0 && uiToastEvent == null)
             {
                 UIToastEvent ute = uiToastEvents[0];
-                StartCoroutine(ProcessC(ute));
+                StartCoroutine("ProcessC", ute);
             }
         }
 

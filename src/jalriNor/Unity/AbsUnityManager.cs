@@ -157,13 +157,13 @@ namespace jalriNor.Unity
 
                 // For a=1&b=2 this adds a→1 and b→2; a repeated key is added again, and
                 // NameValueCollection keeps both values under it.
-                var arr = query.Split('&');
+                var arr = query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries);
                 for (var i = 0; i < arr.Length; i++)
                 {
                     var keyValue = arr[i].Split('=');
-                    // Every pair needs an equals sign, since keyValue[1] is read; with k=a=b only
-                    // a is stored for k.
-                    n.Add(keyValue[0], keyValue[1]);
+                    // A key without an equals sign gets an empty value; with k=a=b only a is
+                    // stored for k.
+                    n.Add(keyValue[0], keyValue.Length > 1 ? keyValue[1] : string.Empty);
                 }
             }
 

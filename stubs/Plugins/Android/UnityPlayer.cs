@@ -1,6 +1,7 @@
 // Stand-in for the Android Java side of the platform SDK (com.unity3d.player.UnityPlayer and its activity): ads and
 // notifications only record their state, a purchase never succeeds (billing answers unpaid), getTime answers the
-// current time back to the UnityHandler object through UnitySendMessage, and the rest logs a line.
+// current time back to the UnityHandler object through UnitySendMessage, checkPermission answers granted unless
+// permissionDenied is set, and the rest logs a line.
 using System;
 using UnityEngine;
 
@@ -24,7 +25,7 @@ namespace com.unity3d.player
 
     public class Activity
     {
-        public bool adsShowing, exitAdsShowing, featureviewShowing, adFree;
+        public bool adsShowing, exitAdsShowing, featureviewShowing, adFree, permissionDenied;
         public int featureviewRect = -1;
 
         static void Log(string what) { Debug.Log("Android: " + what); }
@@ -50,7 +51,7 @@ namespace com.unity3d.player
         public void clearNotification() { Log("notifications cleared"); }
         public void showQuests() { Log("quests"); }
         public void updateQuest(string eventId, int incr) { Log("quest " + eventId + " +" + incr); }
-        public bool checkPermission() { return true; }
+        public bool checkPermission() { return !permissionDenied; }
 
         public void getTime()
         {

@@ -24,6 +24,7 @@ namespace jalriNor.Legion.Routers
         public virtual void UnregisterProvider(string providerName)
         {
             providers.Remove(providerName);
+            cachedActions.Clear();
         }
 
         public virtual IProvider GetProvider(string providerName)

@@ -93,11 +93,10 @@ namespace jalriNor.Unity.Res
                 }
 
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                // Whatever level failed, only pathHigh is logged and the exception itself is
-                // dropped.
-                Logger.E(pathHigh);
+                // Whatever level failed, the exception is logged.
+                Logger.E(e);
             }
 
         }

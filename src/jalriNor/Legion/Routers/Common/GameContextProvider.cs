@@ -91,7 +91,6 @@ namespace jalriNor.Legion.Routers.Common
         public static void StopListening(string expressionStr, Action<string, object[]> onTrigger) {
             GameContextBoolExpression exp = GameContextBoolExpression.Get(expressionStr);
             exp.StopListening(onTrigger);
-            exp.ClearListeners();
         }
     }
 }

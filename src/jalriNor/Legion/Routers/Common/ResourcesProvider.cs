@@ -166,6 +166,9 @@ namespace jalriNor.Legion.Routers.Common
                         onLoaded.Invoke((T) obj);
                     }
                 }
+                else {
+                    onLoaded.Invoke(null);
+                }
             }
         }
 
