@@ -41,7 +41,7 @@ public class AimPositionOperator : AbsSpawnStaticItem
 		var nextPosition = nextAimPosition.transform.position;
 
 		var lastEuler = playerController._transform.eulerAngles;
-		var nextEuler = nextAimPosition.transform.rotation * nextAimPosition.defaultLocalEulers;
+		var nextEuler = (nextAimPosition.transform.rotation * Quaternion.Euler(nextAimPosition.defaultLocalEulers)).eulerAngles;
 
 		if (lastEuler.x - nextEuler.x > 180)
 		{

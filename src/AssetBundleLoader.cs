@@ -46,8 +46,8 @@ public class AssetBundleLoader : MonoBehaviour {
     public List<AssetBundleData> assetBundleDatas;
 
     /// <summary>
-    /// Keyed by localUrl, so repeated or overlapping loads of one file wait on the same request; no
-    /// method here removes entries.
+    /// Keyed by localUrl, so repeated or overlapping loads of one file wait on the same request;
+    /// Unload and Release remove the entries of the bundles they unload.
     /// </summary>
     protected Dictionary<string, WWW> wwwDict = new Dictionary<string, WWW>();
 
@@ -387,6 +387,10 @@ public class AssetBundleLoader : MonoBehaviour {
                 // When no bundle is obtained, the record keeps null and the callback below reports
                 // Error.
                 assetBundleData.assetBundle = w.assetBundle;
+                if (assetBundleData.assetBundle != null)
+                {
+                    assetBundleDict[assetBundleData.localUrl] = assetBundleData.assetBundle;
+                }
             }
 
             if (asetBundleCallback != null)
@@ -495,6 +499,8 @@ public class AssetBundleLoader : MonoBehaviour {
             if (assetBundleData.assetBundle != null)
             {
                 assetBundleData.assetBundle.Unload(true);
+                wwwDict.Remove(assetBundleData.localUrl);
+                assetBundleDict.Remove(assetBundleData.localUrl);
             }
         }
     }
@@ -512,6 +518,8 @@ public class AssetBundleLoader : MonoBehaviour {
             if (assetBundleData.assetBundle != null && assetBundleData.name.Equals(name))
             {
                 assetBundleData.assetBundle.Unload(true);
+                wwwDict.Remove(assetBundleData.localUrl);
+                assetBundleDict.Remove(assetBundleData.localUrl);
             }
         }
     }

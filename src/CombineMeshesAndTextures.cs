@@ -47,12 +47,12 @@ public class CombineMeshesAndTextures : MonoBehaviour
                 {
                     continue;
                 }
-                // The grid cell comes from the object index: with 2 rows, object 3 goes to column
-                // 1, row 1, at pixel (256, 256) for 256-pixel textures.
-                combinedTexture.SetPixels(i % textureRows * textureSize, i / textureRows * textureSize, textureSize, textureSize, texture.GetPixels());
+                // The grid cell comes from the count of textures placed before: with 2 rows, the
+                // fourth texture goes to column 1, row 1, at pixel (256, 256) for 256-pixel textures.
+                combinedTexture.SetPixels(textureMap.Count % textureRows * textureSize, textureMap.Count / textureRows * textureSize, textureSize, textureSize, texture.GetPixels());
                 // The map stores the cell rather than pixels, so the UV step below can divide it
                 // by the row count.
-                textureMap.Add(texture, new Vector2(i % textureRows, i / textureRows));
+                textureMap.Add(texture, new Vector2(textureMap.Count % textureRows, textureMap.Count / textureRows));
             }
             combinedTexture.Apply();
 
@@ -94,15 +94,15 @@ public class CombineMeshesAndTextures : MonoBehaviour
             }
 
             int countCanBeCombine = 0;
-            // Entries for non-static objects are left at their default values.
+            // The static objects' entries come first, and the array is cut to them below.
             CombineInstance[] combine = new CombineInstance[objectsToCombine.Length];
             for (int z = 0; z < objectsToCombine.Length; z++)
             {
                 if (objectsToCombine[z].isStatic)
                 {
                     countCanBeCombine++;
-                    combine[z].mesh = objectsToCombine[z].GetComponent<MeshFilter>().mesh;
-                    combine[z].transform = objectsToCombine[z].transform.localToWorldMatrix;
+                    combine[countCanBeCombine - 1].mesh = objectsToCombine[z].GetComponent<MeshFilter>().mesh;
+                    combine[countCanBeCombine - 1].transform = objectsToCombine[z].transform.localToWorldMatrix;
                 }
 
             }
@@ -117,6 +117,7 @@ public class CombineMeshesAndTextures : MonoBehaviour
                 MeshRenderer meshRenderer = gameObject.AddComponent<MeshRenderer>();
 
                 meshFilter.mesh = new Mesh();
+                System.Array.Resize(ref combine, countCanBeCombine);
                 meshFilter.mesh.CombineMeshes(combine);
                 meshRenderer.material = combinedMaterial;
                 for (int y = 0; y < objectsToCombine.Length; y++)
@@ -140,7 +141,7 @@ public class CombineMeshesAndTextures : MonoBehaviour
     {
         // Counts distinct main textures and returns the rows per side of the smallest grid that
         // holds them: 1 gives 1, up to 4 gives 2, up to 16 gives 4, up to 64 gives 8, and more
-        // than 64 gives 0.
+        // than 64 go on doubling, so up to 256 gives 16.
         ArrayList textureArray = new ArrayList();
 
         for (int i = 0; i < o.Length; i++)
@@ -169,7 +170,12 @@ public class CombineMeshesAndTextures : MonoBehaviour
         }
         else
         {
-            return 0;
+            int rows = 16;
+            while (rows * rows < textureArray.Count)
+            {
+                rows *= 2;
+            }
+            return rows;
         }
     }
 }

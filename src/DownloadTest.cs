@@ -46,7 +46,7 @@ public class DownloadTest : MonoBehaviour
         WWW w = new WWW(path);
         yield return w;
 
-        Logger.D(w.assetBundle.name);
+        if (w.assetBundle != null) Logger.D(w.assetBundle.name);
 
         Application.LoadLevelAsync("Terrain_City_2-City_1");
 

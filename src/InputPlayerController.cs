@@ -391,7 +391,7 @@ public class InputPlayerController : AbsPlayerController
 				}
 			}
 			this._transform.localEulerAngles = this.viewLocalEuler + vector2;
-			this._transform.localPosition = this._transform.localPosition + this.shakeOffset;
+			this._transform.localPosition = this.shakeOffset;
 		}
 		if (this.shake)
 		{

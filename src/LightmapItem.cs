@@ -2,7 +2,7 @@
  * Stores baked lightmap textures and per-renderer lightmap settings for the hierarchy under
  * rootTransform so they can be restored. Save records each renderer's index and tiling offset by
  * path. Load writes them back, shifted by lightmapOffset (set by LightmapManager.Reload) or
- * replaced by lightmapOffsetForce. Awake registers the item with the manager.
+ * replaced by lightmapOffsetForce. Awake registers the item with the manager, OnDestroy unregisters it.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -27,6 +27,7 @@ public class LightmapItem : MonoBehaviour {
 	}
 	
 	void OnDestroy() {
+		SingletonScript<LightmapManager>.Instance.Unregister(this);
 	}
 	
 	/// <summary>

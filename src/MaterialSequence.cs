@@ -87,6 +87,10 @@ public class MaterialSequence : MonoBehaviour
                 group[i].sharedMaterial = state ? material1 : material2;
                 yield return new WaitForSeconds(time);
             }
+            if (group.Count == 0)
+            {
+                yield return null;
+            }
         }
 
     }

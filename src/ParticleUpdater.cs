@@ -26,6 +26,8 @@ public class ParticleUpdater : MonoBehaviour {
 				particleSystem.Simulate(deltaTime * scale, false, false);
 			}
 			lastTime = Time.realtimeSinceStartup;
+		} else if (Time.timeScale >= 0.1f) {
+			lastTime = Time.realtimeSinceStartup;
 		}
 	}
 }

@@ -35,7 +35,7 @@ public class TweenStretch : UITweener
 
     void OnEnable()
     {
-        if (stretch.runOnlyOnce)
+        if (stretch != null && stretch.runOnlyOnce)
             stretch.runOnlyOnce = false;
     }
 }

@@ -71,22 +71,23 @@ public class UIStretcher : MonoBehaviour
         float relativeHeight = 0;
         float logWidth = (Screen.width) * 1f / origScreenWidth;
         float logHeight = (Screen.height) * 1f / origScreenHeight;
+        ScaleType type = scaleType;
 
-        if (scaleType == ScaleType.Min)
+        if (type == ScaleType.Min)
         {
             bool isWidthMin = logWidth < logHeight;
 
             if (isWidthMin)
             {
-                scaleType = ScaleType.Width;
+                type = ScaleType.Width;
             }
             else
             {
-                scaleType = ScaleType.Height;
+                type = ScaleType.Height;
             }
         }
 
-        switch (scaleType)
+        switch (type)
         {
             case ScaleType.Width:
                 relativeWidth = (width * 1f) / origScreenWidth;

@@ -84,6 +84,7 @@ public class WeaponDetailHolder : NGUICompHolder {
             AssetBundleData ad = AssetBundleLoader.Instance.GetAssetBundleData("Scene_main3D_asl");
             ResourcesProvider.InstantiateAsync<GameObject>("r://" + ad.assetBundleName.Replace(".assetbundle", string.Empty) + ".Scene_main3D_asl", go => OnLoadedSceneMan(go));
         } catch (Exception e) {
+            jalriNor.Devs.Logger.E(e);
         }
     }
 
@@ -99,6 +100,7 @@ public class WeaponDetailHolder : NGUICompHolder {
                 ((MainState)uiState).Reset();
             }
         } catch (Exception e) {
+            jalriNor.Devs.Logger.E(e);
         }
     }
 

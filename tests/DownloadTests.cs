@@ -1,5 +1,6 @@
 // Downloads from the bundle server stand-in on a high-level device: the hero scene and the weapons' models at the
 // main menu, a weapon's parts in the weapon shop, a mission pack with its map blocks, a file that fails its MD5.
+using System.Collections.Generic;
 using System.IO;
 using jalriNor.Excel;
 using jalriNor.Net;
@@ -42,6 +43,25 @@ namespace Tests
                                               && WeaponDetailHolder.sWeaponGo.transform.Find("sniper_scope_02_asl(Clone)") != null, 5));
                 // The guns drawn before it, on the downloads that came first, left none of their parts behind.
                 Assert.DoesNotContain("\nsniper_muzzle_02_asl(Clone)", game.Do("screen"));
+            }
+        }
+
+        [Fact]
+        public void ABundleReleasedLoadsAgain()
+        {
+            using (var game = new Game(start: false))
+            {
+                Directory.CreateDirectory(DownloadManager.DIR);
+                File.Copy(Path.Combine(BundleServer.Server.FindRoot(), "v2/ResourcesBundles/sniper_scope_02_asl.assetbundle"), DownloadManager.DIR + "sniper_scope_02_asl.assetbundle");
+                var loader = AssetBundleLoader.Instance;
+                var events = new List<AssetBundleEvent>();
+                loader.LoadByName<GameObject>("sniper_scope_02_asl", (e, data) => events.Add(e));
+                Assert.True(game.RunUntil(() => events.Count == 1, 5));
+                loader.Release("sniper_scope_02_asl");
+                loader.LoadByName<GameObject>("sniper_scope_02_asl", (e, data) => events.Add(e));
+                Assert.True(game.RunUntil(() => events.Count == 2, 5));
+                Assert.Equal(new[] { AssetBundleEvent.Loaded, AssetBundleEvent.Loaded }, events);
+                Assert.NotNull(loader.GetAssetBundleData("sniper_scope_02_asl").assetBundle.Load("sniper_scope_02_asl"));
             }
         }
 

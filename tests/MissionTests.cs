@@ -69,6 +69,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ADestroyedBlocksLightmapsLeaveTheReload()
+        {
+            using (var game = new Game(start: false))
+            {
+                var gone = (GameObject)Object.Instantiate(Resources.Load("LightmapItem"));
+                var kept = (GameObject)Object.Instantiate(Resources.Load("LightmapItem"));
+                Object.Destroy(gone);
+                game.Host.Frame();
+                LightmapManager.Instance.Reload();
+                Assert.Equal(2, LightmapSettings.lightmaps.Length);
+                Assert.Equal(1, kept.transform.Find("Block/Wall").renderer.lightmapIndex);
+            }
+        }
+
+        [Fact]
         public void ACarDiesWithItsDriver()
         {
             using (var game = Game.InMission("MissionInfo_05"))

@@ -84,6 +84,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AnAimPositionChangeTurnsTheViewTowardsTheTurnedVantagePointsHeading()
+        {
+            using (var game = Game.InMission("MissionInfo_Daily_05"))
+            {
+                SpawnManager.Instance.GetSpawnItem("MissionInfo_Daily_05_SpawnInfo_006").transform.eulerAngles = new Vector3(0f, 90f, 0f);
+                var player = GameManager.Instance.playerController;
+                SpawnManager.Instance.OnTrigger(SpawnManager.Instance.GetSpawnItem("MissionInfo_Daily_05_SpawnInfo_007").spawnInfo);
+                Assert.True(game.RunUntil(() => !player.enabled, 1f));
+                var moving = player.transform.rotation;
+                Assert.True(game.RunUntil(() => { if (!player.enabled) moving = player.transform.rotation; return player.enabled; }, 5f));
+                // The move's last frame already faces where the vantage point then sets the view.
+                Assert.True((moving * Vector3.forward - player.transform.forward).magnitude < 0.1f);
+            }
+        }
+
+        [Fact]
         public void PauseStopsTimeAndResumeRestartsIt()
         {
             using (var game = Game.InMission("MissionInfo_04"))

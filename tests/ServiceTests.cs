@@ -90,5 +90,33 @@ namespace Tests
                 Assert.False(sources[0].renderer.enabled);
             }
         }
+
+        [Fact]
+        public void CombinerFillsTheCellsInTurnWhateverObjectsShareATextureAndTakesMoreThan64Textures()
+        {
+            using (var game = new Game(start: false))
+            {
+                var shared = (GameObject)Object.Instantiate(Resources.Load("CombineMeshesAndTextures"));
+                var many = (GameObject)Object.Instantiate(Resources.Load("CombineMeshesAndTextures"));
+                var door = shared.GetComponent<CombineMeshesAndTextures>().objectsToCombine[2];
+                var red = new Texture2D(4, 4);
+                red.SetPixels(Enumerable.Repeat(Color.red, 16).ToArray());
+                var green = new Texture2D(4, 4);
+                green.SetPixels(Enumerable.Repeat(Color.green, 16).ToArray());
+                var five = Enumerable.Range(0, 5).Select(i => (GameObject)Object.Instantiate(door)).ToArray();
+                foreach (var o in five) o.renderer.material.mainTexture = o == five[4] ? green : red;
+                shared.GetComponent<CombineMeshesAndTextures>().objectsToCombine = five;
+                var sixtyFive = Enumerable.Range(0, 65).Select(i => (GameObject)Object.Instantiate(door)).ToArray();
+                foreach (var o in sixtyFive) o.renderer.material.mainTexture = new Texture2D(4, 4);
+                many.GetComponent<CombineMeshesAndTextures>().objectsToCombine = sixtyFive;
+                game.Host.Frame();
+                var atlas = (Texture2D)five[0].renderer.sharedMaterial.mainTexture;
+                Assert.Equal(8, atlas.width);
+                Assert.Equal(Color.green, atlas.GetPixel(5, 1));
+                Assert.Equal(new Vector2(1f, 0.5f), five[4].GetComponent<MeshFilter>().sharedMesh.uv[3]);
+                Assert.Equal(64, sixtyFive[0].renderer.sharedMaterial.mainTexture.width);
+                Assert.Equal(new Vector2(0.0625f, 0.3125f), sixtyFive[64].GetComponent<MeshFilter>().sharedMesh.uv[3]);
+            }
+        }
     }
 }

@@ -1,5 +1,7 @@
-// The start: the loading screen, then the main menu, driven as the player drives it.
+// The start: the loading screen, then the main menu, driven as the player drives it; scene components as the editor
+// places them.
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using jalriNor.Cs;
 using jalriNor.Legion;
 using UnityEngine;
@@ -98,6 +100,37 @@ namespace Tests
                 {
                     Assert.NotNull(TimeProvider.Instance.GetBgTimer("TIMER_TEST"));
                 }
+            }
+        }
+
+        [Fact]
+        public void AMaterialSequenceStartedOnAnEmptyGroupLetsTheGameRunAndTakesTheRenderersAddedLater()
+        {
+            using (var game = new Game(start: false))
+            {
+                var sequence = new GameObject("sequence").AddComponent<MaterialSequence>();
+                var renderer = new GameObject("lamp").AddComponent<MeshRenderer>();
+                sequence.material1 = new Material(renderer.sharedMaterial);
+                sequence.material2 = new Material(renderer.sharedMaterial);
+                sequence.group = new List<Renderer>();
+                // Only a guard against the hang: the start and the frames take no time of their own.
+                Assert.True(Task.Run(() => { sequence.StartSequence(); game.Host.RunSeconds(0.2f); }).Wait(10000));
+                sequence.group.Add(renderer);
+                game.Host.RunSeconds(0.2f);
+                Assert.Contains(renderer.sharedMaterial, new[] { sequence.material1, sequence.material2 });
+            }
+        }
+
+        [Fact]
+        public void ParticlesStepFromWhenTheGameSlowsDown()
+        {
+            using (var game = new Game(start: false))
+            {
+                var updater = (GameObject)Object.Instantiate(Resources.Load("ParticleUpdater"));
+                game.Host.RunSeconds(5f);
+                Time.timeScale = 0f;
+                game.Host.RunSeconds(0.2f);
+                Assert.InRange(updater.transform.Find("Smoke").GetComponent<ParticleSystem>().time, 0.2f, 0.4f);
             }
         }
     }
