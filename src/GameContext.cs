@@ -1352,7 +1352,7 @@ public class GameContext : Singleton<GameContext>
 		int intValue = this.GetKvPref<int>(key, intTestKeyDef);
 		if(intValue != intTestKeyDef)
 		{
-			action = (string k, IComparable v)=> { this.SetKvPref<int>(k, (int)v); };
+			action = (string k, IComparable v)=> { this.SetKvPref<int>(k, Convert.ToInt32(v)); };
 			setMethodDict[key] = action;
 			action(key, value);
 			return;

@@ -54,7 +54,7 @@ public class GameContextBoolExpression : AbsBoolExpression
 			expNode = Expression.Constant(Convert.ToBoolean(str),typeof(bool));
 			valueTypes.Add(typeof(bool));
 		}
-		else if (str.ContainsLetter())
+		else if (str.ContainsLetter() || str.Contains("\""))
 		{
 			if (str.Contains("\""))
 			{

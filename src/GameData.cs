@@ -493,7 +493,7 @@ public class GameData:SqliteOrmModel,IGameData
 			CharacterInfo info = null;
 			if (!cachedRandomCharacterInfo.TryGetValue(spawnId,out info)) {
 				while (true) {
-					int index = Random.Range (0, characterInfos.Count - 1);
+					int index = Random.Range (0, characterInfos.Count);
 					info = characterInfos [index];
 					if (info.ID.Contains ("_R")) {
 						cachedRandomCharacterInfo[spawnId]=info;
@@ -1251,7 +1251,7 @@ public class GameData:SqliteOrmModel,IGameData
 			} 
 
 			if (i == allAchievementInfos.Count - 1
-			   || (i < allAchievementInfos.Count - 2 && ach.group_id != allAchievementInfos [i + 1].group_id)) {
+			   || (i < allAchievementInfos.Count - 1 && ach.group_id != allAchievementInfos [i + 1].group_id)) {
 				// 全部完成，再次显示最后一个
 				if (targetAchievementInfos.Count > 0
 					&& targetAchievementInfos [targetAchievementInfos.Count - 1].group_id != ach.group_id 

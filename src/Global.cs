@@ -66,14 +66,14 @@ public class Global : SingletonScript<Global> {
 		doodleLegion.SetTimeScale(1f);
 		doodleLegion.SetFixedDeltaTime(0.02f);
 		
-		// The bar fills over as many seconds as preparation took: preparing for 0.8 s animates the
-		// bar for about 0.8 s more.
+		// The bar fills over what preparation left of MIN_TIME, at least 0.1 s: preparing for 0.8 s
+		// animates the bar for about 0.2 s more.
 		var time = Time.realtimeSinceStartup - startTime;
 		var minTime = Mathf.Max(MIN_TIME - time, 0.1f);
 		var currentTime = 0f;
-		while(currentTime < time) {
+		while(currentTime < minTime) {
 			currentTime += Time.deltaTime;
-			NGUIManager.Instance.OnLoadingProgress(currentTime/time);
+			NGUIManager.Instance.OnLoadingProgress(currentTime/minTime);
 			yield return null;
 		}
 		StartCoroutine(LoadingDefaultC());

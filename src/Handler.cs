@@ -20,7 +20,11 @@ public class Handler : SingletonScript<Handler>
 
 		while (mainThreadActions.Count > 0)
 		{
-			var action = mainThreadActions.Dequeue();
+			Action action;
+			lock (mainThreadActions)
+			{
+				action = mainThreadActions.Dequeue();
+			}
 			if (action != null)
 			{
 				action();
@@ -72,7 +76,10 @@ public class Handler : SingletonScript<Handler>
 
 	public void HandleInMainThread(Action action)
 	{
-		mainThreadActions.Enqueue(action);
+		lock (mainThreadActions)
+		{
+			mainThreadActions.Enqueue(action);
+		}
 	}
 
 	public void Handle(params IEnumerator[] coroutines)
@@ -120,7 +127,7 @@ public class Handler : SingletonScript<Handler>
 			}
 			catch (Exception e)
 			{
-				e.ToString();
+				jalriNor.Devs.Logger.E("Handler:" + e);
 			}
 		}
 	}

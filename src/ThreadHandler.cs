@@ -29,13 +29,21 @@ public class ThreadHandler : SingletonScript<ThreadHandler>
 
 		if (sActions != null && sActions.Count > 0)
 		{
-			var action = sActions.Dequeue();
+			Action action;
+			lock (sActions)
+			{
+				action = sActions.Dequeue();
+			}
 			action();
 		}
 
 		if (sUnityCoroutines != null && sUnityCoroutines.Count > 0)
 		{
-			var enumerator = sUnityCoroutines.Dequeue();
+			IEnumerator enumerator;
+			lock (sUnityCoroutines)
+			{
+				enumerator = sUnityCoroutines.Dequeue();
+			}
 			StartCoroutine(enumerator);
 		}
 	}
@@ -160,9 +168,12 @@ public class ThreadHandler : SingletonScript<ThreadHandler>
 			var gotoThreadCoroutineState = ((AbsGotoThread)current);
 			gotoThreadCoroutineState.GotoThread(coroutine, onFinish);
 		}
-		else if(current is YieldInstruction || current == null)
+		else
 		{
-			sUnityCoroutines.Enqueue(ReturnUnityCoroutine(coroutine, onFinish));
+			lock (sUnityCoroutines)
+			{
+				sUnityCoroutines.Enqueue(ReturnUnityCoroutine(coroutine, onFinish));
+			}
 		}
 	}
 

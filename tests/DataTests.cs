@@ -149,6 +149,34 @@ namespace Tests
         }
 
         [Fact]
+        public void BoolPreferenceIsSetByKey()
+        {
+            using (new Game(start: false))
+            {
+                var context = Singleton<GameContext>.Instance;
+                Assert.True(context.setting_music);
+                context.SetValue(GameContext.SETTING_MUSIC, false);
+                Assert.False(context.setting_music);
+                context.SetValue(GameContext.SETTING_MUSIC, true);
+                Assert.True(context.setting_music);
+            }
+        }
+
+        [Fact]
+        public void RandomCharacterCanBeTheLastRecord()
+        {
+            using (new Game(start: false))
+            {
+                var data = Open();
+                data.SelectAll<CharacterInfo>().RemoveAll(c => c.ID != "CharacterInfo_R03" && c.ID != "CharacterInfo_T01" && c.ID != "CharacterInfo_R04");
+                var drawn = new SortedSet<string>();
+                for (int i = 0; i < 40; i++)
+                    drawn.Add(data.GetCharacterInfo("spawn" + i, "CharacterInfo_000").ID);
+                Assert.Equal(new[] { "CharacterInfo_R03", "CharacterInfo_R04" }, drawn);
+            }
+        }
+
+        [Fact]
         public void WeaponUpgradePaysItsPriceAndRaisesThePartLevel()
         {
             using (Game.AtMainMenu())

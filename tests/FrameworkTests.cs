@@ -97,5 +97,17 @@ namespace Tests
             Assert.False(Yx("1<2&&2+3<4"));
             Assert.True(Yx("1+1==2||1>2"));
         }
+
+        [Fact]
+        public void QuotedDigitsAreAString()
+        {
+            using (new Game(start: false))
+            {
+                Singleton<GameContext>.Instance.SetKv<string>("player_code", "12");
+                Assert.True(GameContextBoolExpression.Get("player_code==\"12\"").Value());
+                Assert.False(GameContextBoolExpression.Get("player_code==\"13\"").Value());
+                Assert.True(Yx("\"12\"==\"12\""));
+            }
+        }
     }
 }

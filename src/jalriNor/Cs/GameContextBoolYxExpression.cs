@@ -35,7 +35,7 @@ namespace jalriNor.Cs
 				expNode = new ValueNode(Convert.ToBoolean(str));
 				valueTypes.Add(typeof(bool));
 			}
-			else if (str.ContainsLetter())
+			else if (str.ContainsLetter() || str.Contains("\""))
 			{
 				if (str.Contains("\""))
 				{
