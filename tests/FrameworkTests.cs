@@ -375,5 +375,17 @@ namespace Tests
             Assert.Equal("", query["b"]);
             Assert.Equal("3", query["c"]);
         }
+
+        [Fact]
+        public void QuotedDigitsAreAString()
+        {
+            using (new Game(start: false))
+            {
+                Singleton<GameContext>.Instance.SetKv<string>("player_code", "12");
+                Assert.True(GameContextBoolExpression.Get("player_code==\"12\"").Value());
+                Assert.False(GameContextBoolExpression.Get("player_code==\"13\"").Value());
+                Assert.True(Yx("\"12\"==\"12\""));
+            }
+        }
     }
 }
