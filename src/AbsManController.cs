@@ -191,7 +191,7 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 				return true;
 			}
 			for (int i = 0; i < fsmMachine.waitForChangeStates.Count; i++) {
-				if(fsmMachine.waitForChangeStates.Peek().enumValue == ManState.Dead){
+				if(fsmMachine.waitForChangeStates.ToArray()[i].enumValue == ManState.Dead){
 					return true;
 				}
 			}

@@ -96,6 +96,7 @@ public class GameManager : AbsFSMController<GameManager.GameState> {
 			Singleton<DoodleLegion>.Instance.StopListening(playingSceneParam.missionInfo.win_trigger, OnWin);
 			Singleton<DoodleLegion>.Instance.StopListening(playingSceneParam.missionInfo.lose_trigger, OnLose);
 		}
+		if (timer == null) return;
 		timer.Stop();
 		timer.currentTime = -1;
 		timer.onTimerEvent -= OnTimerEvent;

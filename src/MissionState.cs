@@ -368,6 +368,7 @@ public class MissionState : AbsSniperPanelState
                 holder.GetComponent<NGUIClick>(string.Format("mission_detail/mission_panelmission/mission_recommend0{0}btn", i + 1)).obj = ri;
                 image.enabled = true;
                 text.enabled = true;
+                button.enabled = true;
                 button.gameObject.active = true;
 
                 switch (ri.key)
@@ -580,7 +581,7 @@ public class MissionState : AbsSniperPanelState
         holder.GetComponent<UISprite>("mission_detail/mission_selectmission/mission_missionleft_inv/mission_missionleft").spriteName = currentMissionIndex == 0 ? "arrow_03P" : "arrow_03";
         holder.GetComponent<UISprite>("mission_detail/mission_selectmission/mission_missionright").spriteName = currentMissionIndex == missionCountByType - 1 ? "arrow_03P" : "arrow_03";
 
-        if (IsNextLocked())
+        if (IsNextLocked() || currentMissionIndex == missionCountByType - 1)
         {
             holder.GetComponent<UISprite>("mission_detail/mission_selectmission/mission_missionright").spriteName = "arrow_03P";
         }

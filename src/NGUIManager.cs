@@ -266,7 +266,7 @@ public class NGUIManager : AbsUIManager<NGUIManager>
         uiStates[nguiState.GetType().Name] = nguiState;
         nguiState.go.transform.parent = nguiRootHolder.GetRootTransform();
         nguiState.go.transform.localScale = Vector3.one;
-        nguiState.go.transform.localPosition = Vector3.one;
+        nguiState.go.transform.localPosition = Vector3.zero;
         nguiState.Active(false);
     }
 

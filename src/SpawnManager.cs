@@ -69,6 +69,7 @@ public class SpawnManager : SingletonScript<SpawnManager>
 		for (int i = 0; i < spawnInfos.Count; i++)
 		{
 			var spawnInfo = spawnInfos[i];
+			if (spawnInfo == null) continue;
 			spawnInfo.Release(OnTrigger);
 			spawnInfo.ClearListening();
 		}

@@ -65,7 +65,6 @@ public class WeaponUpgradeState : AbsSniperPanelState
             Handler.Instance.HandleDelay(delegate
             {
                 SingletonScript<GunCamera>.Instance.animation.Stop("camera_shake_01");
-                Object.Destroy(go);
             }, 0.7f, true);
             Handler.Instance.HandleDelay(delegate
             {
