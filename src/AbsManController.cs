@@ -107,7 +107,7 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 			transform.position = posTmp;
 
 			Handler.Instance.HandleDelay(()=>{
-				if(spawnInfo.tag.Equals("Target") && GameManager.Instance.playerController.GetSkill<EagleEyeSkill>().IsUsed()){
+				if(spawnInfo.tag.Equals("Target") && GameManager.Instance.playerController.GetSkill<EagleEyeSkill>() != null && GameManager.Instance.playerController.GetSkill<EagleEyeSkill>().IsUsed()){
 					SkinnedMeshRenderer skinnedMeshRenderer = GetComponent<SkinnedMeshRenderer>();
 					skinnedMeshRenderer.material.shader = Shader.Find("jalriNor/Scan");
 					skinnedMeshRenderer.material.SetColor("_RimColor", Color.red);

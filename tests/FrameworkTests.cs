@@ -106,6 +106,18 @@ namespace Tests
         }
 
         [Fact]
+        public void QuotedDigitsAreAString()
+        {
+            using (new Game(start: false))
+            {
+                Singleton<GameContext>.Instance.SetKv<string>("player_code", "12");
+                Assert.True(GameContextBoolExpression.Get("player_code==\"12\"").Value());
+                Assert.False(GameContextBoolExpression.Get("player_code==\"13\"").Value());
+                Assert.True(Yx("\"12\"==\"12\""));
+            }
+        }
+
+        [Fact]
         public void ConditionParserSubtractsMultipliesDividesMixedNumbersAndNegates()
         {
             Assert.True(Yx("5-2==3"));
@@ -374,18 +386,6 @@ namespace Tests
             Assert.Equal("1", query["a"]);
             Assert.Equal("", query["b"]);
             Assert.Equal("3", query["c"]);
-        }
-
-        [Fact]
-        public void QuotedDigitsAreAString()
-        {
-            using (new Game(start: false))
-            {
-                Singleton<GameContext>.Instance.SetKv<string>("player_code", "12");
-                Assert.True(GameContextBoolExpression.Get("player_code==\"12\"").Value());
-                Assert.False(GameContextBoolExpression.Get("player_code==\"13\"").Value());
-                Assert.True(Yx("\"12\"==\"12\""));
-            }
         }
     }
 }

@@ -1,7 +1,6 @@
 // The start: the loading screen, then the main menu, driven as the player drives it; scene components as the editor
 // places them.
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using jalriNor.Cs;
 using jalriNor.Legion;
 using UnityEngine;
@@ -113,8 +112,8 @@ namespace Tests
                 sequence.material1 = new Material(renderer.sharedMaterial);
                 sequence.material2 = new Material(renderer.sharedMaterial);
                 sequence.group = new List<Renderer>();
-                // Only a guard against the hang: the start and the frames take no time of their own.
-                Assert.True(Task.Run(() => { sequence.StartSequence(); game.Host.RunSeconds(0.2f); }).Wait(10000));
+                sequence.StartSequence();
+                game.Host.RunSeconds(0.2f);
                 sequence.group.Add(renderer);
                 game.Host.RunSeconds(0.2f);
                 Assert.Contains(renderer.sharedMaterial, new[] { sequence.material1, sequence.material2 });
