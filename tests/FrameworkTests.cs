@@ -1,6 +1,7 @@
 // The framework rules the jobs rest on: the event bus, scene loading, the coroutine state machine, the type and
-// message switches, the condition parser, the extensible enum, the injector and the key-value dictionary, through
-// the framework's own classes.
+// message switches, the condition parser and its listeners, the extensible enum, the injector, the key-value
+// dictionary, the platform's permission check, stoppable coroutines, commands, the list adapter, the toaster and
+// the query parser, through the framework's own classes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -73,6 +74,45 @@ namespace Tests
             }
         }
 
+        enum Step { A, B, C }
+
+        class StepState : CrFSMState<List<string>, Step>
+        {
+            public StepState(List<string> log, Step step, CrFSMMachine<List<string>, Step> machine) : base(log, step, machine) { }
+            IEnumerator Hook(string name)
+            {
+                target.Add(name + ":" + enumValue + ":1");
+                yield return null;
+                target.Add(name + ":" + enumValue + ":2");
+                yield return null;
+                target.Add(name + ":" + enumValue + ":3");
+            }
+            protected override IEnumerator Enter() { return Hook("Enter"); }
+            protected override IEnumerator Exit() { return Hook("Exit"); }
+            protected override IEnumerator Pause() { return Hook("Pause"); }
+            protected override IEnumerator Continue() { return Hook("Continue"); }
+            public override void Update() { }
+        }
+
+        [Fact]
+        public void InterruptDuringAStatesExitPausesTheChangeAndThenFinishesIt()
+        {
+            var log = new List<string>();
+            var machine = new CrFSMMachine<List<string>, Step>(log);
+            machine.AddState(new StepState(log, Step.A, machine), new StepState(log, Step.B, machine), new StepState(log, Step.C, machine));
+            machine.Current = machine.FindState(Step.A);
+            machine.ChangeState(new[] { Step.B });
+            var loop = machine.MainLoop();
+            loop.MoveNext();
+            Assert.Equal(new[] { "Exit:A:1" }, log);
+            machine.InterruptState(Step.C);
+            for (int i = 0; i < 50; i++) loop.MoveNext();
+            Assert.Equal(Step.B, machine.CurrentEnum);
+            Assert.Equal(new[] { "Exit:A:1", "Exit:A:2", "Exit:A:3", "Enter:B:1", "Enter:B:2", "Enter:B:3" },
+                         log.Where(l => l.StartsWith("Exit:A") || l.StartsWith("Enter:B")));
+            Assert.Contains("Exit:C:3", log);
+        }
+
         [Fact]
         public void SwitchesPickTheCaseThatMatches()
         {
@@ -130,6 +170,25 @@ namespace Tests
         }
 
         [Fact]
+        public void ConditionKeepsTriggeringTheListenerThatStillListens()
+        {
+            using (new Game(start: false))
+            {
+                var legion = Singleton<DoodleLegion>.Instance;
+                var context = Singleton<GameContext>.Instance;
+                context.SetKv<int>("framework_test_count", 0);
+                var got = new List<string>();
+                Action<string, object[]> first = (k, m) => got.Add("first");
+                Action<string, object[]> second = (k, m) => got.Add("second");
+                legion.StartListening("framework_test_count>0", first);
+                legion.StartListening("framework_test_count>0", second);
+                legion.StopListening("framework_test_count>0", first);
+                context.SetKv<int>("framework_test_count", 1);
+                Assert.Equal(new[] { "second" }, got);
+            }
+        }
+
+        [Fact]
         public void HEnumMembersWithAValueAreFoundByItAndCompareWithNull()
         {
             var member = new HEnum("seven thousand", 7000);
@@ -169,45 +228,6 @@ namespace Tests
             Assert.Equal(new[] { "b" }, dict.GetValue<string, List<string>>("a"));
         }
 
-        enum Step { A, B, C }
-
-        class StepState : CrFSMState<List<string>, Step>
-        {
-            public StepState(List<string> log, Step step, CrFSMMachine<List<string>, Step> machine) : base(log, step, machine) { }
-            IEnumerator Hook(string name)
-            {
-                target.Add(name + ":" + enumValue + ":1");
-                yield return null;
-                target.Add(name + ":" + enumValue + ":2");
-                yield return null;
-                target.Add(name + ":" + enumValue + ":3");
-            }
-            protected override IEnumerator Enter() { return Hook("Enter"); }
-            protected override IEnumerator Exit() { return Hook("Exit"); }
-            protected override IEnumerator Pause() { return Hook("Pause"); }
-            protected override IEnumerator Continue() { return Hook("Continue"); }
-            public override void Update() { }
-        }
-
-        [Fact]
-        public void InterruptDuringAStatesExitPausesTheChangeAndThenFinishesIt()
-        {
-            var log = new List<string>();
-            var machine = new CrFSMMachine<List<string>, Step>(log);
-            machine.AddState(new StepState(log, Step.A, machine), new StepState(log, Step.B, machine), new StepState(log, Step.C, machine));
-            machine.Current = machine.FindState(Step.A);
-            machine.ChangeState(new[] { Step.B });
-            var loop = machine.MainLoop();
-            loop.MoveNext();
-            Assert.Equal(new[] { "Exit:A:1" }, log);
-            machine.InterruptState(Step.C);
-            for (int i = 0; i < 50; i++) loop.MoveNext();
-            Assert.Equal(Step.B, machine.CurrentEnum);
-            Assert.Equal(new[] { "Exit:A:1", "Exit:A:2", "Exit:A:3", "Enter:B:1", "Enter:B:2", "Enter:B:3" },
-                         log.Where(l => l.StartsWith("Exit:A") || l.StartsWith("Enter:B")));
-            Assert.Contains("Exit:C:3", log);
-        }
-
         [Fact]
         public void PermissionCheckReportsWhatTheNativeSideAnswers()
         {
@@ -224,25 +244,6 @@ namespace Tests
                 {
                     activity.permissionDenied = false;
                 }
-            }
-        }
-
-        [Fact]
-        public void ConditionKeepsTriggeringTheListenerThatStillListens()
-        {
-            using (new Game(start: false))
-            {
-                var legion = Singleton<DoodleLegion>.Instance;
-                var context = Singleton<GameContext>.Instance;
-                context.SetKv<int>("framework_test_count", 0);
-                var got = new List<string>();
-                Action<string, object[]> first = (k, m) => got.Add("first");
-                Action<string, object[]> second = (k, m) => got.Add("second");
-                legion.StartListening("framework_test_count>0", first);
-                legion.StartListening("framework_test_count>0", second);
-                legion.StopListening("framework_test_count>0", first);
-                context.SetKv<int>("framework_test_count", 1);
-                Assert.Equal(new[] { "second" }, got);
             }
         }
 
