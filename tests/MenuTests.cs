@@ -90,16 +90,23 @@ namespace Tests
             }
         }
 
+        /// <summary>The mission screen on the black ops mission, the pistol mission before it won.</summary>
+        static NGUIManager AtBlackOps(Game game)
+        {
+            var manager = NGUIManager.Instance;
+            GameData.Instance.GetMissionInfo("MissionInfo_05").is_done = true;
+            game.Do("click main_playbutton");
+            Assert.True(game.RunUntil(() => manager.CurrentState is MissionState && manager.CurrentState.IsAvailable && !manager.IsLocked, 5));
+            game.Do("click mission_blackopsicon");
+            return manager;
+        }
+
         [Fact]
         public void RecommendationsUpgradeOpensTheUpgradeScreenOnTheMissingPart()
         {
             using (var game = Game.AtMainMenu())
             {
-                var manager = NGUIManager.Instance;
-                GameData.Instance.GetMissionInfo("MissionInfo_05").is_done = true;
-                game.Do("click main_playbutton");
-                Assert.True(game.RunUntil(() => manager.CurrentState is MissionState && manager.CurrentState.IsAvailable && !manager.IsLocked, 5));
-                game.Do("click mission_blackopsicon");
+                var manager = AtBlackOps(game);
                 game.Do("click mission_startbutton");
                 Assert.True(game.RunUntil(() => manager.CurrentState is RecommendState && manager.CurrentState.IsAvailable, 5));
                 var mission = manager.GetState<MissionState>();
@@ -118,11 +125,7 @@ namespace Tests
         {
             using (var game = Game.AtMainMenu())
             {
-                var manager = NGUIManager.Instance;
-                GameData.Instance.GetMissionInfo("MissionInfo_05").is_done = true;
-                game.Do("click main_playbutton");
-                Assert.True(game.RunUntil(() => manager.CurrentState is MissionState && manager.CurrentState.IsAvailable && !manager.IsLocked, 5));
-                game.Do("click mission_blackopsicon");
+                var manager = AtBlackOps(game);
                 var weapon = manager.GetState<MissionState>().weaponInfo;
                 weapon.partMuzzleLevel = weapon.muzzleUpgrades.Count - 1;
                 GameData.Instance.WeaponInfoCalc(weapon);
