@@ -231,16 +231,16 @@ namespace jalriNor.Excel
 
         public bool IsAllDownloaderCompleted()
         {
-            bool iscomp = downloaders.Count > 0;
+            bool allCompleted = downloaders.Count > 0;
             for (int i = 0; i < downloaders.Count; i++)
             {
                 var downloader = downloaders[i];
                 if (downloader.CurrentState != State.Completed)
                 {
-                    iscomp = false;
+                    allCompleted = false;
                 }
             }
-            if (iscomp)
+            if (allCompleted)
             {
                 for (int i = 0; i < downloaders.Count; i++)
                 {
@@ -249,7 +249,7 @@ namespace jalriNor.Excel
                 }
                 downloaders.Clear();
             }
-            return iscomp;
+            return allCompleted;
         }
 
         /// <summary>
