@@ -429,9 +429,9 @@ namespace jalriNor.Excel {
 			public string eventKey;
 			public int eventTime = TIME_UNLIMIT;
 			public AICustomEventTrigger(string aiEvent, string aiAction, bool once):base(aiEvent , aiAction , once){
-				string[] tmps = aiEvent.Split(SPLIT_EVENT_TIME);
-				this.eventKey = tmps[0];
-				if(tmps.Length > 1 && int.TryParse(tmps[1] , out this.eventTime)){
+				string[] parts = aiEvent.Split(SPLIT_EVENT_TIME);
+				this.eventKey = parts[0];
+				if(parts.Length > 1 && int.TryParse(parts[1] , out this.eventTime)){
 
 				}else{
 					this.eventTime = TIME_UNLIMIT;
