@@ -13,7 +13,7 @@ namespace jalriNor.Tutorials
         {
             get
             {
-                return currentTutorial; ;
+                return currentTutorial;
             }
             set
             {
