@@ -37,26 +37,20 @@ namespace jalriNor.Datas.Sqlites.Orm
 
         public bool IsTableExist<T>(T t)
         {
-            bool result = false;
             string tableName = ClassParser.GetTableName<T>(t);
-            result = this.sqliteHelper.IsTableExist(tableName);
-            return result;
+            return this.sqliteHelper.IsTableExist(tableName);
         }
 
         public bool IsTableExist<T>()
         {
-            bool result = false;
             string tableName = ClassParser.GetTableName<T>();
-            result = this.sqliteHelper.IsTableExist(tableName);
-            return result;
+            return this.sqliteHelper.IsTableExist(tableName);
         }
 
         public bool IsTableExist(Type type)
         {
-            bool result = false;
             object obj = Activator.CreateInstance(type);
-            result = this.IsTableExist<object>(obj);
-            return result;
+            return this.IsTableExist<object>(obj);
         }
 
         public void CreateTable<T>()
