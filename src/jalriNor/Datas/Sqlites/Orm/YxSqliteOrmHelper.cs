@@ -169,10 +169,9 @@ namespace jalriNor.Datas.Sqlites.Orm
             for (int j = 0; j < qr.Rows.Count; j++)
             {
                 T t2 = Activator.CreateInstance<T>();
-                FieldInfo[] array = fields;
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < fields.Length; i++)
                 {
-                    FieldInfo fieldInfo = array[i];
+                    FieldInfo fieldInfo = fields[i];
                     ColumnAttribute columnAttribute = ClassParser.GetColumnAttribute(fieldInfo);
                     if (columnAttribute == null || !columnAttribute.Ignore)
                     {
@@ -183,10 +182,9 @@ namespace jalriNor.Datas.Sqlites.Orm
                         }
                     }
                 }
-                PropertyInfo[] array2 = properties;
-                for (int k = 0; k < array2.Length; k++)
+                for (int k = 0; k < properties.Length; k++)
                 {
-                    PropertyInfo propertyInfo = array2[k];
+                    PropertyInfo propertyInfo = properties[k];
                     ColumnAttribute columnAttribute2 = ClassParser.GetColumnAttribute(propertyInfo);
                     if (columnAttribute2 == null || !columnAttribute2.Ignore)
                     {
@@ -212,10 +210,9 @@ namespace jalriNor.Datas.Sqlites.Orm
             for (int j = 0; j < qr.Rows.Count; j++)
             {
                 object t2 = Activator.CreateInstance(type);
-                FieldInfo[] array = fields;
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < fields.Length; i++)
                 {
-                    FieldInfo fieldInfo = array[i];
+                    FieldInfo fieldInfo = fields[i];
                     ColumnAttribute columnAttribute = ClassParser.GetColumnAttribute(fieldInfo);
                     if (columnAttribute == null || !columnAttribute.Ignore)
                     {
@@ -226,10 +223,9 @@ namespace jalriNor.Datas.Sqlites.Orm
                         }
                     }
                 }
-                PropertyInfo[] array2 = properties;
-                for (int k = 0; k < array2.Length; k++)
+                for (int k = 0; k < properties.Length; k++)
                 {
-                    PropertyInfo propertyInfo = array2[k];
+                    PropertyInfo propertyInfo = properties[k];
                     ColumnAttribute columnAttribute2 = ClassParser.GetColumnAttribute(propertyInfo);
                     if (columnAttribute2 == null || !columnAttribute2.Ignore)
                     {
