@@ -168,7 +168,7 @@ namespace jalriNor.Datas.Sqlites.Orm
             YxQueryResult qr = this.sqliteHelper.SelectAll(tableName);
             for (int j = 0; j < qr.Rows.Count; j++)
             {
-                T t2 = Activator.CreateInstance<T>();
+                T item = Activator.CreateInstance<T>();
                 for (int i = 0; i < fields.Length; i++)
                 {
                     FieldInfo fieldInfo = fields[i];
@@ -178,21 +178,21 @@ namespace jalriNor.Datas.Sqlites.Orm
                         if (!(fieldInfo.FieldType.BaseType == typeof(MulticastDelegate)))
                         {
                             ColumnInfo columnInfo = ColumnInfoFactory.newColumnInfo(fieldInfo);
-                            columnInfo.SetValue(t2, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
+                            columnInfo.SetValue(item, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
                         }
                     }
                 }
                 for (int k = 0; k < properties.Length; k++)
                 {
                     PropertyInfo propertyInfo = properties[k];
-                    ColumnAttribute columnAttribute2 = ClassParser.GetColumnAttribute(propertyInfo);
-                    if (columnAttribute2 == null || !columnAttribute2.Ignore)
+                    ColumnAttribute columnAttribute = ClassParser.GetColumnAttribute(propertyInfo);
+                    if (columnAttribute == null || !columnAttribute.Ignore)
                     {
-                        ColumnInfo columnInfo2 = ColumnInfoFactory.newColumnInfo(propertyInfo);
-                        columnInfo2.SetValue(t2, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
+                        ColumnInfo columnInfo = ColumnInfoFactory.newColumnInfo(propertyInfo);
+                        columnInfo.SetValue(item, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
                     }
                 }
-                list.Add(t2);
+                list.Add(item);
             }
             return list;
         }
@@ -209,7 +209,7 @@ namespace jalriNor.Datas.Sqlites.Orm
             YxQueryResult qr = this.sqliteHelper.SelectAll(tableName);
             for (int j = 0; j < qr.Rows.Count; j++)
             {
-                object t2 = Activator.CreateInstance(type);
+                object item = Activator.CreateInstance(type);
                 for (int i = 0; i < fields.Length; i++)
                 {
                     FieldInfo fieldInfo = fields[i];
@@ -219,21 +219,21 @@ namespace jalriNor.Datas.Sqlites.Orm
                         if (!(fieldInfo.FieldType.BaseType == typeof(MulticastDelegate)))
                         {
                             ColumnInfo columnInfo = ColumnInfoFactory.newColumnInfo(fieldInfo);
-                            columnInfo.SetValue(t2, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
+                            columnInfo.SetValue(item, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
                         }
                     }
                 }
                 for (int k = 0; k < properties.Length; k++)
                 {
                     PropertyInfo propertyInfo = properties[k];
-                    ColumnAttribute columnAttribute2 = ClassParser.GetColumnAttribute(propertyInfo);
-                    if (columnAttribute2 == null || !columnAttribute2.Ignore)
+                    ColumnAttribute columnAttribute = ClassParser.GetColumnAttribute(propertyInfo);
+                    if (columnAttribute == null || !columnAttribute.Ignore)
                     {
-                        ColumnInfo columnInfo2 = ColumnInfoFactory.newColumnInfo(propertyInfo);
-                        columnInfo2.SetValue(t2, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
+                        ColumnInfo columnInfo = ColumnInfoFactory.newColumnInfo(propertyInfo);
+                        columnInfo.SetValue(item, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
                     }
                 }
-                list.Add(t2);
+                list.Add(item);
             }
             return list;
         }
