@@ -175,7 +175,7 @@ namespace jalriNor.Datas.Sqlites.Orm
                     ColumnAttribute columnAttribute = ClassParser.GetColumnAttribute(fieldInfo);
                     if (columnAttribute == null || !columnAttribute.Ignore)
                     {
-                        if (!(fieldInfo.FieldType.BaseType == typeof(MulticastDelegate)))
+                        if (fieldInfo.FieldType.BaseType != typeof(MulticastDelegate))
                         {
                             ColumnInfo columnInfo = ColumnInfoFactory.newColumnInfo(fieldInfo);
                             columnInfo.SetValue(item, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
@@ -216,7 +216,7 @@ namespace jalriNor.Datas.Sqlites.Orm
                     ColumnAttribute columnAttribute = ClassParser.GetColumnAttribute(fieldInfo);
                     if (columnAttribute == null || !columnAttribute.Ignore)
                     {
-                        if (!(fieldInfo.FieldType.BaseType == typeof(MulticastDelegate)))
+                        if (fieldInfo.FieldType.BaseType != typeof(MulticastDelegate))
                         {
                             ColumnInfo columnInfo = ColumnInfoFactory.newColumnInfo(fieldInfo);
                             columnInfo.SetValue(item, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
