@@ -10,8 +10,7 @@ namespace jalriNor.Datas.Sqlites.Orm {
         {
             if (this.caches.Contains(type))
             {
-                IList list = this.caches[type] as IList;
-                return list;
+                return this.caches[type] as IList;
             }
             return null;
         }
@@ -20,8 +19,7 @@ namespace jalriNor.Datas.Sqlites.Orm {
         {
             if (this.caches.Contains(typeof(T)))
             {
-                List<T> list = this.caches[typeof(T)] as List<T>;
-                return list;
+                return this.caches[typeof(T)] as List<T>;
             }
             return null;
         }

@@ -100,8 +100,7 @@ namespace jalriNor.Datas.Sqlites.Orm
 
         public virtual IEnumerable<T> Where<T>(Func<T, int, bool> predicate)
         {
-            IEnumerable<T> val = this.SelectAll<T>().Where<T>(predicate);
-            return val;
+            return this.SelectAll<T>().Where<T>(predicate);
         }
 
         public virtual void Insert<T>(T t)
