@@ -157,8 +157,7 @@ namespace jalriNor.Cs.Expressions
 
 		protected bool IsOperand(char next)
 		{
-			var iRet = char.IsLetterOrDigit(next) || next == '-' || next == '"';
-			return iRet;
+			return char.IsLetterOrDigit(next) || next == '-' || next == '"';
 		}
 
 		/// <summary>
@@ -303,8 +302,7 @@ namespace jalriNor.Cs.Expressions
 			/// </summary>
 			public static bool IsInDefined(char c)
 			{
-				var iRet = InDefined.Contains(c.ToString());
-				return iRet;
+				return InDefined.Contains(c.ToString());
 			}
 
 			public static bool IsDefined(string operation)
