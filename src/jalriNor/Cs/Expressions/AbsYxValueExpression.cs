@@ -379,18 +379,18 @@ namespace jalriNor.Cs.Expressions
 			/// </summary>
 			public static AbsYxExpression AddMethod(List<AbsYxExpression> nodes)
 			{
-				if (nodes[0] is AbsResultNode<IComparable> nodeComp)
+				if (nodes[0] is AbsResultNode<IComparable> leftNode)
 				{
-					var cNode0 = nodeComp.Result();
-					var cNode1 = ((AbsResultNode<IComparable>) nodes[1]).Result();
-					if (cNode0 is float || cNode1 is float)
+					var l = leftNode.Result();
+					var r = ((AbsResultNode<IComparable>) nodes[1]).Result();
+					if (l is float || r is float)
 					{
 						var node = new FloatAddExpressionNode();
 						node.AddNode(nodes[0]);
 						node.AddNode(nodes[1]);
 						return node;
 					}
-					else if (cNode0 is int || cNode1 is int)
+					else if (l is int || r is int)
 					{
 						var node = new IntAddExpressionNode();
 						node.AddNode(nodes[0]);
