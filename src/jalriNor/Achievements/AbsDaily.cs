@@ -105,16 +105,14 @@ namespace jalriNor.Achievements
 		public static DateTime GetToday()
 		{
 			var now = DateTime.UtcNow;
-			var today = new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
-			return today;
+			return new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
 		}
 		
 		public static DateTime GetYestoday()
 		{
 			var now = DateTime.UtcNow;
 			var today = new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
-			today = today.AddDays(-1);
-			return today;
+			return today.AddDays(-1);
 		}
 
 		public DateTime GetLastDateTime()
