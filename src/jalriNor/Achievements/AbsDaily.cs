@@ -210,8 +210,7 @@ namespace jalriNor.Achievements
 
 		public DailyState GetDailyState(int dayIndex)
 		{
-			var dailyStates = GetDailyStates(false);
-			return dailyStates[dayIndex];
+			return GetDailyStates(false)[dayIndex];
 		}
 
 		public virtual void SetDailyState(int dayIndex, DailyState state)
