@@ -83,8 +83,7 @@ namespace jalriNor.Cs
                 messages[0] is T1)
             {
                 handled = true;
-                T1 t1 = (T1)messages[0];
-                action(t1);
+                action((T1)messages[0]);
             }
             return this;
         }
