@@ -56,8 +56,7 @@ namespace jalriNor.Async
 			if (!isRunning)
 			{
 				isRunning = true;
-				var handler = SingletonScript<Handler>.Instance;
-				handler.StartCoroutine(CoroutineWrapper(coroutine));
+				SingletonScript<Handler>.Instance.StartCoroutine(CoroutineWrapper(coroutine));
 			}
 		}
 
