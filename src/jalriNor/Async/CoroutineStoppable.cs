@@ -66,11 +66,11 @@ namespace jalriNor.Async
 			isRunning = false;
 		}
 
-		private IEnumerator CoroutineWrapper(IEnumerator wrapper)
+		private IEnumerator CoroutineWrapper(IEnumerator wrapped)
 		{
-			if (wrapper != null)
+			if (wrapped != null)
 			{
-				while (!isStopped && (isPaused || wrapper.MoveNext()))
+				while (!isStopped && (isPaused || wrapped.MoveNext()))
 				{
 					if (isPaused)
 					{
@@ -78,7 +78,7 @@ namespace jalriNor.Async
 						continue;
 					}
 
-					var current = wrapper.Current;
+					var current = wrapped.Current;
 					if (current is AbsCustomCoroutine)
 					{
 						var customCoroutine = ((AbsCustomCoroutine)current).CoroutineMethod();
