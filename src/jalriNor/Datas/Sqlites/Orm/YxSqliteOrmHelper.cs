@@ -37,26 +37,20 @@ namespace jalriNor.Datas.Sqlites.Orm
 
         public bool IsTableExist<T>(T t)
         {
-            bool result = false;
             string tableName = ClassParser.GetTableName<T>(t);
-            result = this.sqliteHelper.IsTableExist(tableName);
-            return result;
+            return this.sqliteHelper.IsTableExist(tableName);
         }
 
         public bool IsTableExist<T>()
         {
-            bool result = false;
             string tableName = ClassParser.GetTableName<T>();
-            result = this.sqliteHelper.IsTableExist(tableName);
-            return result;
+            return this.sqliteHelper.IsTableExist(tableName);
         }
 
         public bool IsTableExist(Type type)
         {
-            bool result = false;
             object obj = Activator.CreateInstance(type);
-            result = this.IsTableExist<object>(obj);
-            return result;
+            return this.IsTableExist<object>(obj);
         }
 
         public void CreateTable<T>()
@@ -174,33 +168,31 @@ namespace jalriNor.Datas.Sqlites.Orm
             YxQueryResult qr = this.sqliteHelper.SelectAll(tableName);
             for (int j = 0; j < qr.Rows.Count; j++)
             {
-                T t2 = Activator.CreateInstance<T>();
-                FieldInfo[] array = fields;
-                for (int i = 0; i < array.Length; i++)
+                T item = Activator.CreateInstance<T>();
+                for (int i = 0; i < fields.Length; i++)
                 {
-                    FieldInfo fieldInfo = array[i];
+                    FieldInfo fieldInfo = fields[i];
                     ColumnAttribute columnAttribute = ClassParser.GetColumnAttribute(fieldInfo);
                     if (columnAttribute == null || !columnAttribute.Ignore)
                     {
-                        if (!(fieldInfo.FieldType.BaseType == typeof(MulticastDelegate)))
+                        if (fieldInfo.FieldType.BaseType != typeof(MulticastDelegate))
                         {
                             ColumnInfo columnInfo = ColumnInfoFactory.newColumnInfo(fieldInfo);
-                            columnInfo.SetValue(t2, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
+                            columnInfo.SetValue(item, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
                         }
                     }
                 }
-                PropertyInfo[] array2 = properties;
-                for (int k = 0; k < array2.Length; k++)
+                for (int k = 0; k < properties.Length; k++)
                 {
-                    PropertyInfo propertyInfo = array2[k];
-                    ColumnAttribute columnAttribute2 = ClassParser.GetColumnAttribute(propertyInfo);
-                    if (columnAttribute2 == null || !columnAttribute2.Ignore)
+                    PropertyInfo propertyInfo = properties[k];
+                    ColumnAttribute columnAttribute = ClassParser.GetColumnAttribute(propertyInfo);
+                    if (columnAttribute == null || !columnAttribute.Ignore)
                     {
-                        ColumnInfo columnInfo2 = ColumnInfoFactory.newColumnInfo(propertyInfo);
-                        columnInfo2.SetValue(t2, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
+                        ColumnInfo columnInfo = ColumnInfoFactory.newColumnInfo(propertyInfo);
+                        columnInfo.SetValue(item, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
                     }
                 }
-                list.Add(t2);
+                list.Add(item);
             }
             return list;
         }
@@ -217,33 +209,31 @@ namespace jalriNor.Datas.Sqlites.Orm
             YxQueryResult qr = this.sqliteHelper.SelectAll(tableName);
             for (int j = 0; j < qr.Rows.Count; j++)
             {
-                object t2 = Activator.CreateInstance(type);
-                FieldInfo[] array = fields;
-                for (int i = 0; i < array.Length; i++)
+                object item = Activator.CreateInstance(type);
+                for (int i = 0; i < fields.Length; i++)
                 {
-                    FieldInfo fieldInfo = array[i];
+                    FieldInfo fieldInfo = fields[i];
                     ColumnAttribute columnAttribute = ClassParser.GetColumnAttribute(fieldInfo);
                     if (columnAttribute == null || !columnAttribute.Ignore)
                     {
-                        if (!(fieldInfo.FieldType.BaseType == typeof(MulticastDelegate)))
+                        if (fieldInfo.FieldType.BaseType != typeof(MulticastDelegate))
                         {
                             ColumnInfo columnInfo = ColumnInfoFactory.newColumnInfo(fieldInfo);
-                            columnInfo.SetValue(t2, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
+                            columnInfo.SetValue(item, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
                         }
                     }
                 }
-                PropertyInfo[] array2 = properties;
-                for (int k = 0; k < array2.Length; k++)
+                for (int k = 0; k < properties.Length; k++)
                 {
-                    PropertyInfo propertyInfo = array2[k];
-                    ColumnAttribute columnAttribute2 = ClassParser.GetColumnAttribute(propertyInfo);
-                    if (columnAttribute2 == null || !columnAttribute2.Ignore)
+                    PropertyInfo propertyInfo = properties[k];
+                    ColumnAttribute columnAttribute = ClassParser.GetColumnAttribute(propertyInfo);
+                    if (columnAttribute == null || !columnAttribute.Ignore)
                     {
-                        ColumnInfo columnInfo2 = ColumnInfoFactory.newColumnInfo(propertyInfo);
-                        columnInfo2.SetValue(t2, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
+                        ColumnInfo columnInfo = ColumnInfoFactory.newColumnInfo(propertyInfo);
+                        columnInfo.SetValue(item, new YxSqlValueHolder(qr.Columns, qr.Rows[j]));
                     }
                 }
-                list.Add(t2);
+                list.Add(item);
             }
             return list;
         }
