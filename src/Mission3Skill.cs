@@ -34,6 +34,6 @@ public class Mission3Skill : AbsSniperTutorial
 
 	public override int GetGroup()
 	{
-		return -1;
+		return GROUP_INDEPENDENT;
 	}
 }
