@@ -158,28 +158,28 @@ public class NGUIManager : AbsUIManager<NGUIManager>
                 MainSceneParam msp = Global.Instance.GetSceneParam<MainSceneParam>("Main");
                 switch (msp.nextState)
                 {
-                    case 1:
-                        msp.nextState = 1;
+                    case MainSceneParam.STATE_MAIN:
+                        msp.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<MainState>();
                         break;
-                    case 2:
-                        msp.nextState = 1;
+                    case MainSceneParam.STATE_MISSION:
+                        msp.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<MissionState>(msp.missionInfo);
                         break;
-                    case 3:
-                        msp.nextState = 1;
+                    case MainSceneParam.STATE_POWERUPS:
+                        msp.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<PowerUpsState>();
                         break;
-                    case 4:
-                        msp.nextState = 1;
+                    case MainSceneParam.STATE_UPGRADE:
+                        msp.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(msp.gunType));
                         break;
-                    case 5:
-                        msp.nextState = 1;
+                    case MainSceneParam.STATE_VIP:
+                        msp.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<PlayerInfoState>(PlayerInfoState.PageInfo.Vip);
                         break;
                     default:
-                        msp.nextState = 1;
+                        msp.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<MainState>();
                         break;
                 }
