@@ -104,9 +104,9 @@ public class NGUIManager : AbsUIManager<NGUIManager>
 
     public void OnLoadingProgress(float progress)
     {
-        string localScene = DoodleLegion.Instance.SceneGetTarget();
+        string targetScene = DoodleLegion.Instance.SceneGetTarget();
 
-        switch (localScene)
+        switch (targetScene)
         {
             case "Playing":
                 SetProgress(progress * sPlayingProgress, true);
@@ -155,31 +155,31 @@ public class NGUIManager : AbsUIManager<NGUIManager>
 
                 SetProgress(1f);
 
-                MainSceneParam msp = Global.Instance.GetSceneParam<MainSceneParam>("Main");
-                switch (msp.nextState)
+                MainSceneParam mainSceneParam = Global.Instance.GetSceneParam<MainSceneParam>("Main");
+                switch (mainSceneParam.nextState)
                 {
                     case MainSceneParam.STATE_MAIN:
-                        msp.nextState = MainSceneParam.STATE_MAIN;
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<MainState>();
                         break;
                     case MainSceneParam.STATE_MISSION:
-                        msp.nextState = MainSceneParam.STATE_MAIN;
-                        DoodleLegion.Instance.UINext<MissionState>(msp.missionInfo);
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
+                        DoodleLegion.Instance.UINext<MissionState>(mainSceneParam.missionInfo);
                         break;
                     case MainSceneParam.STATE_POWERUPS:
-                        msp.nextState = MainSceneParam.STATE_MAIN;
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<PowerUpsState>();
                         break;
                     case MainSceneParam.STATE_UPGRADE:
-                        msp.nextState = MainSceneParam.STATE_MAIN;
-                        DoodleLegion.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(msp.gunType));
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
+                        DoodleLegion.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(mainSceneParam.gunType));
                         break;
                     case MainSceneParam.STATE_VIP:
-                        msp.nextState = MainSceneParam.STATE_MAIN;
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<PlayerInfoState>(PlayerInfoState.PageInfo.Vip);
                         break;
                     default:
-                        msp.nextState = MainSceneParam.STATE_MAIN;
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<MainState>();
                         break;
                 }
@@ -290,10 +290,10 @@ public class NGUIManager : AbsUIManager<NGUIManager>
     {
         for (int i = 0; i < gameObjects.Count; ++i)
         {
-            GameObject temp = gameObjects[i];
-            if (temp.name.Equals(name))
+            GameObject go = gameObjects[i];
+            if (go.name.Equals(name))
             {
-                return temp;
+                return go;
             }
         }
         return null;
