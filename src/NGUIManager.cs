@@ -237,7 +237,6 @@ public class NGUIManager : AbsUIManager<NGUIManager>
 
     public override void Next(string key, params object[] messages)
     {
-        string stateKey = key;
         IUIState state = GetState(key);
         if (state == null && !string.IsNullOrEmpty(key))
         {
