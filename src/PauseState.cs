@@ -46,7 +46,7 @@ public class PauseState : AbsSniperPanelState
                 Singleton<DoodleLegion>.Instance.UINext<LoadingState>();
                 PlayingSceneParam playingSceneParam = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>("Playing");
                 MainSceneParam mainSceneParam = new MainSceneParam();
-                mainSceneParam.nextState = 2;
+                mainSceneParam.nextState = MainSceneParam.STATE_MISSION;
                 mainSceneParam.missionInfo = playingSceneParam.missionInfo;
                 Singleton<DoodleLegion>.Instance.SceneLoadAsync("Main", "Loading", mainSceneParam);
                 SingletonScript<NGUIManager>.Instance.IsLocked = true;
@@ -54,7 +54,7 @@ public class PauseState : AbsSniperPanelState
             case "pause_btn03c":
                 Singleton<DoodleLegion>.Instance.UINext<LoadingState>();
                 MainSceneParam loadMainSceneParam = new MainSceneParam();
-                loadMainSceneParam.nextState = 1;
+                loadMainSceneParam.nextState = MainSceneParam.STATE_MAIN;
                 Singleton<DoodleLegion>.Instance.SceneLoadAsync("Main", "Loading", loadMainSceneParam);
                 SingletonScript<NGUIManager>.Instance.IsLocked = true;
                 break;
