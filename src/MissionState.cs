@@ -261,7 +261,7 @@ public class MissionState : AbsSniperPanelState
         for (int i = 0; i < lmi.Count; i++)
         {
             MissionInfo m = lmi[i];
-            if (m.is_done == false && mg.mission_group == m.mission_group && m.mission_group != 999)
+            if (m.is_done == false && mg.mission_group == m.mission_group && m.mission_group != MissionInfo.GROUP_DAILY)
             {
                 missionGroupIndex = m.mission_group - 1;
                 missionType = m.type;
@@ -269,7 +269,7 @@ public class MissionState : AbsSniperPanelState
             }
         }
 
-        if (GameData.Instance.GetDailyMission().is_done == false && GameData.Instance.IsMissionUnlock("daily"))
+        if (GameData.Instance.GetDailyMission().is_done == false && GameData.Instance.IsMissionUnlock(GameData.ID_UNLOCK_DAILY))
         {
             missionType = MissionInfo.TYPE_DAILY;
         }
@@ -487,7 +487,7 @@ public class MissionState : AbsSniperPanelState
             holder.GetComponent<UILabel>("mission_lock").text = GameData.Instance.GetMissionUnlock(missionGroup.ID).lock_describe;
         }
 
-        if (GameData.Instance.IsMissionUnlock("bop"))
+        if (GameData.Instance.IsMissionUnlock(GameData.ID_UNLOCK_BOP))
         {
             holder.GetChild("mission_main_mission/mission_blackopslock").SetActiveRecursively(false);
             holder.GetChild("mission_main_mission/mission_blackopslockbg").SetActiveRecursively(false);
@@ -496,10 +496,10 @@ public class MissionState : AbsSniperPanelState
         {
             holder.GetChild("mission_main_mission/mission_blackopslock").SetActiveRecursively(true);
             holder.GetChild("mission_main_mission/mission_blackopslockbg").SetActiveRecursively(true);
-            holder.GetComponent<UILabel>("mission_main_mission/mission_blackopslock").text = GameData.Instance.GetMissionUnlock("bop").lock_describe;
+            holder.GetComponent<UILabel>("mission_main_mission/mission_blackopslock").text = GameData.Instance.GetMissionUnlock(GameData.ID_UNLOCK_BOP).lock_describe;
         }
 
-        if (GameData.Instance.IsMissionUnlock("assault"))
+        if (GameData.Instance.IsMissionUnlock(GameData.ID_UNLOCK_ASSAULT))
         {
             holder.GetChild("mission_assaultpanel/mission_assaultlock").SetActiveRecursively(false);
             holder.GetChild("mission_assaultpanel/mission_assaultlockbg").SetActiveRecursively(false);
@@ -508,11 +508,11 @@ public class MissionState : AbsSniperPanelState
         {
             holder.GetChild("mission_assaultpanel/mission_assaultlock").SetActiveRecursively(true);
             holder.GetChild("mission_assaultpanel/mission_assaultlockbg").SetActiveRecursively(true);
-            holder.GetComponent<UILabel>("mission_assaultpanel/mission_assaultlock").text = GameData.Instance.GetMissionUnlock("assault").lock_describe;
+            holder.GetComponent<UILabel>("mission_assaultpanel/mission_assaultlock").text = GameData.Instance.GetMissionUnlock(GameData.ID_UNLOCK_ASSAULT).lock_describe;
         }
 
 
-        if (GameData.Instance.IsMissionUnlock("pistol"))
+        if (GameData.Instance.IsMissionUnlock(GameData.ID_UNLOCK_PISTOL))
         {
             holder.GetChild("mission_pistolpanel/mission_pistollock").SetActiveRecursively(false);
             holder.GetChild("mission_pistolpanel/mission_pistollockbg").SetActiveRecursively(false);
@@ -521,10 +521,10 @@ public class MissionState : AbsSniperPanelState
         {
             holder.GetChild("mission_pistolpanel/mission_pistollock").SetActiveRecursively(true);
             holder.GetChild("mission_pistolpanel/mission_pistollockbg").SetActiveRecursively(true);
-            holder.GetComponent<UILabel>("mission_pistolpanel/mission_pistollock").text = GameData.Instance.GetMissionUnlock("pistol").lock_describe;
+            holder.GetComponent<UILabel>("mission_pistolpanel/mission_pistollock").text = GameData.Instance.GetMissionUnlock(GameData.ID_UNLOCK_PISTOL).lock_describe;
         }
 
-        if (GameData.Instance.IsMissionUnlock("daily"))
+        if (GameData.Instance.IsMissionUnlock(GameData.ID_UNLOCK_DAILY))
         {
             holder.GetChild("mission_dailypanel/mission_dailylock").SetActiveRecursively(false);
             holder.GetChild("mission_dailypanel/mission_dailylockbg").SetActiveRecursively(false);
@@ -533,7 +533,7 @@ public class MissionState : AbsSniperPanelState
         {
             holder.GetChild("mission_dailypanel/mission_dailylock").SetActiveRecursively(true);
             holder.GetChild("mission_dailypanel/mission_dailylockbg").SetActiveRecursively(true);
-            holder.GetComponent<UILabel>("mission_dailypanel/mission_dailylock").text = GameData.Instance.GetMissionUnlock("daily").lock_describe;
+            holder.GetComponent<UILabel>("mission_dailypanel/mission_dailylock").text = GameData.Instance.GetMissionUnlock(GameData.ID_UNLOCK_DAILY).lock_describe;
         }
 
 
