@@ -157,22 +157,22 @@ public class MissionState : AbsSniperPanelState
             case "mission_recommend03btn":
             case "mission_recommend04btn":
             case "mission_recommend05btn":
-                MissionInfo.RecommendInfo ri = (MissionInfo.RecommendInfo)go.GetComponent<NGUIClick>().obj;
-                switch (ri.key)
+                MissionInfo.RecommendInfo recommendInfo = (MissionInfo.RecommendInfo)go.GetComponent<NGUIClick>().obj;
+                switch (recommendInfo.key)
                 {
                     case "KEY_DAMAGE":
                     case "KEY_RELOAD":
                     case "KEY_ZOOM":
                     case "KEY_STABILITY":
                     case "KEY_CART":
-                        string partId = weaponInfo.GetNextPart(ri);
+                        string partId = weaponInfo.GetNextPart(recommendInfo);
                         if (!string.IsNullOrEmpty(partId))
                         {
                             DoodleLegion.Instance.UINext<WeaponUpgradeState>(weaponInfo, partId);
                         }
                         break;
                     default:
-                        DoodleLegion.Instance.UINext<PowerUpsBuyState>(ri.key);
+                        DoodleLegion.Instance.UINext<PowerUpsBuyState>(recommendInfo.key);
                         break;
                 }
                 break;
@@ -208,8 +208,8 @@ public class MissionState : AbsSniperPanelState
             return;
         }
 
-        var weaponId = weaponInfo.Check(recommendInfos);
-        if (!string.IsNullOrEmpty(weaponId))
+        var recommendPart = weaponInfo.Check(recommendInfos);
+        if (!string.IsNullOrEmpty(recommendPart))
         {
             DoodleLegion.Instance.UINext<RecommendState>(weaponInfo, recommendInfos);            
             return;
@@ -245,26 +245,26 @@ public class MissionState : AbsSniperPanelState
     // -------------------------------------------------------------------------
     public void ResetType()
     {
-        List<MissionGroup> lmg = GameData.Instance.SelectAll<MissionGroup>();
-        MissionGroup mg = lmg[0];
-        for (int i = lmg.Count - 1; i >= 0; i--)
+        List<MissionGroup> missionGroups = GameData.Instance.SelectAll<MissionGroup>();
+        MissionGroup lastUnlockedGroup = missionGroups[0];
+        for (int i = missionGroups.Count - 1; i >= 0; i--)
         {
-            MissionGroup m = lmg[i];
-            if (m.IsUnlock())
+            MissionGroup group = missionGroups[i];
+            if (group.IsUnlock())
             {
-                mg = m;
+                lastUnlockedGroup = group;
                 break;
             }
         }
            
-        List<MissionInfo> lmi = GameData.Instance.SelectAll<MissionInfo>();
-        for (int i = 0; i < lmi.Count; i++)
+        List<MissionInfo> missionInfos = GameData.Instance.SelectAll<MissionInfo>();
+        for (int i = 0; i < missionInfos.Count; i++)
         {
-            MissionInfo m = lmi[i];
-            if (m.is_done == false && mg.mission_group == m.mission_group && m.mission_group != MissionInfo.GROUP_DAILY)
+            MissionInfo mission = missionInfos[i];
+            if (mission.is_done == false && lastUnlockedGroup.mission_group == mission.mission_group && mission.mission_group != MissionInfo.GROUP_DAILY)
             {
-                missionGroupIndex = m.mission_group - 1;
-                missionType = m.type;
+                missionGroupIndex = mission.mission_group - 1;
+                missionType = mission.type;
                 break;
             }
         }
@@ -282,9 +282,9 @@ public class MissionState : AbsSniperPanelState
 
     public bool IsNextLocked()
     {
-        List<MissionInfo> lmi = GameData.Instance.GetMissionInfos(missionGroupIndex + 1, missionType);
-        MissionInfo mi = lmi[Mathf.Min(currentMissionIndex, lmi.Count - 1)];
-        MissionInfo nextMi = lmi[Mathf.Min(currentMissionIndex + 1, lmi.Count - 1)];
+        List<MissionInfo> missionInfos = GameData.Instance.GetMissionInfos(missionGroupIndex + 1, missionType);
+        MissionInfo mi = missionInfos[Mathf.Min(currentMissionIndex, missionInfos.Count - 1)];
+        MissionInfo nextMi = missionInfos[Mathf.Min(currentMissionIndex + 1, missionInfos.Count - 1)];
 
         if (mi.is_done && nextMi.is_locked)
         {
@@ -360,75 +360,75 @@ public class MissionState : AbsSniperPanelState
         for (int i = 0; i < 5; i++)
         {
             UISprite image = holder.GetComponent<UISprite>("mission_detail/mission_panelmission/mission_recommend0" + (i + 1));
-            UILabel text = holder.GetComponent<UILabel>(string.Format("mission_detail/mission_panelmission/mission_recommend0{0}count", i + 1));
+            UILabel countLabel = holder.GetComponent<UILabel>(string.Format("mission_detail/mission_panelmission/mission_recommend0{0}count", i + 1));
             UIImageButton button = holder.GetComponent<UIImageButton>(string.Format("mission_detail/mission_panelmission/mission_recommend0{0}btn", i + 1));
             if (i < recommendInfos.Count)
             {
-                MissionInfo.RecommendInfo ri = recommendInfos[i];
-                holder.GetComponent<NGUIClick>(string.Format("mission_detail/mission_panelmission/mission_recommend0{0}btn", i + 1)).obj = ri;
+                MissionInfo.RecommendInfo recommendInfo = recommendInfos[i];
+                holder.GetComponent<NGUIClick>(string.Format("mission_detail/mission_panelmission/mission_recommend0{0}btn", i + 1)).obj = recommendInfo;
                 image.enabled = true;
-                text.enabled = true;
+                countLabel.enabled = true;
                 button.enabled = true;
                 button.gameObject.active = true;
 
-                switch (ri.key)
+                switch (recommendInfo.key)
                 {
                     case "KEY_DAMAGE":
                         image.spriteName = "gunstyle_05";
-                        SetRecommendColor(text, weaponInfo.GetDamageCurrent(), ri.value);
+                        SetRecommendColor(countLabel, weaponInfo.GetDamageCurrent(), recommendInfo.value);
                         break;
                     case "KEY_RELOAD":
                         image.spriteName = "gunstyle_03";
-                        SetRecommendColor(text, weaponInfo.GetReloadCurrent(), ri.value);
+                        SetRecommendColor(countLabel, weaponInfo.GetReloadCurrent(), recommendInfo.value);
                         break;
                     case "KEY_ZOOM":
                         image.spriteName = "gunstyle_02";
-                        SetRecommendColor(text, weaponInfo.GetZoomCurrent(), ri.value);
+                        SetRecommendColor(countLabel, weaponInfo.GetZoomCurrent(), recommendInfo.value);
                         break;
                     case "KEY_STABILITY":
                         image.spriteName = "gunstyle_04";
-                        SetRecommendColor(text, weaponInfo.GetStabilityCurrent(), ri.value);
+                        SetRecommendColor(countLabel, weaponInfo.GetStabilityCurrent(), recommendInfo.value);
                         break;
                     case "KEY_CART":
                         image.spriteName = "gunstyle_01";
-                        SetRecommendColor(text, weaponInfo.GetCartCurrent(), ri.value);
+                        SetRecommendColor(countLabel, weaponInfo.GetCartCurrent(), recommendInfo.value);
                         break;
                     default:
-                        ItemInfo ii = GameData.Instance.GetItemInfo(ri.key);
-                        NGUIRes.SetIcon(image, ii.icon);
-                        if (ii.count >= ri.value)
+                        ItemInfo itemInfo = GameData.Instance.GetItemInfo(recommendInfo.key);
+                        NGUIRes.SetIcon(image, itemInfo.icon);
+                        if (itemInfo.count >= recommendInfo.value)
                         {
-                            text.color = Color.green;
+                            countLabel.color = Color.green;
                         }
                         else
                         {
-                            text.color = Color.yellow;
+                            countLabel.color = Color.yellow;
                         }
-                        text.text = 1.ToString();
+                        countLabel.text = 1.ToString();
                         break;
                 }
             }
             else
             {
                 image.enabled = false;
-                text.enabled = false;
+                countLabel.enabled = false;
                 button.enabled = false;
                 button.gameObject.active = false;
             }
         }
     }
 
-    private void SetRecommendColor(UILabel ul, int currentValue, int targetValue)
+    private void SetRecommendColor(UILabel label, int currentValue, int targetValue)
     {
         if (currentValue >= targetValue)
         {
-            ul.color = Color.green;
+            label.color = Color.green;
         }
         else
         {
-            ul.color = Color.red;
+            label.color = Color.red;
         }
-        ul.text = targetValue.ToString();
+        label.text = targetValue.ToString();
     }
 
     private void SetDownload()
@@ -437,7 +437,7 @@ public class MissionState : AbsSniperPanelState
         UILabel label = holder.GetComponent<UILabel>("mission_detail/mission_startpanel/mission_startlabel");
         UISprite downloadBar = holder.GetComponent<UISprite>("mission_detail/mission_startpanel/mission_progress");
         UISprite downloadBackground = holder.GetComponent<UISprite>("mission_detail/mission_startpanel/mission_progress_background");
-        UISprite energyGo = holder.GetComponent<UISprite>("mission_detail/mission_startpanel/mission_startenergy");
+        UISprite energyIcon = holder.GetComponent<UISprite>("mission_detail/mission_startpanel/mission_startenergy");
         UILabel energyLabel = holder.GetComponent<UILabel>("mission_detail/mission_startpanel/mission_startenergycount");
 
         if (missionInfo != null && missionInfo.IsDownloaded())
@@ -445,7 +445,7 @@ public class MissionState : AbsSniperPanelState
             label.text = "START";
             downloadBar.enabled = false;
             downloadBackground.enabled = false;
-            energyGo.enabled = true;
+            energyIcon.enabled = true;
             energyLabel.enabled = true;
         }
         else if (missionInfo != null && missionInfo.IsDownloading())
@@ -454,7 +454,7 @@ public class MissionState : AbsSniperPanelState
             downloadBar.enabled = true;
             downloadBackground.enabled = true;
             downloadBar.fillAmount = missionInfo.GetDownloadProgress();
-            energyGo.enabled = false;
+            energyIcon.enabled = false;
             energyLabel.enabled = false;
         }
         else
@@ -462,7 +462,7 @@ public class MissionState : AbsSniperPanelState
             label.text = "DOWNLOAD";
             downloadBar.enabled = false;
             downloadBackground.enabled = false;
-            energyGo.enabled = false;
+            energyIcon.enabled = false;
             energyLabel.enabled = false;
         }
     }
@@ -710,10 +710,10 @@ public class MissionState : AbsSniperPanelState
         }
 
 
-        WeaponInfo wi = GameData.Instance.GetWeaponInfo(GameContext.Instance.GetKvPref<string>("DAILY_WEAPON"));
-        if (wi != null)
+        WeaponInfo dailyWeaponInfo = GameData.Instance.GetWeaponInfo(GameContext.Instance.GetKvPref<string>("DAILY_WEAPON"));
+        if (dailyWeaponInfo != null)
         {
-            switch (wi.type)
+            switch (dailyWeaponInfo.type)
             {
                 case WeaponInfo.TYPE_SNIPER:
                     holder.GetComponent<UISprite>("mission_dailypanel/mission_dailymissongun").spriteName = "icon_sniper01";
@@ -820,10 +820,10 @@ public class MissionState : AbsSniperPanelState
 
     public override IEnumerator PushIn(IUIState state, params object[] messages)
     {
-        System.Collections.IEnumerator e = base.PushIn( state, messages );
-        while( e.MoveNext() ) {
+        System.Collections.IEnumerator coroutine = base.PushIn( state, messages );
+        while( coroutine.MoveNext() ) {
         
-            yield return e.Current;
+            yield return coroutine.Current;
         }
     
         RateCheck();
@@ -831,10 +831,10 @@ public class MissionState : AbsSniperPanelState
 
     public override IEnumerator PopIn(IUIState state, params object[] messages)
     {
-        System.Collections.IEnumerator e = base.PopIn( state, messages );
-        while( e.MoveNext() ) {
+        System.Collections.IEnumerator coroutine = base.PopIn( state, messages );
+        while( coroutine.MoveNext() ) {
         
-            yield return e.Current;
+            yield return coroutine.Current;
         }
         
         RateCheck();
