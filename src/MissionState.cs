@@ -539,9 +539,7 @@ public class MissionState : AbsSniperPanelState
 
 
         holder.GetComponent<UILabel>("mission_detail/mission_startpanel/mission_startenergycount").text = "-" + missionInfo.energy_cost;
-        string missionName         = missionInfo.name;
-        
-        holder.GetComponent<UILabel>("mission_detail/mission_panelmission/mission_title").text = missionName;
+        holder.GetComponent<UILabel>("mission_detail/mission_panelmission/mission_title").text = missionInfo.name;
 
         holder.GetComponent<UILabel>("mission_detail/mission_panelmission/mission_missoninfo").text = missionInfo.description;
         holder.GetComponent<UILabel>("mission_detail/mission_selectmission/mission_missionnub").text = (currentMissionIndex + 1) + "/" + missionCountByType;
