@@ -96,7 +96,7 @@ public class MainState : AbsSniperPanelState {
 		GetCompHolder("main_topbar").Reset(messages);
 		offeringLtoInfo = GameData.Instance.GetOfferingLtoInfos()[0];
 		offeringLtoInfo.Init();
-		weaponTimeLabel = ((NGUICompHolder)GetCompHolder("mainpanel")).GetComponent<UILabel>("main_recommend/main_recommendlabel");
+		weaponTimeLabel = GetCompHolder("mainpanel").GetComponent<UILabel>("main_recommend/main_recommendlabel");
 		((WeaponDetailHolder)GetCompHolder("main_weapon_detail")).Reset(GameData.Instance.GetEquipedWeaponInfo(UnityEngine.Random.Range(1, 4)), string.Empty, true, false, true);
 		
 		// ads
@@ -123,9 +123,9 @@ public class MainState : AbsSniperPanelState {
 		}
 		
 		if(GameContext.Instance.GetKvPref<bool>("TMP_MOREGAMES")) {
-			((UISprite)((NGUICompHolder)GetCompHolder("mainpanel")).GetComponent<UISprite>("main_moregamespanel/main_moregamered")).enabled = false;
+			GetCompHolder("mainpanel").GetComponent<UISprite>("main_moregamespanel/main_moregamered").enabled = false;
 		} else {
-			((UISprite)((NGUICompHolder)GetCompHolder("mainpanel")).GetComponent<UISprite>("main_moregamespanel/main_moregamered")).enabled = true;
+			GetCompHolder("mainpanel").GetComponent<UISprite>("main_moregamespanel/main_moregamered").enabled = true;
 		}
 		
 		SniperTutorialManager.Instance.StartTutorial<MainPlay>();
