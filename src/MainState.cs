@@ -36,9 +36,9 @@ public class MainState : AbsSniperPanelState {
 	
 	public override System.Collections.IEnumerator PushOut (IUIState state, params object[] messages)
 	{
-		WeaponTextureHolder wth = (WeaponTextureHolder)GetCompHolder ("weapontexturepanel");
-		if(wth.fullScreen) {
-			wth.Toggle();
+		WeaponTextureHolder weaponTexture = (WeaponTextureHolder)GetCompHolder ("weapontexturepanel");
+		if(weaponTexture.fullScreen) {
+			weaponTexture.Toggle();
 		}
 		IEnumerator coroutine = base.PushOut(state, messages);
 		while(coroutine.MoveNext()){
@@ -48,9 +48,9 @@ public class MainState : AbsSniperPanelState {
 	
 	public override System.Collections.IEnumerator PopOut (IUIState state, params object[] messages)
 	{
-		WeaponTextureHolder wth = (WeaponTextureHolder)GetCompHolder ("weapontexturepanel");
-		if(wth.fullScreen) {
-			wth.Toggle();
+		WeaponTextureHolder weaponTexture = (WeaponTextureHolder)GetCompHolder ("weapontexturepanel");
+		if(weaponTexture.fullScreen) {
+			weaponTexture.Toggle();
 		}
 		IEnumerator coroutine = base.PopOut(state, messages);
 		while(coroutine.MoveNext()){
