@@ -104,7 +104,7 @@ public class PlayingState : AbsSniperPanelState
             targetDes = playingSceneParam.missionInfo.description.Replace("\n", string.Empty);
             targetLabel = GetCompHolder("play_01panel").GetComponent<UILabel>("play_01_target01");
 
-            if (playingSceneParam.missionInfo.weapon_type == 1)
+            if (playingSceneParam.missionInfo.weapon_type == WeaponInfo.TYPE_SNIPER)
             {
                 GetCompHolder("play_01panel").GetChild("play_01_slowmotion01").SetActiveRecursively(true);
                 GetCompHolder("play_01panel").GetChild("play_01_slowmotion01p").SetActiveRecursively(true);
@@ -127,7 +127,7 @@ public class PlayingState : AbsSniperPanelState
             {
                 SniperTutorialManager.Instance.StartTutorial<Mission3Skill>(null);
             }
-            if (playingSceneParam.missionInfo.type == 4)
+            if (playingSceneParam.missionInfo.type == MissionInfo.TYPE_DAILY)
             {
                 GameContextBoolExpression ge = GameContextBoolExpression.Get(playingSceneParam.missionInfo.win_trigger);
                 targetKey = ge.gameContextKeys[0];
@@ -153,9 +153,9 @@ public class PlayingState : AbsSniperPanelState
             }
         }
 
-        ItemInfo itemSkill1 = GameData.Instance.GetItemInfo("item05");
-        ItemInfo itemSkill2 = GameData.Instance.GetItemInfo("item04");
-        ItemInfo itemSkill3 = GameData.Instance.GetItemInfo("item06");
+        ItemInfo itemSkill1 = GameData.Instance.GetItemInfo(GameData.ID_UNLIMITBULLET);
+        ItemInfo itemSkill2 = GameData.Instance.GetItemInfo(GameData.ID_EXPLODEBULLET);
+        ItemInfo itemSkill3 = GameData.Instance.GetItemInfo(GameData.ID_EAGLEEYE);
         OnItemInfo(itemSkill1);
         OnItemInfo(itemSkill2);
         OnItemInfo(itemSkill3);
@@ -195,15 +195,15 @@ public class PlayingState : AbsSniperPanelState
         {
             switch (itemInfo.ID)
             {
-                case "item05":
+                case GameData.ID_UNLIMITBULLET:
                     GetCompHolder("play_01panel").GetComponent<UILabel>("play_01_panelskill01/play_01_skill01P/play_01_skilname01").text = itemInfo.name;
                     GetCompHolder("play_01panel").GetComponent<UILabel>("play_01_panelskill01/play_01_skill01P/play_01_nub101").text = itemInfo.count.ToString();
                     break;
-                case "item04":
+                case GameData.ID_EXPLODEBULLET:
                     GetCompHolder("play_01panel").GetComponent<UILabel>("play_01_panelskill01/play_01_skill02P/play_01_skilname01").text = itemInfo.name;
                     GetCompHolder("play_01panel").GetComponent<UILabel>("play_01_panelskill01/play_01_skill02P/play_01_nub101").text = itemInfo.count.ToString();
                     break;
-                case "item06":
+                case GameData.ID_EAGLEEYE:
                     GetCompHolder("play_01panel").GetComponent<UILabel>("play_01_panelskill01/play_01_skill03P/play_01_skilname01").text = itemInfo.name;
                     GetCompHolder("play_01panel").GetComponent<UILabel>("play_01_panelskill01/play_01_skill03P/play_01_nub101").text = itemInfo.count.ToString();
                     break;
