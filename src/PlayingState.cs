@@ -129,9 +129,9 @@ public class PlayingState : AbsSniperPanelState
             }
             if (playingSceneParam.missionInfo.type == MissionInfo.TYPE_DAILY)
             {
-                GameContextBoolExpression ge = GameContextBoolExpression.Get(playingSceneParam.missionInfo.win_trigger);
-                targetKey = ge.gameContextKeys[0];
-                targetValue = int.Parse(ge.values[1]);
+                GameContextBoolExpression winTrigger = GameContextBoolExpression.Get(playingSceneParam.missionInfo.win_trigger);
+                targetKey = winTrigger.gameContextKeys[0];
+                targetValue = int.Parse(winTrigger.values[1]);
                 Singleton<GameContext>.Instance.RegisterKvListener<int>(targetKey, OnTargetKey);
                 OnTargetKey(targetKey, 0, Singleton<GameContext>.Instance.GetKv<int>(targetKey));
             }
