@@ -55,19 +55,19 @@ public class PlayerInfoState : AbsSniperPanelState
 									case "playerinfo_panelweapon01":
 										Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(new object[]
 										{
-											GameData.Instance.GetEquipedWeaponInfo(1)
+											GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_SNIPER)
 										});
 										break;
 									case "playerinfo_panelweapon02":
 										Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(new object[]
 										{
-											GameData.Instance.GetEquipedWeaponInfo(2)
+											GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_ASSUALT)
 										});
 										break;
 									case "playerinfo_panelweapon03":
 										Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(new object[]
 										{
-											GameData.Instance.GetEquipedWeaponInfo(3)
+											GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_PISTOL)
 										});
 										break;
 									}
@@ -98,7 +98,7 @@ public class PlayerInfoState : AbsSniperPanelState
 		{
 			Singleton<DoodleLegion>.Instance.UINext<PaymentState>(new object[]
 			{
-				"item02"
+				GameData.ID_GOLDS
 			});
 		}
 		else if (go.name == "achieve_goldbtn03")
@@ -234,16 +234,16 @@ public class PlayerInfoState : AbsSniperPanelState
 				Singleton<GameContext>.Instance.st_gold_spent,
 				Singleton<GameContext>.Instance.st_highest_rating
 			});
-			int count = GameData.Instance.GetItemInfo("itemexp").count;
+			int count = GameData.Instance.GetItemInfo(GameData.ID_EXP).count;
 			Levelup currentLevelup = GameData.Instance.GetCurrentLevelup();
 			Levelup nextLevelup = GameData.Instance.GetNextLevelup();
 			playerInfoPanel.GetComponent<UILabel>("playerinfo_playername1").text = currentLevelup.rank;
 			playerInfoPanel.GetComponent<UILabel>("playerinfo_vip_level").text = GameData.Instance.GetVipName();
 			playerInfoPanel.GetComponent<UILabel>("playerinfo_levellabel").text = "Lv." + currentLevelup.level;
 			playerInfoPanel.GetComponent<UISprite>("playerinfo_progress").fillAmount = GameData.Instance.GetLevelupProgress();
-			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon01/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(1).name;
-			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon02/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(2).name;
-			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon03/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(3).name;
+			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon01/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_SNIPER).name;
+			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon02/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_ASSUALT).name;
+			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon03/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_PISTOL).name;
 			break;
 		case PlayerInfoState.PageInfo.Achieve:
 			base.GetCompHolder("playerinfopanel").go.SetActiveRecursively(false);
