@@ -119,15 +119,15 @@ public class PlayerInfoState : AbsSniperPanelState
 						{
 							PlayerInfoState.PageInfo.Achieve
 						});
-						List<ItemInfo> list = new List<ItemInfo>();
-						ItemInfo itemInfo = new ItemInfo();
-						itemInfo.icon = GameData.Instance.GetItemInfo(achievementInfo.reward_id).icon;
-						itemInfo.count = achievementInfo.reward_count;
-						list.Add(itemInfo);
+						List<ItemInfo> rewards = new List<ItemInfo>();
+						ItemInfo reward = new ItemInfo();
+						reward.icon = GameData.Instance.GetItemInfo(achievementInfo.reward_id).icon;
+						reward.count = achievementInfo.reward_count;
+						rewards.Add(reward);
 						Singleton<DoodleLegion>.Instance.UINext<RewardState>(new object[]
 						{
 							"REWARD",
-							list
+							rewards
 						});
 						Singleton<FlurryLogger>.Instance.Achievement(achievementInfo.id);
 					}
@@ -144,15 +144,15 @@ public class PlayerInfoState : AbsSniperPanelState
 						{
 							PlayerInfoState.PageInfo.DailyChallenge
 						});
-						List<ItemInfo> list2 = new List<ItemInfo>();
-						ItemInfo itemInfo2 = new ItemInfo();
-						itemInfo2.icon = GameData.Instance.GetItemInfo(dailyChallengeInfo.reward_id).icon;
-						itemInfo2.count = dailyChallengeInfo.reward_count;
-						list2.Add(itemInfo2);
+						List<ItemInfo> rewards = new List<ItemInfo>();
+						ItemInfo reward = new ItemInfo();
+						reward.icon = GameData.Instance.GetItemInfo(dailyChallengeInfo.reward_id).icon;
+						reward.count = dailyChallengeInfo.reward_count;
+						rewards.Add(reward);
 						Singleton<DoodleLegion>.Instance.UINext<RewardState>(new object[]
 						{
 							"REWARD",
-							list2
+							rewards
 						});
 						Singleton<FlurryLogger>.Instance.Daily_Task(dailyChallengeInfo.id);
 					}
