@@ -288,7 +288,7 @@ public class PlayerInfoState : AbsSniperPanelState
 			int st_vippoint = Singleton<GameContext>.Instance.st_vippoint;
 			int vip_point = GameData.Instance.GetNextVipInfo().vip_point;
 			base.GetCompHolder("VIPpanel").GetComponent<UILabel>("VIP_itempanel01/VIP_levellabel").text = st_vippoint + "/" + vip_point;
-			base.GetCompHolder("VIPpanel").GetComponent<UISprite>("VIP_itempanel01/VIP_progress").fillAmount = ((float)st_vippoint * 1f / (float)vip_point);
+			base.GetCompHolder("VIPpanel").GetComponent<UISprite>("VIP_itempanel01/VIP_progress").fillAmount = ((float)st_vippoint / vip_point);
 			Singleton<FlurryLogger>.Instance.open_Vip(SingletonScript<NGUIManager>.Instance.CurrentState.LastState.Key());
 			break;
 		}
