@@ -32,30 +32,30 @@ public class RecommendState : AbsSniperDialogState {
 		
 		SetRecommendInfos();
 		
-		List<UIAnchor> ulist = new List<UIAnchor>();
+		List<UIAnchor> anchors = new List<UIAnchor>();
 		
 		NGUICompHolder compHolder = GetCompHolder("recommend_01panel");
 		if(recommendWeaponInfo != null) {
-			GameObject ab = compHolder.GetChild("recommend_01_panel01/recommend_01_weaponbtn");
-			ab.SetActiveRecursively(true);
-			ulist.Add(ab.GetComponent<UIAnchor>());
+			GameObject button = compHolder.GetChild("recommend_01_panel01/recommend_01_weaponbtn");
+			button.SetActiveRecursively(true);
+			anchors.Add(button.GetComponent<UIAnchor>());
 		} else {
-			GameObject ab = compHolder.GetChild("recommend_01_panel01/recommend_01_weaponbtn");
-			ab.SetActiveRecursively(false);
+			GameObject button = compHolder.GetChild("recommend_01_panel01/recommend_01_weaponbtn");
+			button.SetActiveRecursively(false);
 		}
 		
 		if(!currentWeaponInfo.IsPartsMax()) {
-			GameObject ab = compHolder.GetChild("recommend_01_panel01/recommend_01_upgradebtn");
-			ab.SetActiveRecursively(true);
-			ulist.Add(ab.GetComponent<UIAnchor>());
+			GameObject button = compHolder.GetChild("recommend_01_panel01/recommend_01_upgradebtn");
+			button.SetActiveRecursively(true);
+			anchors.Add(button.GetComponent<UIAnchor>());
 		} else {
-			GameObject ab = compHolder.GetChild("recommend_01_panel01/recommend_01_upgradebtn");
-			ab.SetActiveRecursively(false);
+			GameObject button = compHolder.GetChild("recommend_01_panel01/recommend_01_upgradebtn");
+			button.SetActiveRecursively(false);
 		}
 		
-		float baseX = 0.5f - (ulist.Count-1)*1f/2*0.3f;
-		for(int i=0; i<ulist.Count; i++) {
-			ulist[i].relativeOffset.x = baseX + i * 0.3f;
+		float baseX = 0.5f - (anchors.Count-1)*1f/2*0.3f;
+		for(int i=0; i<anchors.Count; i++) {
+			anchors[i].relativeOffset.x = baseX + i * 0.3f;
 		}
 		
 		Handler.Instance.HandleDelay(()=>{
@@ -116,13 +116,13 @@ public class RecommendState : AbsSniperDialogState {
 		}
 	}
 	
-	private void SetRecommendColor(UILabel ul, int currentValue, int targetValue) {
+	private void SetRecommendColor(UILabel label, int currentValue, int targetValue) {
 		if(currentValue >= targetValue) {
-			ul.color = Color.green;
+			label.color = Color.green;
 		} else {
-			ul.color = Color.red;
+			label.color = Color.red;
 		}
-		ul.text = currentValue+"/"+targetValue;
+		label.text = currentValue+"/"+targetValue;
 	}
 	
 	public override void OnClick(GameObject go) {
