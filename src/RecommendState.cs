@@ -26,7 +26,7 @@ public class RecommendState : AbsSniperDialogState {
 		recommendWeaponInfo = GameData.Instance.RandomRecommendWeaponInfo(currentWeaponInfo.type);
 		recommendInfos = (List<MissionInfo.RecommendInfo>)messages[1];
 		recommendPart = currentWeaponInfo.Check(recommendInfos);
-		if(recommendInfos[recommendInfos.Count - 1].key.Contains("item04") ||recommendInfos[recommendInfos.Count - 1].key.Contains("item05") || recommendInfos[recommendInfos.Count - 1].key.Contains("item06")) {
+		if(recommendInfos[recommendInfos.Count - 1].key.Contains(GameData.ID_EXPLODEBULLET) ||recommendInfos[recommendInfos.Count - 1].key.Contains(GameData.ID_UNLIMITBULLET) || recommendInfos[recommendInfos.Count - 1].key.Contains(GameData.ID_EAGLEEYE)) {
 			recommendInfos.RemoveAt(recommendInfos.Count-1);
 		}
 		
