@@ -17,9 +17,7 @@ public class NGUIRes
         if (!string.IsNullOrEmpty(path))
         {
             string[] s = path.Split('.');
-            string pathtest = s[0];
-            UIAtlas ua = ((GameObject)Resources.Load(pathtest)).GetComponent<UIAtlas>();
-            return ua;
+            return ((GameObject)Resources.Load(s[0])).GetComponent<UIAtlas>();
         }
         return null;
     }
