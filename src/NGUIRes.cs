@@ -6,8 +6,8 @@ public class NGUIRes
     {
         if (!string.IsNullOrEmpty(path))
         {
-            string[] s = path.Split('.');
-            return s[1];
+            string[] parts = path.Split('.');
+            return parts[1];
         }
         return null;
     }
@@ -16,36 +16,36 @@ public class NGUIRes
     {
         if (!string.IsNullOrEmpty(path))
         {
-            string[] s = path.Split('.');
-            return ((GameObject)Resources.Load(s[0])).GetComponent<UIAtlas>();
+            string[] parts = path.Split('.');
+            return ((GameObject)Resources.Load(parts[0])).GetComponent<UIAtlas>();
         }
         return null;
     }
 
-    public static void SetIcon(UISprite us, string path)
+    public static void SetIcon(UISprite sprite, string path)
     {
-        if (us != null)
+        if (sprite != null)
         {
-            us.atlas = NGUIRes.GetAtlas(path);
-            us.spriteName = NGUIRes.GetSpriteName(path);
+            sprite.atlas = NGUIRes.GetAtlas(path);
+            sprite.spriteName = NGUIRes.GetSpriteName(path);
         }
     }
 
-    public static void SetText(UILabel ul, string text)
+    public static void SetText(UILabel label, string text)
     {
-        if (ul != null)
+        if (label != null)
         {
-            ul.text = text;
+            label.text = text;
         }
     }
 
     public static void SetIcon(string goName, string path)
     {
-        UISprite us = GameObject.Find(goName).GetComponent<UISprite>();
-        if (us != null)
+        UISprite sprite = GameObject.Find(goName).GetComponent<UISprite>();
+        if (sprite != null)
         {
-            us.atlas = NGUIRes.GetAtlas(path);
-            us.spriteName = NGUIRes.GetSpriteName(path);
+            sprite.atlas = NGUIRes.GetAtlas(path);
+            sprite.spriteName = NGUIRes.GetSpriteName(path);
         }
     }
 }
