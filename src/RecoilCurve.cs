@@ -28,14 +28,14 @@ public class RecoilCurve : MonoBehaviour
     {
         if (this.xTime >= 0f)
         {
-            float d = Mathf.Max(0.01f, Time.timeScale);
-            this.xTime -= Time.deltaTime / d * this.xTimeScale;
+            float timeScale = Mathf.Max(0.01f, Time.timeScale);
+            this.xTime -= Time.deltaTime / timeScale * this.xTimeScale;
             this.xTime = Mathf.Max(this.xTime, 0f);
         }
         if (this.yTime >= 0f)
         {
-            float d2 = Mathf.Max(0.01f, Time.timeScale);
-            this.yTime -= Time.deltaTime / d2 * this.yTimeScale;
+            float timeScale = Mathf.Max(0.01f, Time.timeScale);
+            this.yTime -= Time.deltaTime / timeScale * this.yTimeScale;
             this.yTime = Mathf.Max(this.yTime, 0f);
         }
     }
