@@ -39,10 +39,10 @@ public class Mission1Aim : Mission1 {
 			EndTutorial();
 		}
 		if (targetTrans != null && targetAnchor != null) {
-			Vector2 a = (Vector2)player.realCamera.WorldToScreenPoint(targetTrans.transform.position + new Vector3(0, 3.2f, 0));
-			a.x /= Screen.width;
-			a.y /= Screen.height;
-			targetAnchor.relativeOffset = a;
+			Vector2 viewportPoint = (Vector2)player.realCamera.WorldToScreenPoint(targetTrans.transform.position + new Vector3(0, 3.2f, 0));
+			viewportPoint.x /= Screen.width;
+			viewportPoint.y /= Screen.height;
+			targetAnchor.relativeOffset = viewportPoint;
 		}
 	}
 

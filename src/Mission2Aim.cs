@@ -48,10 +48,10 @@ public class Mission2Aim : Mission2
 
 		if (targetTrans != null && targetAnchor != null)
 		{
-			Vector2 vec = player.realCamera.WorldToScreenPoint(targetTrans.transform.position + new Vector3(0, 3f, 0));
-			vec.x /= Screen.width;
-			vec.y /= Screen.height;
-			targetAnchor.relativeOffset = vec;
+			Vector2 viewportPoint = player.realCamera.WorldToScreenPoint(targetTrans.transform.position + new Vector3(0, 3f, 0));
+			viewportPoint.x /= Screen.width;
+			viewportPoint.y /= Screen.height;
+			targetAnchor.relativeOffset = viewportPoint;
 		}
 	}
 
