@@ -11,14 +11,14 @@ public class Mission1Zoom : Mission1 {
 
 	public override void OnStart() {
 		base.OnStart();
-		PlayingState ps = GetState<PlayingState>();
+		PlayingState playingState = GetState<PlayingState>();
 		SniperTutorialManager.Instance.Show();
 		SniperTutorialManager.Instance.ShowZoom();
 		SniperTutorialManager.Instance.ShowText("Pull to Zoom In");
-		Copy(ps.GetCompHolder("play_01panel").GetChild("playing_zoom"));
-		ps.GetCompHolder("play_01panel").GetChild("play_01_panelskill01").SetActiveRecursively(false);
-		ps.GetCompHolder("play_01panel").GetComponent<UIAnchor>("playing_zoom/playing_zoomthumb").relativeOffset.y = 0.6f;
-		ps.GetCompHolder("play_01panel").GetChild("playing_zoom").SetActiveRecursively(false);
+		Copy(playingState.GetCompHolder("play_01panel").GetChild("playing_zoom"));
+		playingState.GetCompHolder("play_01panel").GetChild("play_01_panelskill01").SetActiveRecursively(false);
+		playingState.GetCompHolder("play_01panel").GetComponent<UIAnchor>("playing_zoom/playing_zoomthumb").relativeOffset.y = 0.6f;
+		playingState.GetCompHolder("play_01panel").GetChild("playing_zoom").SetActiveRecursively(false);
 
 		slider = copyGo.GetComponent<UISlider>();
 		Handler.Instance.AddUpdateAction(Update);
