@@ -33,10 +33,10 @@ public class ObjectPoolProvider : AbsSingletonScriptProvider<ObjectPoolProvider>
     }
 
     public GameObjectRecycle CreateRecyclePool(GameObject go, int count = 1) {
-        GameObject go_pool = new GameObject(go.name);
-        go_pool.transform.parent = transform;
+        GameObject poolGo = new GameObject(go.name);
+        poolGo.transform.parent = transform;
 
-        GameObjectRecycle gameObjectRecycle = go_pool.AddComponent<GameObjectRecycle>();
+        GameObjectRecycle gameObjectRecycle = poolGo.AddComponent<GameObjectRecycle>();
         gameObjectRecycle.originObj = go;
         gameObjectRecycle.max = count;
         gameObjectRecycle.WarmUp();
