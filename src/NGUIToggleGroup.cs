@@ -20,11 +20,11 @@ public class NGUIToggleGroup : MonoBehaviour
     {
         if (!isMultipleChoose)
         {
-            foreach (NGUIToggle temp in toggles)
+            foreach (NGUIToggle other in toggles)
             {
-                if (temp != toggle)
+                if (other != toggle)
                 {
-                    temp.UnChoose();
+                    other.UnChoose();
                 }
             }
         }
