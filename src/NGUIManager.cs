@@ -104,9 +104,9 @@ public class NGUIManager : AbsUIManager<NGUIManager>
 
     public void OnLoadingProgress(float progress)
     {
-        string localScene = DoodleLegion.Instance.SceneGetTarget();
+        string targetScene = DoodleLegion.Instance.SceneGetTarget();
 
-        switch (localScene)
+        switch (targetScene)
         {
             case "Playing":
                 SetProgress(progress * sPlayingProgress, true);
@@ -155,31 +155,31 @@ public class NGUIManager : AbsUIManager<NGUIManager>
 
                 SetProgress(1f);
 
-                MainSceneParam msp = Global.Instance.GetSceneParam<MainSceneParam>("Main");
-                switch (msp.nextState)
+                MainSceneParam mainSceneParam = Global.Instance.GetSceneParam<MainSceneParam>("Main");
+                switch (mainSceneParam.nextState)
                 {
-                    case 1:
-                        msp.nextState = 1;
+                    case MainSceneParam.STATE_MAIN:
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<MainState>();
                         break;
-                    case 2:
-                        msp.nextState = 1;
-                        DoodleLegion.Instance.UINext<MissionState>(msp.missionInfo);
+                    case MainSceneParam.STATE_MISSION:
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
+                        DoodleLegion.Instance.UINext<MissionState>(mainSceneParam.missionInfo);
                         break;
-                    case 3:
-                        msp.nextState = 1;
+                    case MainSceneParam.STATE_POWERUPS:
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<PowerUpsState>();
                         break;
-                    case 4:
-                        msp.nextState = 1;
-                        DoodleLegion.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(msp.gunType));
+                    case MainSceneParam.STATE_UPGRADE:
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
+                        DoodleLegion.Instance.UINext<WeaponUpgradeState>(GameData.Instance.GetEquipedWeaponInfo(mainSceneParam.gunType));
                         break;
-                    case 5:
-                        msp.nextState = 1;
+                    case MainSceneParam.STATE_VIP:
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<PlayerInfoState>(PlayerInfoState.PageInfo.Vip);
                         break;
                     default:
-                        msp.nextState = 1;
+                        mainSceneParam.nextState = MainSceneParam.STATE_MAIN;
                         DoodleLegion.Instance.UINext<MainState>();
                         break;
                 }
@@ -237,7 +237,6 @@ public class NGUIManager : AbsUIManager<NGUIManager>
 
     public override void Next(string key, params object[] messages)
     {
-        string stateKey = key;
         IUIState state = GetState(key);
         if (state == null && !string.IsNullOrEmpty(key))
         {
@@ -290,10 +289,10 @@ public class NGUIManager : AbsUIManager<NGUIManager>
     {
         for (int i = 0; i < gameObjects.Count; ++i)
         {
-            GameObject temp = gameObjects[i];
-            if (temp.name.Equals(name))
+            GameObject go = gameObjects[i];
+            if (go.name.Equals(name))
             {
-                return temp;
+                return go;
             }
         }
         return null;

@@ -55,19 +55,19 @@ public class PlayerInfoState : AbsSniperPanelState
 									case "playerinfo_panelweapon01":
 										Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(new object[]
 										{
-											GameData.Instance.GetEquipedWeaponInfo(1)
+											GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_SNIPER)
 										});
 										break;
 									case "playerinfo_panelweapon02":
 										Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(new object[]
 										{
-											GameData.Instance.GetEquipedWeaponInfo(2)
+											GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_ASSUALT)
 										});
 										break;
 									case "playerinfo_panelweapon03":
 										Singleton<DoodleLegion>.Instance.UINext<WeaponUpgradeState>(new object[]
 										{
-											GameData.Instance.GetEquipedWeaponInfo(3)
+											GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_PISTOL)
 										});
 										break;
 									}
@@ -98,7 +98,7 @@ public class PlayerInfoState : AbsSniperPanelState
 		{
 			Singleton<DoodleLegion>.Instance.UINext<PaymentState>(new object[]
 			{
-				"item02"
+				GameData.ID_GOLDS
 			});
 		}
 		else if (go.name == "achieve_goldbtn03")
@@ -119,15 +119,15 @@ public class PlayerInfoState : AbsSniperPanelState
 						{
 							PlayerInfoState.PageInfo.Achieve
 						});
-						List<ItemInfo> list = new List<ItemInfo>();
-						ItemInfo itemInfo = new ItemInfo();
-						itemInfo.icon = GameData.Instance.GetItemInfo(achievementInfo.reward_id).icon;
-						itemInfo.count = achievementInfo.reward_count;
-						list.Add(itemInfo);
+						List<ItemInfo> rewards = new List<ItemInfo>();
+						ItemInfo reward = new ItemInfo();
+						reward.icon = GameData.Instance.GetItemInfo(achievementInfo.reward_id).icon;
+						reward.count = achievementInfo.reward_count;
+						rewards.Add(reward);
 						Singleton<DoodleLegion>.Instance.UINext<RewardState>(new object[]
 						{
 							"REWARD",
-							list
+							rewards
 						});
 						Singleton<FlurryLogger>.Instance.Achievement(achievementInfo.id);
 					}
@@ -144,15 +144,15 @@ public class PlayerInfoState : AbsSniperPanelState
 						{
 							PlayerInfoState.PageInfo.DailyChallenge
 						});
-						List<ItemInfo> list2 = new List<ItemInfo>();
-						ItemInfo itemInfo2 = new ItemInfo();
-						itemInfo2.icon = GameData.Instance.GetItemInfo(dailyChallengeInfo.reward_id).icon;
-						itemInfo2.count = dailyChallengeInfo.reward_count;
-						list2.Add(itemInfo2);
+						List<ItemInfo> rewards = new List<ItemInfo>();
+						ItemInfo reward = new ItemInfo();
+						reward.icon = GameData.Instance.GetItemInfo(dailyChallengeInfo.reward_id).icon;
+						reward.count = dailyChallengeInfo.reward_count;
+						rewards.Add(reward);
 						Singleton<DoodleLegion>.Instance.UINext<RewardState>(new object[]
 						{
 							"REWARD",
-							list2
+							rewards
 						});
 						Singleton<FlurryLogger>.Instance.Daily_Task(dailyChallengeInfo.id);
 					}
@@ -234,16 +234,16 @@ public class PlayerInfoState : AbsSniperPanelState
 				Singleton<GameContext>.Instance.st_gold_spent,
 				Singleton<GameContext>.Instance.st_highest_rating
 			});
-			int count = GameData.Instance.GetItemInfo("itemexp").count;
+			int count = GameData.Instance.GetItemInfo(GameData.ID_EXP).count;
 			Levelup currentLevelup = GameData.Instance.GetCurrentLevelup();
 			Levelup nextLevelup = GameData.Instance.GetNextLevelup();
 			playerInfoPanel.GetComponent<UILabel>("playerinfo_playername1").text = currentLevelup.rank;
 			playerInfoPanel.GetComponent<UILabel>("playerinfo_vip_level").text = GameData.Instance.GetVipName();
 			playerInfoPanel.GetComponent<UILabel>("playerinfo_levellabel").text = "Lv." + currentLevelup.level;
 			playerInfoPanel.GetComponent<UISprite>("playerinfo_progress").fillAmount = GameData.Instance.GetLevelupProgress();
-			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon01/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(1).name;
-			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon02/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(2).name;
-			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon03/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(3).name;
+			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon01/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_SNIPER).name;
+			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon02/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_ASSUALT).name;
+			playerInfoPanel.GetComponent<UILabel>("playerinfo_panelweapon101/playerinfo_panelweapon03/playerinfo_packgetitle02").text = GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_PISTOL).name;
 			break;
 		case PlayerInfoState.PageInfo.Achieve:
 			base.GetCompHolder("playerinfopanel").go.SetActiveRecursively(false);
@@ -288,7 +288,7 @@ public class PlayerInfoState : AbsSniperPanelState
 			int st_vippoint = Singleton<GameContext>.Instance.st_vippoint;
 			int vip_point = GameData.Instance.GetNextVipInfo().vip_point;
 			base.GetCompHolder("VIPpanel").GetComponent<UILabel>("VIP_itempanel01/VIP_levellabel").text = st_vippoint + "/" + vip_point;
-			base.GetCompHolder("VIPpanel").GetComponent<UISprite>("VIP_itempanel01/VIP_progress").fillAmount = ((float)st_vippoint * 1f / (float)vip_point);
+			base.GetCompHolder("VIPpanel").GetComponent<UISprite>("VIP_itempanel01/VIP_progress").fillAmount = ((float)st_vippoint / vip_point);
 			Singleton<FlurryLogger>.Instance.open_Vip(SingletonScript<NGUIManager>.Instance.CurrentState.LastState.Key());
 			break;
 		}
