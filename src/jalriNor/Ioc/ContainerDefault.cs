@@ -60,8 +60,7 @@ namespace jalriNor.Ioc
                 return (TInterface)instanceDict[typeof(TInterface)];
             }
             Dictionary<string, object> dict = GetKeyDict<TInterface>();
-            object result = dict[key];
-            return (TInterface)result;
+            return (TInterface)dict[key];
         }
 
         /// <summary>

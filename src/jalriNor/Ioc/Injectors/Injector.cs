@@ -289,9 +289,7 @@ namespace jalriNor.Ioc.Injectors
 					//Null value, will attempt to update when new export becomes available.
 				}
 
-				Importer y = new MemberInfoImporter (instance, type, memberInfo, import);
-
-				importers.Add (y);
+				importers.Add (new MemberInfoImporter (instance, type, memberInfo, import));
 			}
 		}
 
@@ -312,8 +310,7 @@ namespace jalriNor.Ioc.Injectors
 
 		public static bool HasExporter<T> ()
 		{
-			var t = typeof(T);
-			return HasExporter (t);
+			return HasExporter (typeof(T));
 		}
 
 		public static bool HasExporter (Type t)

@@ -25,7 +25,7 @@ namespace jalriNor.Ioc.Injectors.Exports
         /// </summary>
         public override void Load(Type type)
         {
-            UnityEngine.Object resource = (UnityEngine.Object)Resources.Load(Path);
+            UnityEngine.Object resource = Resources.Load(Path);
             if (resource == null)
             {
                 Debug.LogWarning("Resource "+ Path + " is not found");
