@@ -23,7 +23,7 @@ namespace jalriNor.Legion
         public void SceneSetSceneParam(string sceneName, ISceneParam sceneParam)
         {
             Get<IRouter>().Route(
-                "ACTION_SCENE_SET_PARAM",
+                SceneProvider.ACTION_SCENE_SET_PARAM,
                 sceneName,sceneParam
             );
         }
@@ -31,7 +31,7 @@ namespace jalriNor.Legion
         public T SceneGetSceneParam<T>(string sceneName) where T : ISceneParam
         {
             return Get<IRouter>().RouteWithResult<T>(
-                "ACTION_SCENE_GET_PARAM",
+                SceneProvider.ACTION_SCENE_GET_PARAM,
                 sceneName
             );
         }
@@ -39,7 +39,7 @@ namespace jalriNor.Legion
         public void SceneLoadAsync(string targetSceneName,string loadingScene = "",ISceneParam sceneParam = null)
         {
             Get<IRouter>().Route(
-                "ACTION_SCENE_LOAD_ASYNC",
+                SceneProvider.ACTION_SCENE_LOAD_ASYNC,
                 targetSceneName,loadingScene,sceneParam
             );
         }
@@ -47,7 +47,7 @@ namespace jalriNor.Legion
         public void SceneRegister(Action onStart, Action<float> onProgress, Action onFinish)
         {
             Get<IRouter>().Route(
-                "ACTION_SCENE_REGISTER",
+                SceneProvider.ACTION_SCENE_REGISTER,
                 onStart,onProgress,onFinish
             );
         }
@@ -55,7 +55,7 @@ namespace jalriNor.Legion
         public void SceneUnregister(Action onStart, Action<float> onProgress, Action onFinish)
         {
             Get<IRouter>().Route(
-                "ACTION_SCENE_UNREGISTER",
+                SceneProvider.ACTION_SCENE_UNREGISTER,
                 onStart,onProgress,onFinish
             );
         }
@@ -63,14 +63,14 @@ namespace jalriNor.Legion
         public bool SceneIsLoading()
         {
             return Get<IRouter>().RouteWithResult<bool>(
-                "ACTION_SCENE_IS_LOADING"
+                SceneProvider.ACTION_SCENE_IS_LOADING
             );
         }
 
         public string SceneGetTarget()
         {
             return Get<IRouter>().RouteWithResult<string>(
-                "ACTION_SCENE_GET_TARGET"
+                SceneProvider.ACTION_SCENE_GET_TARGET
             );
         }
         #endregion
@@ -79,7 +79,7 @@ namespace jalriNor.Legion
         public void UINext<T>(params object[] messages)
         {
             Get<IRouter>().Route(
-                "ACTION_UI_NEXT",
+                UIProvider.ACTION_UI_NEXT,
                 typeof(T).Name, messages
             );
         }
@@ -87,7 +87,7 @@ namespace jalriNor.Legion
         public void UILast(params object[] messages)
         {
             Get<IRouter>().Route(
-                "ACTION_UI_LAST",
+                UIProvider.ACTION_UI_LAST,
                 messages
             );
         }
@@ -95,7 +95,7 @@ namespace jalriNor.Legion
         public jalriNor.UI.IUIState UICurrent(params object[] messages)
         {
             return Get<IRouter>().RouteWithResult<jalriNor.UI.IUIState>(
-                "ACTION_UI_CURRENT",
+                UIProvider.ACTION_UI_CURRENT,
                 messages
             );
         }
@@ -135,28 +135,28 @@ namespace jalriNor.Legion
         public TimeProvider.Timer GetTimer(string key)
         {
             return Get<IRouter>().RouteWithResult<TimeProvider.Timer>(
-                "ACTION_TIMER_GET_TIMER", key
+                TimeProvider.ACTION_TIMER_GET_TIMER, key
             );
         }
 
         public TimeProvider.BgTimer GetBgTimer(string key)
         {
             return Get<IRouter>().RouteWithResult<TimeProvider.BgTimer>(
-                "ACTION_TIMER_GET_BGTIMER", key
+                TimeProvider.ACTION_TIMER_GET_BGTIMER, key
             );
         }
         
         public void SetTimeScale(float timeScale)
         {
             Get<IRouter>().Route(
-                "ACTION_TIMER_SET_TIMESCALE", timeScale
+                TimeProvider.ACTION_TIMER_SET_TIMESCALE, timeScale
             );
         }
         
         public void SetFixedDeltaTime(float fixedDeltaTime)
         {
             Get<IRouter>().Route(
-                "ACTION_TIMER_SET_FIXEDDELTA", fixedDeltaTime
+                TimeProvider.ACTION_TIMER_SET_FIXEDDELTA, fixedDeltaTime
             );
         }
         #endregion
@@ -165,21 +165,21 @@ namespace jalriNor.Legion
 
         public void SetKvPref<T>(string key, T value)
         {
-            Get<IRouter>().Route<T>("GAMECONTEXT_SET_PREF", key, value);
+            Get<IRouter>().Route<T>(GameContextProvider.GAMECONTEXT_SET_PREF, key, value);
         }
 
         public T GetKvPref<T>(string key)
         {
-            return Get<IRouter>().RouteWithResult<T, T>("GAMECONTEXT_GET_PREF", key);
+            return Get<IRouter>().RouteWithResult<T, T>(GameContextProvider.GAMECONTEXT_GET_PREF, key);
         }
         
         public void SetKv<T>(string key, T value)
         {
-            Get<IRouter>().Route<T>("GAMECONTEXT_SET_MEM", key, value);
+            Get<IRouter>().Route<T>(GameContextProvider.GAMECONTEXT_SET_MEM, key, value);
         }
         public T GetKv<T>(string key)
         {
-            return Get<IRouter>().RouteWithResult<T, T>("GAMECONTEXT_GET_MEM", key);
+            return Get<IRouter>().RouteWithResult<T, T>(GameContextProvider.GAMECONTEXT_GET_MEM, key);
         }
 
         #endregion
@@ -189,13 +189,13 @@ namespace jalriNor.Legion
         public void StartListening(string expressionStr, Action<string,object[]> onTrigger)
         {
             Get<IRouter>().Route(
-                "GAMECONTEXT_EXP_STARTLISTENING", expressionStr, onTrigger);
+                GameContextProvider.GAMECONTEXT_EXP_STARTLISTENING, expressionStr, onTrigger);
         }
         
         public void StopListening(string expressionStr, Action<string,object[]> onTrigger)
         {
             Get<IRouter>().Route(
-                "GAMECONTEXT_EXP_STOPLISTENING", expressionStr, onTrigger);
+                GameContextProvider.GAMECONTEXT_EXP_STOPLISTENING, expressionStr, onTrigger);
         }
         #endregion
     }
