@@ -48,7 +48,7 @@ namespace jalriNor.Legion.Routers.Common
         public static void InstantiateAsync<T>(string path, Action<T> onLoaded) where T : UnityEngine.Object {
             LoadAsync<T>(path, obj => { 
                 if (obj != null) {
-                    T cloneObj = UnityEngine.Object.Instantiate((UnityEngine.Object) obj) as T;
+                    T cloneObj = UnityEngine.Object.Instantiate(obj) as T;
                     if (onLoaded != null) {
                         onLoaded.Invoke(cloneObj);
                     }
@@ -62,7 +62,7 @@ namespace jalriNor.Legion.Routers.Common
         public static void InstantiateCompAsync<T>(string path, Action<T> onLoaded) where T : UnityEngine.Component {
             LoadAsync<GameObject>(path, obj => {
                 if (obj != null) {
-                    GameObject cloneObj = UnityEngine.Object.Instantiate((UnityEngine.Object) obj) as GameObject;
+                    GameObject cloneObj = UnityEngine.Object.Instantiate(obj) as GameObject;
                     if (onLoaded != null) {
                         onLoaded.Invoke(cloneObj.GetComponent<T>());
                     }

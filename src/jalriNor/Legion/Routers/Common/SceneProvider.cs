@@ -121,8 +121,7 @@ namespace jalriNor.Legion.Routers.Common
         public object ActWithResult(params object[] data) {
             string name = (string) data[0];
 
-            ISceneParam param = sceneProvider.sceneManager.GetSceneParam(name);
-            return param;
+            return sceneProvider.sceneManager.GetSceneParam(name);
         }
     }
 
