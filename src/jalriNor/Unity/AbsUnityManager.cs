@@ -71,7 +71,7 @@ namespace jalriNor.Unity
                             // Adding 12 skips the 11 characters of ResourcesGo plus the slash
                             // after it, so /ResourcesGo/UI/MainCity/MainCityLayer becomes
                             // UI/MainCity/MainCityLayer.
-                            var str = uri.AbsolutePath.Substring(uri.AbsolutePath.IndexOf("ResourcesGo") + 12);
+                            var str = uri.AbsolutePath.Substring(uri.AbsolutePath.IndexOf(RESOURCES_GO) + 12);
                             return ResManager.Instantiate(str)as T;
                         }
                     // 经实例化生成的Component
@@ -80,10 +80,8 @@ namespace jalriNor.Unity
                         {
                             // ResourcesCp is also 11 characters, so the same offset of 12 leaves,
                             // for example, UI/MainCity/TopInfoDisplayer.
-                            var str = uri.AbsolutePath.Substring(uri.AbsolutePath.IndexOf("ResourcesCp") + 12);
-                            var go = ResManager.InstantiateComponent(str, typeof(T)) as T;
-
-                            return go;
+                            var str = uri.AbsolutePath.Substring(uri.AbsolutePath.IndexOf(RESOURCES_CP) + 12);
+                            return ResManager.InstantiateComponent(str, typeof(T)) as T;
                         }
                 }
             }
