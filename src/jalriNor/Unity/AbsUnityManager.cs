@@ -144,7 +144,7 @@ namespace jalriNor.Unity
         /// <returns></returns>
         public static NameValueCollection GetParams(string query)
         {
-            NameValueCollection n = new NameValueCollection();
+            NameValueCollection parameters = new NameValueCollection();
 
             if (!string.IsNullOrEmpty(query))
             {
@@ -155,17 +155,17 @@ namespace jalriNor.Unity
 
                 // For a=1&b=2 this adds a→1 and b→2; a repeated key is added again, and
                 // NameValueCollection keeps both values under it.
-                var arr = query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries);
-                for (var i = 0; i < arr.Length; i++)
+                var pairs = query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries);
+                for (var i = 0; i < pairs.Length; i++)
                 {
-                    var keyValue = arr[i].Split('=');
+                    var keyValue = pairs[i].Split('=');
                     // A key without an equals sign gets an empty value; with k=a=b only a is
                     // stored for k.
-                    n.Add(keyValue[0], keyValue.Length > 1 ? keyValue[1] : string.Empty);
+                    parameters.Add(keyValue[0], keyValue.Length > 1 ? keyValue[1] : string.Empty);
                 }
             }
 
-            return n;
+            return parameters;
         }
 
         /// <summary>
