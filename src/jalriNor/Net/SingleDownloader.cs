@@ -348,7 +348,7 @@ namespace jalriNor.Net
 
         public void OnDownloadProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            Progress = ((float)(1.0f * e.ProgressPercentage)) / 100.0f;
+            Progress = (1.0f * e.ProgressPercentage) / 100.0f;
             if (onProgress != null)
             {
                 onProgress(this);
