@@ -35,8 +35,8 @@ namespace jalriNor.Net
         {
             Type type = typeof(WebRequest);
             FieldInfo info = type.GetField("prefixes", BindingFlags.Static | BindingFlags.NonPublic);
-            HybridDictionary hd = info == null ? null : (HybridDictionary)info.GetValue(null);
-            if (hd != null && !hd.Contains("http"))
+            HybridDictionary prefixes = info == null ? null : (HybridDictionary)info.GetValue(null);
+            if (prefixes != null && !prefixes.Contains("http"))
             {
                 WebRequest.RegisterPrefix("http", new HttpRequestCreator());
             }

@@ -240,7 +240,7 @@ namespace jalriNor.Net
 
         public void OnDoDownloadWork(object sender, DoWorkEventArgs e)
         {
-            BackgroundWorker child = sender as BackgroundWorker;
+            BackgroundWorker worker = sender as BackgroundWorker;
             try
             {
                 try
@@ -278,7 +278,7 @@ namespace jalriNor.Net
 
                     while (TotalSize < 0 || CurrentSize < TotalSize)
                     {
-                        if (child.CancellationPending)
+                        if (worker.CancellationPending)
                         {
                             e.Cancel = true;
                             break;
@@ -304,7 +304,7 @@ namespace jalriNor.Net
                                 lastPercent = (int)((CurrentSize * 100) / TotalSize);
                             }
 
-                            child.ReportProgress(lastPercent);
+                            worker.ReportProgress(lastPercent);
                         }
                     }
                 }
