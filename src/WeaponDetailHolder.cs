@@ -108,17 +108,17 @@ public class WeaponDetailHolder : NGUICompHolder {
         switch (go.name) {
             case "main_left": {
                     switch (sWeaponInfo.type) {
-                        case 1: Reset(GameData.Instance.GetEquipedWeaponInfo(3),string.Empty,true,false); break;
-                        case 2: Reset(GameData.Instance.GetEquipedWeaponInfo(1),string.Empty,true,false); break;
-                        case 3: Reset(GameData.Instance.GetEquipedWeaponInfo(2),string.Empty,true,false); break;
+                        case WeaponInfo.TYPE_SNIPER: Reset(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_PISTOL),string.Empty,true,false); break;
+                        case WeaponInfo.TYPE_ASSUALT: Reset(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_SNIPER),string.Empty,true,false); break;
+                        case WeaponInfo.TYPE_PISTOL: Reset(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_ASSUALT),string.Empty,true,false); break;
                     }
                 }
                 break;
             case "main_right": {
                     switch (sWeaponInfo.type) {
-                        case 1: Reset(GameData.Instance.GetEquipedWeaponInfo(2), string.Empty,true,false); break;
-                        case 2: Reset(GameData.Instance.GetEquipedWeaponInfo(3),string.Empty,true,false); break;
-                        case 3: Reset(GameData.Instance.GetEquipedWeaponInfo(1),string.Empty,true,false); break;
+                        case WeaponInfo.TYPE_SNIPER: Reset(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_ASSUALT), string.Empty,true,false); break;
+                        case WeaponInfo.TYPE_ASSUALT: Reset(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_PISTOL),string.Empty,true,false); break;
+                        case WeaponInfo.TYPE_PISTOL: Reset(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_SNIPER),string.Empty,true,false); break;
                     }
                 }
                 break;
@@ -158,9 +158,9 @@ public class WeaponDetailHolder : NGUICompHolder {
         }
         if (string.IsNullOrEmpty(cameraName)) {
             switch (sWeaponInfo.type) {
-                case 1: cameraName = "Camera_sniper_01_all"; break;
-                case 2: cameraName = "Camera_assault_01_all"; break;
-                case 3: cameraName = "Camera_pistol_01_all"; break;
+                case WeaponInfo.TYPE_SNIPER: cameraName = "Camera_sniper_01_all"; break;
+                case WeaponInfo.TYPE_ASSUALT: cameraName = "Camera_assault_01_all"; break;
+                case WeaponInfo.TYPE_PISTOL: cameraName = "Camera_pistol_01_all"; break;
             }
         }
         sWeaponCameraGo = ResourcesProvider.Instantiate<GameObject>("weapon_camera/" + cameraName);

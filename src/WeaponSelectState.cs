@@ -10,7 +10,7 @@ using jalriNor.Net;
 public class WeaponSelectState : AbsSniperPanelState
 {
     private int weaponIndex;
-    private int weaponType = 1;
+    private int weaponType = WeaponInfo.TYPE_SNIPER;
     private List<WeaponInfo> weaponInfos;
     public WeaponInfo weaponInfo;
 
@@ -90,13 +90,13 @@ public class WeaponSelectState : AbsSniperPanelState
                 break;
             case "weaponshop_01_goldbtn103":
                 switch (weaponInfo.type) {
-                    case 1:
+                    case WeaponInfo.TYPE_SNIPER:
                         Singleton<GameContext>.Instance.SetKvPref<string>("PLAYER_EQUIPED_SNIPER", weaponInfo.ID);
                         break;
-                    case 2:
+                    case WeaponInfo.TYPE_ASSUALT:
                         Singleton<GameContext>.Instance.SetKvPref<string>("PLAYER_EQUIPED_ASSUALT", weaponInfo.ID);
                         break;
-                    case 3:
+                    case WeaponInfo.TYPE_PISTOL:
                         Singleton<GameContext>.Instance.SetKvPref<string>("PLAYER_EQUIPED_PISTOL", weaponInfo.ID);
                         break;
                 }

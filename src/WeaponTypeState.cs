@@ -43,17 +43,17 @@ public class WeaponTypeState : AbsSniperPanelState {
         GetCompHolder("weapon_01panel").GetComponent<UILabel>("weapon_01_weaponstyle05/weapon_01_packgetitle01").text = ltoInfo.name;
         GetCompHolder("weapon_01panel").GetComponent<UILabel>("weapon_01_weaponstyle05/weapon_01_details").text = ltoInfo.description;
         NGUIRes.SetIcon(GetCompHolder("weapon_01panel").GetComponent<UISprite>("weapon_01_weaponstyle05/weapon_01_packge01"), ltoInfo.icon);
-        if(GameData.Instance.IsSale(1)) {
+        if(GameData.Instance.IsSale(WeaponInfo.TYPE_SNIPER)) {
             GetCompHolder("weapon_01panel").GetChild("weapon_01_weaponstyle01/weapon_01_panelsale01").SetActiveRecursively(true);
         } else {
             GetCompHolder("weapon_01panel").GetChild("weapon_01_weaponstyle01/weapon_01_panelsale01").SetActiveRecursively(false);
         }
-        if (GameData.Instance.IsSale(2)) {
+        if (GameData.Instance.IsSale(WeaponInfo.TYPE_ASSUALT)) {
             GetCompHolder("weapon_01panel").GetChild("weapon_01_weaponstyle02/weapon_01_panelsale01").SetActiveRecursively(true);
         } else {
             GetCompHolder("weapon_01panel").GetChild("weapon_01_weaponstyle02/weapon_01_panelsale01").SetActiveRecursively(false);
         }
-        if (GameData.Instance.IsSale(3)) {
+        if (GameData.Instance.IsSale(WeaponInfo.TYPE_PISTOL)) {
             GetCompHolder("weapon_01panel").GetChild("weapon_01_weaponstyle04/weapon_01_panelsale01").SetActiveRecursively(true);
         } else {
             GetCompHolder("weapon_01panel").GetChild("weapon_01_weaponstyle04/weapon_01_panelsale01").SetActiveRecursively(false);
@@ -64,13 +64,13 @@ public class WeaponTypeState : AbsSniperPanelState {
         base.OnClick(go);
         switch(go.name) {
             case "weapon_01_btn14":
-                Singleton<DoodleLegion>.Instance.UINext<WeaponSelectState>(GameData.Instance.GetEquipedWeaponInfo(1));
+                Singleton<DoodleLegion>.Instance.UINext<WeaponSelectState>(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_SNIPER));
                 break;
             case "weapon_01_btn13":
-                Singleton<DoodleLegion>.Instance.UINext<WeaponSelectState>(GameData.Instance.GetEquipedWeaponInfo(2));
+                Singleton<DoodleLegion>.Instance.UINext<WeaponSelectState>(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_ASSUALT));
                 break;
             case "weapon_01_btn12":
-                Singleton<DoodleLegion>.Instance.UINext<WeaponSelectState>(GameData.Instance.GetEquipedWeaponInfo(3));
+                Singleton<DoodleLegion>.Instance.UINext<WeaponSelectState>(GameData.Instance.GetEquipedWeaponInfo(WeaponInfo.TYPE_PISTOL));
                 break;
             case "weapon_01_btn11":
                 Singleton<DoodleLegion>.Instance.UINext<PowerUpsState>();
