@@ -40,13 +40,13 @@ public class WeaponDetailHolder : NGUICompHolder {
             if (sSceneManGo == null && AssetBundleLoader.Instance.Downloaded(sDSceneManId) && SniperTutorialManager.Instance.GetOrNew<MainPlay>().IsDone) {
                 LoadSceneMan();
             } else if (sSceneManGo == null && Singleton<DownloadManager>.Instance.GetDownloader(sDSceneManId) == null) {
-                AssetBundleData ad = AssetBundleLoader.Instance.GetAssetBundleData(sDSceneManId);
+                AssetBundleData bundleData = AssetBundleLoader.Instance.GetAssetBundleData(sDSceneManId);
                 Singleton<FlurryLogger>.Instance.Download_Start(sDSceneManId);
                 Singleton<DownloadManager>.Instance.Download(
                     sDSceneManId,
                     "http://cdn.example/v2/ResourcesBundles/" + sDSceneManId + ".assetbundle",
                     DownloadManager.DIR + sDSceneManId + ".assetbundle",
-                    ad.md5,
+                    bundleData.md5,
                     false);
                 sceneManDownloader = Singleton<DownloadManager>.Instance.GetDownloader(sDSceneManId);
             }
@@ -81,8 +81,8 @@ public class WeaponDetailHolder : NGUICompHolder {
 
     void LoadSceneMan() {
         try {
-            AssetBundleData ad = AssetBundleLoader.Instance.GetAssetBundleData("Scene_main3D_asl");
-            ResourcesProvider.InstantiateAsync<GameObject>("r://" + ad.assetBundleName.Replace(".assetbundle", string.Empty) + ".Scene_main3D_asl", go => OnLoadedSceneMan(go));
+            AssetBundleData bundleData = AssetBundleLoader.Instance.GetAssetBundleData("Scene_main3D_asl");
+            ResourcesProvider.InstantiateAsync<GameObject>("r://" + bundleData.assetBundleName.Replace(".assetbundle", string.Empty) + ".Scene_main3D_asl", go => OnLoadedSceneMan(go));
         } catch (Exception e) {
             jalriNor.Devs.Logger.E(e);
         }
@@ -125,11 +125,11 @@ public class WeaponDetailHolder : NGUICompHolder {
         }
     }
     
-    public void Reset(WeaponInfo wi, string partName, bool rotate, bool onlyGun = true, bool download = true) {
+    public void Reset(WeaponInfo weaponInfo, string partName, bool rotate, bool onlyGun = true, bool download = true) {
         if (sWeaponGo != null) {
             UnityEngine.Object.Destroy(sWeaponGo);
         }
-        sWeaponInfo = wi;
+        sWeaponInfo = weaponInfo;
         sWeaponInfo = GameData.Instance.WeaponInfoCalc(sWeaponInfo);
         if(sSceneManGo == null) {
             onlyGun = true;
@@ -295,13 +295,13 @@ public class WeaponDetailHolder : NGUICompHolder {
 
     static string sFormat1 = "{0}+[00ff00]{2}[-]/[aaaaaa]{1}[-]";
     static string sFormat2 = "{0}/[aaaaaa]{1}[-]";
-    void UpdateLabel(UILabel label, UISprite us, int current, int max, int next, int currentLevel, int maxLevel) {
+    void UpdateLabel(UILabel label, UISprite progress, int current, int max, int next, int currentLevel, int maxLevel) {
         if (next > 0 && currentLevel < maxLevel-1) {
             label.text = string.Format(sFormat1, current, max, next);
-            us.spriteName = "progress4";
+            progress.spriteName = "progress4";
         } else {
             label.text = string.Format(sFormat2, current, max);
-            us.spriteName = "progress3";
+            progress.spriteName = "progress3";
         }
     }
 

@@ -120,17 +120,17 @@ public class WeaponSelectState : AbsSniperPanelState
         GetCompHolder("main_topbar").Reset(messages);
         if (messages.Length > 0) {
             if (messages[0] is int) {
-                int wt = (int)messages[0];
-                if(wt != weaponType) {
+                int type = (int)messages[0];
+                if(type != weaponType) {
                     weaponIndex = 0;
                 }
-                weaponType = wt;
+                weaponType = type;
             } else if (messages[0] is WeaponInfo) {
-                WeaponInfo wi = (WeaponInfo)messages[0];
-                weaponType = wi.type;
+                WeaponInfo selected = (WeaponInfo)messages[0];
+                weaponType = selected.type;
                 weaponInfos = GameData.Instance.GetWeaponInfos(weaponType);
                 for (int i = 0; i < weaponInfos.Count; i++) {
-                    if (wi.ID.Equals(weaponInfos[i].ID)) {
+                    if (selected.ID.Equals(weaponInfos[i].ID)) {
                         weaponIndex = i;
                     }
                 }
@@ -157,64 +157,64 @@ public class WeaponSelectState : AbsSniperPanelState
             SingletonScript<GunCamera>.Instance.rotate = true;
         }
 
-        NGUICompHolder tmpCompHolder = GetCompHolder("weaponshop_01panel");
+        NGUICompHolder holder = GetCompHolder("weaponshop_01panel");
         Handler.Instance.HandleDelay(delegate {
-            int width = tmpCompHolder.go.GetComponent<WeaponInfoAdapter>().Views[0].GetComponent<UIWidget>().width;
-            SpringPanel sp = tmpCompHolder.GetComponent<SpringPanel>("weaponshop_01_panel01/scroll");
-            if (sp != null) {
-                sp.target.x = weaponIndex * -width;
-                sp.enabled = true;
+            int width = holder.go.GetComponent<WeaponInfoAdapter>().Views[0].GetComponent<UIWidget>().width;
+            SpringPanel springPanel = holder.GetComponent<SpringPanel>("weaponshop_01_panel01/scroll");
+            if (springPanel != null) {
+                springPanel.target.x = weaponIndex * -width;
+                springPanel.enabled = true;
             }
         }, 0.7f, true);
 
         if(!weaponInfo.IsDownloaded()) {
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold01").SetActiveRecursively(false);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold02").SetActiveRecursively(false);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold03").SetActiveRecursively(false);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold04").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold01").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold02").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold03").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold04").SetActiveRecursively(false);
         } else if (weaponInfo.IsLto()) {
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold01").SetActiveRecursively(false);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold02").SetActiveRecursively(false);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold03").SetActiveRecursively(false);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold04").SetActiveRecursively(true);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold01").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold02").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold03").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold04").SetActiveRecursively(true);
 
             ltoInfo = GameData.Instance.GetLtoInfo(weaponInfo.ID);
-            ItemInfo tmpItemInfo = GameData.Instance.GetItemInfo(ltoInfo.price);
-            tmpCompHolder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold04/weaponshop_01_nub2").text = GameData.Instance.GetItemInfo(weaponInfo.ID).price2_count.ToString();
-            tmpCompHolder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold04/weaponshop_01_nub1").text = GameData.Instance.GetLtoInfo(weaponInfo.ID).price_count.ToString();
-            tmpCompHolder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold04/weaponshop_01_frame03/weaponshop_01_info01").text = ltoInfo.discount;
-            ltoTimeLabel = tmpCompHolder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold04/weaponshop_01_frame04/weaponshop_01_info01");
-            NGUIRes.SetIcon(tmpCompHolder.GetComponent<UISprite>("weaponshop_01_panelbtn01/weaponshop_01_panelgold04/weaponshop_01_image01"),tmpItemInfo.icon);
+            ItemInfo priceItemInfo = GameData.Instance.GetItemInfo(ltoInfo.price);
+            holder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold04/weaponshop_01_nub2").text = GameData.Instance.GetItemInfo(weaponInfo.ID).price2_count.ToString();
+            holder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold04/weaponshop_01_nub1").text = GameData.Instance.GetLtoInfo(weaponInfo.ID).price_count.ToString();
+            holder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold04/weaponshop_01_frame03/weaponshop_01_info01").text = ltoInfo.discount;
+            ltoTimeLabel = holder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold04/weaponshop_01_frame04/weaponshop_01_info01");
+            NGUIRes.SetIcon(holder.GetComponent<UISprite>("weaponshop_01_panelbtn01/weaponshop_01_panelgold04/weaponshop_01_image01"),priceItemInfo.icon);
         } else if (weaponInfo.IsOwned()) {
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold01").SetActiveRecursively(false);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold02").SetActiveRecursively(true);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold03").SetActiveRecursively(!weaponInfo.IsEquiped());
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold04").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold01").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold02").SetActiveRecursively(true);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold03").SetActiveRecursively(!weaponInfo.IsEquiped());
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold04").SetActiveRecursively(false);
 
             if (weaponInfo.IsUpperLimit(string.Empty)) {
-                tmpCompHolder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold02/weaponshop_01_upgrade01").text = "MAX";
+                holder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold02/weaponshop_01_upgrade01").text = "MAX";
             } else {
-                tmpCompHolder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold02/weaponshop_01_upgrade01").text = "UPGRADE";
+                holder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold02/weaponshop_01_upgrade01").text = "UPGRADE";
             }
             SniperTutorialManager.Instance.StartTutorial<WeaponUpgradeClick>();
         } else {
-            ItemInfo tmpItemInfo = GameData.Instance.GetItemInfo(weaponInfo.ID);
-            ItemInfo tmpItemInfo1 = GameData.Instance.GetItemInfo(tmpItemInfo.price);
-            ItemInfo tmpItemInfo2 = GameData.Instance.GetItemInfo(tmpItemInfo.price2);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold01").SetActiveRecursively(true);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold02").SetActiveRecursively(false);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold03").SetActiveRecursively(false);
-            tmpCompHolder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold04").SetActiveRecursively(false);
+            ItemInfo itemInfo = GameData.Instance.GetItemInfo(weaponInfo.ID);
+            ItemInfo priceItemInfo = GameData.Instance.GetItemInfo(itemInfo.price);
+            ItemInfo price2ItemInfo = GameData.Instance.GetItemInfo(itemInfo.price2);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold01").SetActiveRecursively(true);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold02").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold03").SetActiveRecursively(false);
+            holder.GetChild("weaponshop_01_panelbtn01/weaponshop_01_panelgold04").SetActiveRecursively(false);
 
-            NGUIRes.SetIcon(tmpCompHolder.GetComponent<UISprite>("weaponshop_01_panelbtn01/weaponshop_01_panelgold01/weaponshop_01_image01"), tmpItemInfo1.icon);
-            tmpCompHolder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold01/weaponshop_01_nub1").text = tmpItemInfo.price_count.ToString();
-            NGUIRes.SetIcon(tmpCompHolder.GetComponent<UISprite>("weaponshop_01_panelbtn01/weaponshop_01_panelgold01/weaponshop_01_image02"), tmpItemInfo2.icon);
-            tmpCompHolder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold01/weaponshop_01_nub2").text = tmpItemInfo.price2_count.ToString();
+            NGUIRes.SetIcon(holder.GetComponent<UISprite>("weaponshop_01_panelbtn01/weaponshop_01_panelgold01/weaponshop_01_image01"), priceItemInfo.icon);
+            holder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold01/weaponshop_01_nub1").text = itemInfo.price_count.ToString();
+            NGUIRes.SetIcon(holder.GetComponent<UISprite>("weaponshop_01_panelbtn01/weaponshop_01_panelgold01/weaponshop_01_image02"), price2ItemInfo.icon);
+            holder.GetComponent<UILabel>("weaponshop_01_panelbtn01/weaponshop_01_panelgold01/weaponshop_01_nub2").text = itemInfo.price2_count.ToString();
         }
         if (weaponInfo.IsDownloading()) {
-            tmpCompHolder.GetComponent<UILabel>("weaponshop_01_downloading").enabled = true;
+            holder.GetComponent<UILabel>("weaponshop_01_downloading").enabled = true;
         } else {
-            tmpCompHolder.GetComponent<UILabel>("weaponshop_01_downloading").enabled = false;
+            holder.GetComponent<UILabel>("weaponshop_01_downloading").enabled = false;
         }
 
         ((WeaponTextureHolder)GetCompHolder("weapontexturepanel")).Reset();

@@ -73,18 +73,18 @@ public class WeaponUpgradeState : AbsSniperPanelState
         }
         else
         {
-            WeaponUpgrade wu = GameData.Instance.GetWeaponUpgrade(weaponInfo.ID, partName, weaponInfo.GetPartLevel(partName) + 1);
-            Singleton<DoodleLegion>.Instance.UINext<PaymentState>(wu.price_type);
+            WeaponUpgrade upgrade = GameData.Instance.GetWeaponUpgrade(weaponInfo.ID, partName, weaponInfo.GetPartLevel(partName) + 1);
+            Singleton<DoodleLegion>.Instance.UINext<PaymentState>(upgrade.price_type);
         }
     }
 
-    private void SetPartName(string pn) {
+    private void SetPartName(string part) {
         if(string.IsNullOrEmpty(partName)) {
-            partName = pn;
-        } else if(partName.Equals(pn)) {
+            partName = part;
+        } else if(partName.Equals(part)) {
             partName = string.Empty;
         } else {
-            partName = pn;
+            partName = part;
         }
     }
 
@@ -130,68 +130,68 @@ public class WeaponUpgradeState : AbsSniperPanelState
         ((WeaponDetailHolder)GetCompHolder("main_weapon_detail")).Reset(weaponInfo, partName,false,true,true);
         ((WeaponTextureHolder)GetCompHolder("weapontexturepanel")).Reset();
 
-        NGUICompHolder tmpCompHolder = GetCompHolder("upgrade_01panel");
-        tmpCompHolder.GetChild("upgrade_01_panelbtn01").SetActiveRecursively(!string.IsNullOrEmpty(partName));
+        NGUICompHolder holder = GetCompHolder("upgrade_01panel");
+        holder.GetChild("upgrade_01_panelbtn01").SetActiveRecursively(!string.IsNullOrEmpty(partName));
         if (weaponInfo.IsOwned())
         {
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_nub_muzzle").text = weaponInfo.PartMuzzleStr();
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_nub_body").text = weaponInfo.PartBodyStr();
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_nub_scope").text = weaponInfo.PartScopeStr();
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_nub_magazine").text = weaponInfo.PartMagazineStr();
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_nub_muzzle").text = weaponInfo.PartMuzzleStr();
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_nub_body").text = weaponInfo.PartBodyStr();
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_nub_scope").text = weaponInfo.PartScopeStr();
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_nub_magazine").text = weaponInfo.PartMagazineStr();
 
             if (!string.IsNullOrEmpty(partName))
             {
                 if (weaponInfo.IsUpperLimit(partName))
                 {
-                    tmpCompHolder.GetComponent<Transform>("upgrade_01_panelbtn01").gameObject.SetActiveRecursively(false);
+                    holder.GetComponent<Transform>("upgrade_01_panelbtn01").gameObject.SetActiveRecursively(false);
                 }
                 else
                 {
-                    WeaponUpgrade wu = GameData.Instance.GetWeaponUpgrade(weaponInfo.ID, partName, weaponInfo.GetPartLevel(partName) + 1);
-                    ItemInfo itemInfo = GameData.Instance.GetItemInfo(wu.price_type);
-                    tmpCompHolder.GetComponent<Transform>("upgrade_01_panelbtn01/upgrade_01_panelgold01").gameObject.SetActiveRecursively(true);
-                    tmpCompHolder.GetComponent<UILabel>("upgrade_01_panelbtn01/upgrade_01_panelgold01/upgrade_01_nub1").text = wu.price.ToString();
-                    NGUIRes.SetIcon(tmpCompHolder.GetComponent<UISprite>("upgrade_01_panelbtn01/upgrade_01_panelgold01/upgrade_01_image01"), itemInfo.icon);
+                    WeaponUpgrade upgrade = GameData.Instance.GetWeaponUpgrade(weaponInfo.ID, partName, weaponInfo.GetPartLevel(partName) + 1);
+                    ItemInfo itemInfo = GameData.Instance.GetItemInfo(upgrade.price_type);
+                    holder.GetComponent<Transform>("upgrade_01_panelbtn01/upgrade_01_panelgold01").gameObject.SetActiveRecursively(true);
+                    holder.GetComponent<UILabel>("upgrade_01_panelbtn01/upgrade_01_panelgold01/upgrade_01_nub1").text = upgrade.price.ToString();
+                    NGUIRes.SetIcon(holder.GetComponent<UISprite>("upgrade_01_panelbtn01/upgrade_01_panelgold01/upgrade_01_image01"), itemInfo.icon);
                 }
             }
         }
 
         ResetPartView(
-            tmpCompHolder.GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_bg_muzzle"),
-            tmpCompHolder.GetComponent<UIImageButton>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_bg_muzzle"),
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_nub_muzzle"),
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_style01"),
-            tmpCompHolder.GetChild("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_panelconer01"),
+            holder.GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_bg_muzzle"),
+            holder.GetComponent<UIImageButton>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_bg_muzzle"),
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_nub_muzzle"),
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_style01"),
+            holder.GetChild("upgrade_01_panel01/upgrade_01_panelstyle01/upgrade_01_panelconer01"),
             "muzzle" == partName,
             "muzzle" == recommendPartName
         );
 
         ResetPartView(
-            tmpCompHolder.GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_bg_body"),
-            tmpCompHolder.GetComponent<UIImageButton>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_bg_body"),
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_nub_body"),
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_style01"),
-            tmpCompHolder.GetChild("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_panelconer01"),
+            holder.GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_bg_body"),
+            holder.GetComponent<UIImageButton>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_bg_body"),
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_nub_body"),
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_style01"),
+            holder.GetChild("upgrade_01_panel01/upgrade_01_panelstyle02/upgrade_01_panelconer01"),
             "body" == partName,
             "body" == recommendPartName
         );
 
         ResetPartView(
-            tmpCompHolder.GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_bg_scope"),
-            tmpCompHolder.GetComponent<UIImageButton>("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_bg_scope"),
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_nub_scope"),
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_style01"),
-            tmpCompHolder.GetChild("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_panelconer01"),
+            holder.GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_bg_scope"),
+            holder.GetComponent<UIImageButton>("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_bg_scope"),
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_nub_scope"),
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_style01"),
+            holder.GetChild("upgrade_01_panel01/upgrade_01_panelstyle03/upgrade_01_panelconer01"),
             "scope" == partName,
             "scope" == recommendPartName
         );
 
         ResetPartView(
-            tmpCompHolder.GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_bg_magazine"),
-            tmpCompHolder.GetComponent<UIImageButton>("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_bg_magazine"),
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_nub_magazine"),
-            tmpCompHolder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_style01"),
-            tmpCompHolder.GetChild("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_panelconer01"),
+            holder.GetComponent<UISprite>("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_bg_magazine"),
+            holder.GetComponent<UIImageButton>("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_bg_magazine"),
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_nub_magazine"),
+            holder.GetComponent<UILabel>("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_style01"),
+            holder.GetChild("upgrade_01_panel01/upgrade_01_panelstyle04/upgrade_01_panelconer01"),
             "magazine" == partName,
             "magazine" == recommendPartName
         );
@@ -207,24 +207,24 @@ public class WeaponUpgradeState : AbsSniperPanelState
             SniperTutorialManager.Instance.StartTutorial<WeaponPartClick>();
     }
 
-    public void ResetPartView(UISprite us,UIImageButton uib,UILabel ul1,UILabel ul2,GameObject recommendGo, bool selected, bool recommend) {
+    public void ResetPartView(UISprite bgSprite,UIImageButton bgButton,UILabel levelLabel,UILabel nameLabel,GameObject recommendGo, bool selected, bool recommend) {
         if (selected)
         {
-            us.spriteName =  "btn_03_P";
-            uib.normalSprite = "btn_03_P";
-            uib.pressedSprite = "btn_03";
-            uib.hoverSprite = "btn_03";
-            ul1.color = Color.black;
-            ul2.color = Color.black;
+            bgSprite.spriteName =  "btn_03_P";
+            bgButton.normalSprite = "btn_03_P";
+            bgButton.pressedSprite = "btn_03";
+            bgButton.hoverSprite = "btn_03";
+            levelLabel.color = Color.black;
+            nameLabel.color = Color.black;
         }
         else
         {
-            us.spriteName = "btn_03";
-            uib.normalSprite = "btn_03";
-            uib.pressedSprite = "btn_03_P";
-            uib.hoverSprite = "btn_03_P";
-            ul1.color = Color.white;
-            ul2.color = Color.white;
+            bgSprite.spriteName = "btn_03";
+            bgButton.normalSprite = "btn_03";
+            bgButton.pressedSprite = "btn_03_P";
+            bgButton.hoverSprite = "btn_03_P";
+            levelLabel.color = Color.white;
+            nameLabel.color = Color.white;
         }
         if(recommend) {
             recommendGo.SetActiveRecursively(true);
