@@ -57,33 +57,33 @@ public class WeaponTextureHolder : NGUICompHolder {
         if (fullScreen) {
             go.GetComponent<UIPanel>().depth = 9000;
             
-            TweenAnchor ta = go.transform.GetComponent<TweenAnchor>();
-            ta.from = relativeOffset;
-            ta.to = new Vector2(.5f, .5f);
-            ta.duration = 0.5f;
-            ta.ResetToBeginning();
-            ta.enabled = true;
+            TweenAnchor tweenAnchor = go.transform.GetComponent<TweenAnchor>();
+            tweenAnchor.from = relativeOffset;
+            tweenAnchor.to = new Vector2(.5f, .5f);
+            tweenAnchor.duration = 0.5f;
+            tweenAnchor.ResetToBeginning();
+            tweenAnchor.enabled = true;
 
-            TweenStretch ts = go.transform.GetComponent<TweenStretch>();
-            ts.from = relativeSize;
-            ts.to = new Vector2(1, 1);
-            ts.duration = 0.5f;
-            ts.ResetToBeginning();
-            ts.enabled = true;
+            TweenStretch tweenStretch = go.transform.GetComponent<TweenStretch>();
+            tweenStretch.from = relativeSize;
+            tweenStretch.to = new Vector2(1, 1);
+            tweenStretch.duration = 0.5f;
+            tweenStretch.ResetToBeginning();
+            tweenStretch.enabled = true;
         } else {
-            TweenAnchor ta = go.transform.GetComponent<TweenAnchor>();
-            ta.from = new Vector2(.5f, .5f);
-            ta.to = relativeOffset;
-            ta.duration = 0.3f;
-            ta.ResetToBeginning();
-            ta.enabled = true;
+            TweenAnchor tweenAnchor = go.transform.GetComponent<TweenAnchor>();
+            tweenAnchor.from = new Vector2(.5f, .5f);
+            tweenAnchor.to = relativeOffset;
+            tweenAnchor.duration = 0.3f;
+            tweenAnchor.ResetToBeginning();
+            tweenAnchor.enabled = true;
 
-            TweenStretch ts = go.transform.GetComponent<TweenStretch>();
-            ts.from = new Vector2(1, 1);
-            ts.to = relativeSize;
-            ts.duration = 0.3f;
-            ts.ResetToBeginning();
-            ts.enabled = true;
+            TweenStretch tweenStretch = go.transform.GetComponent<TweenStretch>();
+            tweenStretch.from = new Vector2(1, 1);
+            tweenStretch.to = relativeSize;
+            tweenStretch.duration = 0.3f;
+            tweenStretch.ResetToBeginning();
+            tweenStretch.enabled = true;
             Handler.Instance.HandleDelay(() => {
                 go.transform.GetComponent<UIPanel>().depth = 90;
             }, 0.3f, true);
