@@ -17,11 +17,11 @@ public class SniperRifle : AbsGunPlayer {
     }
 
     public override IEnumerator UseC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
+        var inputPlayerController = (InputPlayerController)user;
 
         if (IsAvailable()) {
-            if (input_Player_Controller.fsmMachine.LastEnum == PlayerState.Idle
-                || input_Player_Controller.fsmMachine.LastEnum == PlayerState.Reload) {
+            if (inputPlayerController.fsmMachine.LastEnum == PlayerState.Idle
+                || inputPlayerController.fsmMachine.LastEnum == PlayerState.Reload) {
                 UIZoom.slider.value = 0.7f;
             } else {
                 var baseUse = base.UseC(user);
@@ -40,19 +40,19 @@ public class SniperRifle : AbsGunPlayer {
                 }
             }
 
-            input_Player_Controller.LastState();
+            inputPlayerController.LastState();
             if (current_cart <= 0) {
-                Handler.Instance.HandleDelay(() => input_Player_Controller.ChangeState(PlayerState.Reload), 0.15f);
+                Handler.Instance.HandleDelay(() => inputPlayerController.ChangeState(PlayerState.Reload), 0.15f);
             }
         } else {
-            input_Player_Controller.ChangeState(PlayerState.Reload);
+            inputPlayerController.ChangeState(PlayerState.Reload);
         }
     }
 
     public override IEnumerator IdleC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
-        input_Player_Controller.ShowHands();
-        input_Player_Controller.AnimCrossFade("handsFP01_sniper01_idle", 0.3f);
+        var inputPlayerController = (InputPlayerController)user;
+        inputPlayerController.ShowHands();
+        inputPlayerController.AnimCrossFade("handsFP01_sniper01_idle", 0.3f);
         Show();
         if (UIZoom != null) {
             UIZoom.HideSniperScope();
@@ -64,37 +64,37 @@ public class SniperRifle : AbsGunPlayer {
     }
 
     public override IEnumerator AimC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
+        var inputPlayerController = (InputPlayerController)user;
         SoundManager.Instance.PlayEffect("open_scope");
-        input_Player_Controller.AnimCrossFade("handsFP01_sniper01_aim", 0.1f);
-        yield return new WaitForSeconds(input_Player_Controller.AnimLength("handsFP01_sniper01_aim") + 0.05f);
-        input_Player_Controller.HideHands();
+        inputPlayerController.AnimCrossFade("handsFP01_sniper01_aim", 0.1f);
+        yield return new WaitForSeconds(inputPlayerController.AnimLength("handsFP01_sniper01_aim") + 0.05f);
+        inputPlayerController.HideHands();
         Hide();
         UIZoom.ShowSniperScope();
         SoundManager.Instance.GetAudioSource("city").volume = 0.6f;
     }
 
     public override IEnumerator ReloadC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
+        var inputPlayerController = (InputPlayerController)user;
         float time = 1.5f + 800f / Mathf.Pow(weaponInfo.GetReloadCurrent(), 2);
-        if (input_Player_Controller.fsmMachine.LastEnum == PlayerState.Aim) {
+        if (inputPlayerController.fsmMachine.LastEnum == PlayerState.Aim) {
             UIZoom.slider.value = 0f;
         }
-        input_Player_Controller.ShowHands();
+        inputPlayerController.ShowHands();
         Show();
         UIZoom.HideSniperScope();
-        input_Player_Controller.AnimCrossFade("handsFP01_sniper01_reload", 0.1f);
+        inputPlayerController.AnimCrossFade("handsFP01_sniper01_reload", 0.1f);
         SoundManager.Instance.PlayEffect("reload");
         UIZoom.Reload(time);
         yield return new WaitForSeconds(time);
-        input_Player_Controller.AnimCrossFade("handsFP01_sniper01_idle", 0.3f);
+        inputPlayerController.AnimCrossFade("handsFP01_sniper01_idle", 0.3f);
         current_cart = weaponInfo.GetCartCurrent();
         UIZoom.UpdateCart(current_cart, weaponInfo.GetCartCurrent(), isUnlimit);
     }
 
     public override IEnumerator WalkC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
-        input_Player_Controller.AnimCrossFade("handsFP01_assault01_run", 0.1f);
+        var inputPlayerController = (InputPlayerController)user;
+        inputPlayerController.AnimCrossFade("handsFP01_assault01_run", 0.1f);
         yield break;
     }
 
