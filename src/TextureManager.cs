@@ -51,14 +51,12 @@ public class TextureManager
 
     public Texture2D Load(string path)
     {
-        Texture2D texture = ResManager.Instantiate<Texture2D>(path);
-        return texture;
+        return ResManager.Instantiate<Texture2D>(path);
     }
 
     public Texture2D LoadWithState(string path)
     {
-        Texture2D texture = Load(path);
-        return texture;
+        return Load(path);
     }
 
 

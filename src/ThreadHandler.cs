@@ -57,8 +57,7 @@ public class ThreadHandler : SingletonScript<ThreadHandler>
 				try
 				{
 					var callbackResult = sCallbackResults.Dequeue();
-					var task = callbackResult.threadCallback;
-					task.Callback(callbackResult.result);
+					callbackResult.threadCallback.Callback(callbackResult.result);
 				}
 				catch (Exception e)
 				{
@@ -149,7 +148,7 @@ public class ThreadHandler : SingletonScript<ThreadHandler>
 
 	private static void MoveNext(IEnumerator coroutine)
 	{
-		jalriNor.Devs.Logger.D((object)("CurrentId:" + System.Threading.Thread.CurrentThread.ManagedThreadId));
+		jalriNor.Devs.Logger.D("CurrentId:" + System.Threading.Thread.CurrentThread.ManagedThreadId);
 		if (coroutine.MoveNext())
 		{
 			CheckType(coroutine, () =>
@@ -162,11 +161,10 @@ public class ThreadHandler : SingletonScript<ThreadHandler>
 	private static void CheckType(IEnumerator coroutine, Action onFinish)
 	{
 		var current = coroutine.Current;
-		jalriNor.Devs.Logger.D((object)(current + ":" + System.Threading.Thread.CurrentThread.ManagedThreadId));
+		jalriNor.Devs.Logger.D(current + ":" + System.Threading.Thread.CurrentThread.ManagedThreadId);
 		if (current is AbsGotoThread)
 		{
-			var gotoThreadCoroutineState = ((AbsGotoThread)current);
-			gotoThreadCoroutineState.GotoThread(coroutine, onFinish);
+			((AbsGotoThread)current).GotoThread(coroutine, onFinish);
 		}
 		else
 		{
