@@ -19,13 +19,13 @@ public class Wanted : MonoBehaviour
 
 	private void Start()
 	{
-		int num = 512;
+		int textureSize = 512;
 		if (!SysInfoManager.IsSysLevelHigh)
 		{
-			num = 256;
+			textureSize = 256;
 		}
-		int width = Mathf.RoundToInt((float)num);
-		int height = Mathf.RoundToInt((float)num);
+		int width = Mathf.RoundToInt(textureSize);
+		int height = Mathf.RoundToInt(textureSize);
 		this.renderTexture = new RenderTexture(width, height, 8);
 		this.wantedCamera.targetTexture = this.renderTexture;
 		this.mr.sharedMaterial.mainTextureScale = new Vector2(0.5f, 1f);
