@@ -17,7 +17,7 @@ using jalriNor.Devs;
 public class TextureCombiner : MonoBehaviour
 {
 
-    private Texture2D combined2Texture;
+    private Texture2D combinedTexture;
 
     public GameObject[] gameObjects;
 
@@ -31,7 +31,7 @@ public class TextureCombiner : MonoBehaviour
 
         Texture2D[] textures = GetTextures(gameObjects);
         Rect[] rects = PackAndSetTextures(gameObjects, textures);
-        CheckSize(combined2Texture, gameObjects, rects, textures);
+        CheckSize(combinedTexture, gameObjects, rects, textures);
 
     }
     private Texture2D[] GetTextures(GameObject[] gos)
@@ -50,10 +50,10 @@ public class TextureCombiner : MonoBehaviour
 
     private Rect[] PackAndSetTextures(GameObject[] gos, Texture2D[] textures)
     {
-        combined2Texture = new Texture2D(textureSize, textureSize);
+        combinedTexture = new Texture2D(textureSize, textureSize);
         // Rects are in 0–1 UV space with no padding; PackTextures scales the inputs down if they
         // cannot all fit within textureSize.
-        Rect[] rects = combined2Texture.PackTextures(textures, 0, textureSize);
+        Rect[] rects = combinedTexture.PackTextures(textures, 0, textureSize);
         int i = 0;
         foreach (GameObject go in gos)
         {
@@ -63,10 +63,10 @@ public class TextureCombiner : MonoBehaviour
                 Rect rect = rects[i];
                 // The rect's size becomes the tiling and its corner the offset, so UVs 0–1 on the
                 // mesh map into that rect of the atlas.
-                Vector2 tilling = new Vector2(rect.width, rect.height);
+                Vector2 tiling = new Vector2(rect.width, rect.height);
                 Vector2 offset = new Vector2(rect.x, rect.y);
-                m.mainTexture = combined2Texture;
-                m.mainTextureScale = tilling;
+                m.mainTexture = combinedTexture;
+                m.mainTextureScale = tiling;
                 m.mainTextureOffset = offset;
                 i++;
             }
@@ -77,7 +77,7 @@ public class TextureCombiner : MonoBehaviour
     private void CheckSize(Texture2D cbTexture, GameObject[] gos, Rect[] rects, Texture2D[] textures)
     {
         bool needResize = false;
-        Texture2D[] nTextures = new Texture2D[textures.Length];
+        Texture2D[] newTextures = new Texture2D[textures.Length];
         Hashtable textureMap = new Hashtable();
         for (int i = 0; i < rects.Length; i++)
         {
@@ -97,14 +97,14 @@ public class TextureCombiner : MonoBehaviour
                 // than once.
                 if (!textureMap.Contains(texture))
                 {
-                    nTextures[i] = texture;
-                    TextureScale.Bilinear(nTextures[i], (int)newWidth, (int)newHeight);
-                    textureMap[texture] = nTextures[i];
+                    newTextures[i] = texture;
+                    TextureScale.Bilinear(newTextures[i], (int)newWidth, (int)newHeight);
+                    textureMap[texture] = newTextures[i];
                     Logger.D("!textureMap.Contains");
                 }
                 else
                 {
-                    nTextures[i] = (textureMap[texture] as Texture2D);
+                    newTextures[i] = (textureMap[texture] as Texture2D);
                 }
 
                 needResize = true;
@@ -116,16 +116,16 @@ public class TextureCombiner : MonoBehaviour
             }
             else
             {
-                nTextures[i] = texture;
+                newTextures[i] = texture;
             }
         }
 
         if (needResize)
         {
             Logger.D("needResize");
-            // The second pass reuses the same objects, replacing combined2Texture and every
+            // The second pass reuses the same objects, replacing combinedTexture and every
             // material's scale and offset.
-            PackAndSetTextures(gos, nTextures);
+            PackAndSetTextures(gos, newTextures);
         }
     }
     private Texture2D ScaleTexture(Texture2D originalTexture, float scaleFactor)
@@ -133,9 +133,6 @@ public class TextureCombiner : MonoBehaviour
         //设置新缩放的大小
         Texture2D newTexture = new Texture2D(Mathf.CeilToInt(originalTexture.width * scaleFactor), Mathf.CeilToInt(originalTexture.height * scaleFactor));
         //缩放后贴图的相应像素点的相应像素值
-        float incX = 1.0f / scaleFactor;
-        int maxX = originalTexture.width - 1;
-        int maxY = originalTexture.height - 1;
         newTexture.SetPixels(0, 0, newTexture.width, newTexture.height, originalTexture.GetPixels());
         return newTexture;
     }
