@@ -166,8 +166,8 @@ public class SpawnManager : SingletonScript<SpawnManager>
 
     public bool IsLastTarget(AbsItem item)
     {
-        int num = 0;
-        bool containsT = false;
+        int targetCount = 0;
+        bool containsItem = false;
         for (int i = 0 ; i < spawnItems.Count ; i++)
         {
             var spawnItem = this.spawnItems[i];
@@ -175,22 +175,22 @@ public class SpawnManager : SingletonScript<SpawnManager>
             { 
                  if (spawnItem.spawnInfo.tag.Equals("Target") && spawnItem.enabled)
                  {
-                     num ++;
+                     targetCount ++;
                      if (spawnItem == item)
                      {
-                         containsT = true;
+                         containsItem = true;
                      }
                      else if (item is WrapperManController && ((WrapperManController) item).targetItem == spawnItem)
                      {
-                         containsT = true;
+                         containsItem = true;
                      }
                      else if (item is WrapperItem && ((WrapperItem) item).targetItem == spawnItem)
                      {
-                         containsT = true;
+                         containsItem = true;
                      }
                  }
             }
         }
-        return num == 1 && containsT;
+        return targetCount == 1 && containsItem;
     }
 }
