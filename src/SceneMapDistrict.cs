@@ -50,13 +50,13 @@ public class SceneMapDistrict : SingletonScript<SceneMapDistrict> {
 		}
 	}
 
-	void InitBlock(string path, string name, Action onLoaded) {
+	void InitBlock(string path, string name, Action onBlockLoaded) {
 		if (name.Contains("c0") && !SysInfoManager.IsSysLevelHighOrMid) {
-			onLoaded.Invoke();
+			onBlockLoaded.Invoke();
 			return;
 		}
-		AssetBundleData abd = AssetBundleLoader.Instance.GetAssetBundleData(name);
-		if (abd == null)
+		AssetBundleData bundleData = AssetBundleLoader.Instance.GetAssetBundleData(name);
+		if (bundleData == null)
 		{
 			GameObject go = Resources.Load(path + name) as GameObject;
 			if (go != null) {
@@ -68,11 +68,11 @@ public class SceneMapDistrict : SingletonScript<SceneMapDistrict> {
 		}
 		else
 		{
-			jalriNor.Legion.Routers.Common.ResourcesProvider.InstantiateAsync<GameObject>("r://" + abd.assetBundleName.Replace(".assetbundle", string.Empty) + "." + name,
+			jalriNor.Legion.Routers.Common.ResourcesProvider.InstantiateAsync<GameObject>("r://" + bundleData.assetBundleName.Replace(".assetbundle", string.Empty) + "." + name,
 			(go) => {
 				go.name = go.name.Replace("(Clone)", string.Empty);
 				go.transform.parent = this.transform;
-				onLoaded.Invoke();
+				onBlockLoaded.Invoke();
 			});
 		}
 	}
@@ -113,12 +113,12 @@ public class SceneMapDistrict : SingletonScript<SceneMapDistrict> {
 		}
 		if (publicPositionName.Contains(".")) {
 			string[] strs = publicPositionName.Split('.');
-			string name1 = strs[0];
-			string name2 = strs[1];
+			string blockName = strs[0];
+			string positionName = strs[1];
 			for (int i = 0; i < sceneMapBlocks.Count; i++) {
 				SceneMapBlock sceneMapBlock = sceneMapBlocks[i];
-				if (name1.Equals(sceneMapBlock.name)) {
-					Vector3 position = sceneMapBlocks[i].GetPosition(name2);
+				if (blockName.Equals(sceneMapBlock.name)) {
+					Vector3 position = sceneMapBlocks[i].GetPosition(positionName);
 					if (position.y > -1000) {
 						return position;
 					}
@@ -135,8 +135,8 @@ public class SceneMapDistrict : SingletonScript<SceneMapDistrict> {
 	}
 
 	public Vector3 GetRandomPosition() {
-		int index = UnityEngine.Random.Range(0, sceneMapBlocks.Count);
-		int index2 = UnityEngine.Random.Range(0, sceneMapBlocks[index].publicPositions.Count);
-		return sceneMapBlocks[index].publicPositions[index2].position;
+		int blockIndex = UnityEngine.Random.Range(0, sceneMapBlocks.Count);
+		int positionIndex = UnityEngine.Random.Range(0, sceneMapBlocks[blockIndex].publicPositions.Count);
+		return sceneMapBlocks[blockIndex].publicPositions[positionIndex].position;
 	}
 }
