@@ -49,25 +49,25 @@ public class ThreadTest : MonoBehaviour
     {
         jalriNor.Devs.Logger.D(index + ":Start");
 
-        yield return new ThreadHandler.GotoBackgroundThread(10000);
+        yield return new ThreadHandler.GotoBackgroundThread(ThreadHandler.AbsGotoThread.DEFAULT_TIMEOUT_MS);
         Thread.Sleep(3000);
 
-        yield return new ThreadHandler.GotoMainThread(10000);
+        yield return new ThreadHandler.GotoMainThread(ThreadHandler.AbsGotoThread.DEFAULT_TIMEOUT_MS);
         jalriNor.Devs.Logger.D(index + ":" + Application.dataPath);
 
-        yield return new ThreadHandler.GotoMainThread(10000);
+        yield return new ThreadHandler.GotoMainThread(ThreadHandler.AbsGotoThread.DEFAULT_TIMEOUT_MS);
         jalriNor.Devs.Logger.D(index + ":" + Application.dataPath);
 
-        yield return new ThreadHandler.GotoBackgroundThread(10000);
+        yield return new ThreadHandler.GotoBackgroundThread(ThreadHandler.AbsGotoThread.DEFAULT_TIMEOUT_MS);
         Thread.Sleep(3000);
 
         yield return new WaitForSeconds(3);
         jalriNor.Devs.Logger.D(index + ":" + Application.dataPath);
 
-        yield return new ThreadHandler.GotoBackgroundThread(10000);
+        yield return new ThreadHandler.GotoBackgroundThread(ThreadHandler.AbsGotoThread.DEFAULT_TIMEOUT_MS);
         Thread.Sleep(3000);
 
-        yield return new ThreadHandler.GotoMainThread(10000);
+        yield return new ThreadHandler.GotoMainThread(ThreadHandler.AbsGotoThread.DEFAULT_TIMEOUT_MS);
         jalriNor.Devs.Logger.D(index + ":" + Application.dataPath);
         jalriNor.Devs.Logger.D(index + ":End");
     }
