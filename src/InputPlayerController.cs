@@ -119,18 +119,18 @@ public class InputPlayerController : AbsPlayerController
 	{
 		PlayingSceneParam sceneParam = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>("Playing");
 		jalriNor.Excel.WeaponInfo weaponInfo = null;
-		int num = 1;
+		int weaponType = 1;
 		if (sceneParam != null)
 		{
 			if (sceneParam.missionInfo != null)
 			{
-				num = sceneParam.missionInfo.weapon_type;
+				weaponType = sceneParam.missionInfo.weapon_type;
 				if (sceneParam.missionInfo.type == 4)
 				{
 					weaponInfo = GameData.Instance.GetWeaponInfo(Singleton<GameContext>.Instance.GetKvPref<string>("DAILY_WEAPON"));
 					if (weaponInfo == null)
 					{
-						weaponInfo = this.GetWeaponInfo(num);
+						weaponInfo = this.GetWeaponInfo(weaponType);
 					}
 					GameData.Instance.WeaponInfoCalc(weaponInfo);
 				}
@@ -138,11 +138,11 @@ public class InputPlayerController : AbsPlayerController
 		}
 		if (SingletonScript<MissionBuilder>.Instance.isEditor)
 		{
-			num = SingletonScript<SceneMapDistrict>.Instance.missionInfo.weapon_type;
+			weaponType = SingletonScript<SceneMapDistrict>.Instance.missionInfo.weapon_type;
 		}
 		if (weaponInfo == null)
 		{
-			weaponInfo = this.GetWeaponInfo(num);
+			weaponInfo = this.GetWeaponInfo(weaponType);
 		}
 		weaponInfo.LoadWeapon(delegate(AbsGun newGun)
 		{
@@ -152,9 +152,9 @@ public class InputPlayerController : AbsPlayerController
 			this.gun.transform.localPosition = Vector3.zero;
 			this.gun.transform.localEulerAngles = Vector3.zero;
 			this.gun.Init(string.Empty);
-			float num2 = Mathf.Lerp(2f, 10f, (100f - this.gun.weaponInfo.GetZoomCurrent()) / 60f);
-			num2 = MathfHelper.Range(num2, 2f, 10f);
-			this.zoomInNearCamera.fov = num2;
+			float fieldOfView = Mathf.Lerp(2f, 10f, (100f - this.gun.weaponInfo.GetZoomCurrent()) / 60f);
+			fieldOfView = MathfHelper.Range(fieldOfView, 2f, 10f);
+			this.zoomInNearCamera.fov = fieldOfView;
 			this.ChangeState(PlayerState.Idle);
 		});
 	}
@@ -204,15 +204,15 @@ public class InputPlayerController : AbsPlayerController
 			try
 			{
 				Vector2 screenPoint = new Vector2((float)Screen.width / 2f, (float)Screen.height / 2f);
-				Vector2 vector = Vector2.zero;
+				Vector2 recoilOffset = Vector2.zero;
 				if (this.gun != null && this.gun.recoilOffsetCurve != null)
 				{
-					vector = this.gun.recoilOffsetCurve.GetXY();
+					recoilOffset = this.gun.recoilOffsetCurve.GetXY();
 				}
 				Ray ray = this.realCamera.ScreenPointToRay(screenPoint);
 				this.aimTrans.position = ray.origin;
 				this.aimTrans.rotation = Quaternion.FromToRotation(Vector3.forward, ray.direction);
-				this.aimTrans.Rotate(vector.x, vector.y, 0f);
+				this.aimTrans.Rotate(recoilOffset.x, recoilOffset.y, 0f);
 				ray.direction = this.aimTrans.forward;
 				RaycastHit hitInfo = default(RaycastHit);
 				int layerMask = UnityHelper.IgnoreLayers("Nav");
@@ -224,9 +224,9 @@ public class InputPlayerController : AbsPlayerController
 				bool flag = Physics.Raycast(ray, out hitInfo, 999f, layerMask);
 				if (flag)
 				{
-					AbsItem component = hitInfo.collider.gameObject.GetComponent<AbsItem>();
+					AbsItem target = hitInfo.collider.gameObject.GetComponent<AbsItem>();
 					ShotInfo shotInfo = new ShotInfo();
-					shotInfo.target = component;
+					shotInfo.target = target;
 					shotInfo.raycastHit = hitInfo;
 					return shotInfo;
 				}
@@ -375,22 +375,22 @@ public class InputPlayerController : AbsPlayerController
 		if (this.aimPosition != null)
 		{
 			this.ZoomUpdate();
-			Vector3 vector = this._transform.localEulerAngles;
-			vector.x = Clamp(vector.x, this.aimPosition.xRotationLimit.x, this.aimPosition.xRotationLimit.y);
-			vector.y = Clamp(vector.y, this.aimPosition.yRotationLimit.x, this.aimPosition.yRotationLimit.y);
-			Vector2 vector2 = Vector2.zero;
+			Vector3 localEuler = this._transform.localEulerAngles;
+			localEuler.x = Clamp(localEuler.x, this.aimPosition.xRotationLimit.x, this.aimPosition.xRotationLimit.y);
+			localEuler.y = Clamp(localEuler.y, this.aimPosition.yRotationLimit.x, this.aimPosition.yRotationLimit.y);
+			Vector2 viewOffset = Vector2.zero;
 			if (this.gun != null)
 			{
-				vector2 = ((!(Time.timeScale < 1.0f)) ? this.gun.recoilCurve.GetXY() : this.gun.recoilCurveSlow.GetXY());
+				viewOffset = ((!(Time.timeScale < 1.0f)) ? this.gun.recoilCurve.GetXY() : this.gun.recoilCurveSlow.GetXY());
 			}
 			if (base.fsmMachine.CurrentEnum == PlayerState.Aim || base.fsmMachine.CurrentEnum == PlayerState.Fire)
 			{
 				if (base.fsmMachine.LastEnum == PlayerState.Aim || base.fsmMachine.CurrentEnum == PlayerState.Aim)
 				{
-					vector2 += this.gun.aimCurve.GetXY();
+					viewOffset += this.gun.aimCurve.GetXY();
 				}
 			}
-			this._transform.localEulerAngles = this.viewLocalEuler + vector2;
+			this._transform.localEulerAngles = this.viewLocalEuler + viewOffset;
 			this._transform.localPosition = this.shakeOffset;
 		}
 		if (this.shake)
@@ -409,7 +409,7 @@ public class InputPlayerController : AbsPlayerController
 	{
 		if (gesture.ElapsedTime < 0.2f)
 		{
-			bool flag = true;
+			bool onRotateView = true;
 			for (int i = 0; i < gesture.Fingers.Count; i++)
 			{
 				FingerGestures.Finger finger = gesture.Fingers[i];
@@ -419,11 +419,11 @@ public class InputPlayerController : AbsPlayerController
 				{
 					if (!hitInfo.collider.name.Equals("playing_rotateview"))
 					{
-						flag = false;
+						onRotateView = false;
 					}
 				}
 			}
-			if (flag)
+			if (onRotateView)
 			{
 				float value = this.zoom + gesture.Delta * 3f;
 				SingletonScript<PlayerZoom>.Instance.slider.value = value;
@@ -445,13 +445,13 @@ public class InputPlayerController : AbsPlayerController
 		{
 			this.tmpLookAtParentTrans = new GameObject("tmpLookAtParentTrans").transform;
 		}
-		Transform transform = (!this.realCamera.enabled) ? this.handAimCamera.transform.parent.parent : this.realCamera.transform.parent;
-		Transform transform2 = (!this.realCamera.enabled) ? this.handAimCamera.transform : this.realCamera.transform;
-		this.tmpLookAtTrans.position = transform2.position;
-		this.tmpLookAtTrans.rotation = transform2.rotation;
+		Transform cameraParentTrans = (!this.realCamera.enabled) ? this.handAimCamera.transform.parent.parent : this.realCamera.transform.parent;
+		Transform cameraTrans = (!this.realCamera.enabled) ? this.handAimCamera.transform : this.realCamera.transform;
+		this.tmpLookAtTrans.position = cameraTrans.position;
+		this.tmpLookAtTrans.rotation = cameraTrans.rotation;
 		this.tmpLookAtTrans.parent = this._transform.parent;
-		this.tmpLookAtParentTrans.position = transform.position;
-		this.tmpLookAtParentTrans.rotation = transform.rotation;
+		this.tmpLookAtParentTrans.position = cameraParentTrans.position;
+		this.tmpLookAtParentTrans.rotation = cameraParentTrans.rotation;
 		this.tmpLookAtParentTrans.parent = this.tmpLookAtTrans;
 		this.tmpLookAtTrans.LookAt(position);
 		this.tmpLookAtParentTrans.parent = this._transform.parent;
@@ -469,8 +469,8 @@ public class InputPlayerController : AbsPlayerController
 				SingletonScript<SoundManager>.Instance.PlayEffect("roger", false);
 			}
 		}
-		float num = (!this.realCamera.enabled) ? this.handAimCamera.fov : this.realCamera.fov;
-		this.tmpDragScale = num / 24f - 0.033f;
+		float fov = (!this.realCamera.enabled) ? this.handAimCamera.fov : this.realCamera.fov;
+		this.tmpDragScale = fov / 24f - 0.033f;
 		delta *= this.tmpDragScale;
 		this.viewLocalEuler.x -= delta.y;
 		this.viewLocalEuler.y += delta.x;
@@ -557,31 +557,31 @@ public class InputPlayerController : AbsPlayerController
 
 	public void UseSkill<T>() where T : AbsSkill
 	{
-		AbsSkill absSkill = null;
+		AbsSkill skill = null;
 		for (int i = 0; i < this.skills.Count; i++)
 		{
-			AbsSkill absSkill2 = this.skills[i];
-			if (absSkill2 is T)
+			AbsSkill candidate = this.skills[i];
+			if (candidate is T)
 			{
-				absSkill = absSkill2;
+				skill = candidate;
 			}
 		}
-		if (absSkill == null)
+		if (skill == null)
 		{
-			absSkill = (AbsSkill)((object)Activator.CreateInstance<T>());
-			this.skills.Add(absSkill);
+			skill = (AbsSkill)((object)Activator.CreateInstance<T>());
+			this.skills.Add(skill);
 		}
-		absSkill.Use(this);
+		skill.Use(this);
 	}
 
 	public T GetSkill<T>() where T : AbsSkill
 	{
 		for (int i = 0; i < this.skills.Count; i++)
 		{
-			AbsSkill absSkill = this.skills[i];
-			if (absSkill is T)
+			AbsSkill skill = this.skills[i];
+			if (skill is T)
 			{
-				return absSkill as T;
+				return skill as T;
 			}
 		}
 		return (T)((object)null);
