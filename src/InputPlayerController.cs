@@ -203,7 +203,7 @@ public class InputPlayerController : AbsPlayerController
 		{
 			try
 			{
-				Vector2 screenPoint = new Vector2((float)Screen.width / 2f, (float)Screen.height / 2f);
+				Vector2 screenPoint = new Vector2(Screen.width / 2f, Screen.height / 2f);
 				Vector2 recoilOffset = Vector2.zero;
 				if (this.gun != null && this.gun.recoilOffsetCurve != null)
 				{
@@ -221,8 +221,7 @@ public class InputPlayerController : AbsPlayerController
 				{
 					layerMask = UnityHelper.IgnoreLayers("Nav", "Item2", "Item3", "Scene1", "Scene2");
 				}
-				bool flag = Physics.Raycast(ray, out hitInfo, 999f, layerMask);
-				if (flag)
+				if (Physics.Raycast(ray, out hitInfo, 999f, layerMask))
 				{
 					AbsItem target = hitInfo.collider.gameObject.GetComponent<AbsItem>();
 					ShotInfo shotInfo = new ShotInfo();
@@ -425,8 +424,7 @@ public class InputPlayerController : AbsPlayerController
 			}
 			if (onRotateView)
 			{
-				float value = this.zoom + gesture.Delta * 3f;
-				SingletonScript<PlayerZoom>.Instance.slider.value = value;
+				SingletonScript<PlayerZoom>.Instance.slider.value = this.zoom + gesture.Delta * 3f;
 			}
 		}
 	}
@@ -568,7 +566,7 @@ public class InputPlayerController : AbsPlayerController
 		}
 		if (skill == null)
 		{
-			skill = (AbsSkill)((object)Activator.CreateInstance<T>());
+			skill = Activator.CreateInstance<T>();
 			this.skills.Add(skill);
 		}
 		skill.Use(this);
@@ -584,7 +582,7 @@ public class InputPlayerController : AbsPlayerController
 				return skill as T;
 			}
 		}
-		return (T)((object)null);
+		return null;
 	}
 
 	private float Clamp(float value, float min, float max)
