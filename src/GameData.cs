@@ -84,7 +84,7 @@ public class GameData:SqliteOrmModel,IGameData
             var missionInfos=GetMissionInfos();
             for (int i = 0; i < missionInfos.Count; i++) {
                 var missionInfo=missionInfos[i];
-                if (missionInfo.mission_group!=999) {
+                if (missionInfo.mission_group!=MissionInfo.GROUP_DAILY) {
                     missionInfo.missionGroup=GetMissionGroup(missionInfo.mission_group-1);
                     if (missionInfo.missionGroup!=null&&!string.IsNullOrEmpty(missionInfo.missionGroup.download_urls)) {
                         missionInfo.asNames=missionInfo.missionGroup.download_urls.Split(',');
@@ -284,7 +284,7 @@ public class GameData:SqliteOrmModel,IGameData
                 break;
             }
         }
-        if (type == 4) {
+        if (type == MissionInfo.TYPE_DAILY) {
             index = 0;
         }
         return index;
@@ -294,7 +294,7 @@ public class GameData:SqliteOrmModel,IGameData
 		List<MissionInfo> missionInfos = GetMissionInfos();
 		for (int i = 0; i < missionInfos.Count; i++) {
 			MissionInfo tmp = missionInfos[i];
-			if(!tmp.is_done && tmp.type != 4){
+			if(!tmp.is_done && tmp.type != MissionInfo.TYPE_DAILY){
 				return tmp;
 			}
 		}
@@ -304,7 +304,7 @@ public class GameData:SqliteOrmModel,IGameData
 	public MissionInfo GetNextMissionInfo(MissionInfo missionInfo){
 		MissionInfo nextMissionInfo = missionInfo;
 
-		if (missionInfo.type == 4) {
+		if (missionInfo.type == MissionInfo.TYPE_DAILY) {
 			nextMissionInfo=GetNextMissionInfo();
 			return nextMissionInfo;
 		} 
@@ -372,7 +372,7 @@ public class GameData:SqliteOrmModel,IGameData
     }
 
     public int GetMissionCount(int group,int type){
-        if (type==4) {
+        if (type==MissionInfo.TYPE_DAILY) {
             return 1;
         }
         var missionInfos=GetMissionInfos(group,type);
@@ -380,7 +380,7 @@ public class GameData:SqliteOrmModel,IGameData
     }
 
     public int GetFinishMissionCount(int group,int type){
-        if (type==4) {
+        if (type==MissionInfo.TYPE_DAILY) {
             return GetDailyMission().is_done?1:0;
         }
         var missionInfos=GetMissionInfos(group,type);
@@ -444,7 +444,7 @@ public class GameData:SqliteOrmModel,IGameData
 	public List<MissionInfo> GetMissionInfos(int group,int type){
 		List<MissionInfo> missionInfos = GetMissionInfos();
 		List<MissionInfo> newMissionInfos = new List<MissionInfo>();
-        if (type==4) {
+        if (type==MissionInfo.TYPE_DAILY) {
             newMissionInfos.Add(GetDailyMission());
         } else {
             for (int i = 0; i < missionInfos.Count; i++) {
@@ -1007,7 +1007,7 @@ public class GameData:SqliteOrmModel,IGameData
 		List<MissionInfo> tmpMissionInfos = new List<MissionInfo> ();
 		for (int i = 0; i < missionInfos.Count; i++) {
 			MissionInfo tmpMissionInfo=missionInfos[i];
-			if(tmpMissionInfo.mission_group==999 && !tmpMissionInfo.ID.Contains("MissionInfo_Daily_01") && !tmpMissionInfo.ID.Contains("MissionInfo_Daily_02") && !tmpMissionInfo.ID.Contains("MissionInfo_Daily_03") && !tmpMissionInfo.ID.Contains("MissionInfo_Daily_06"))
+			if(tmpMissionInfo.mission_group==MissionInfo.GROUP_DAILY && !tmpMissionInfo.ID.Contains("MissionInfo_Daily_01") && !tmpMissionInfo.ID.Contains("MissionInfo_Daily_02") && !tmpMissionInfo.ID.Contains("MissionInfo_Daily_03") && !tmpMissionInfo.ID.Contains("MissionInfo_Daily_06"))
 				tmpMissionInfos.Add(tmpMissionInfo);
 		}
 		MissionInfo missionInfo = tmpMissionInfos [0];
@@ -1015,7 +1015,7 @@ public class GameData:SqliteOrmModel,IGameData
 		while (n < 10 ) {
 			n++;
 			MissionInfo info = tmpMissionInfos [Random.Range (0, tmpMissionInfos.Count)];
-			if(info.mission_group==999)
+			if(info.mission_group==MissionInfo.GROUP_DAILY)
 				{
 				
 				info.is_done=false;
@@ -1081,7 +1081,7 @@ public class GameData:SqliteOrmModel,IGameData
 		List<LtoInfo> ltoInfos = GetOfferingLtoInfos ();
 		for (int i = 0; i < ltoInfos.Count; i++) {
 			LtoInfo ltoInfo = ltoInfos [i];
-			if (ltoInfo.type == 4) {
+			if (ltoInfo.type == LtoInfo.TYPE_WEAPON) {
 				return GetWeaponInfo(ltoInfo.trigger);
 			}
 		}

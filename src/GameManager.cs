@@ -77,7 +77,7 @@ public class GameManager : AbsFSMController<GameManager.GameState> {
 			return;
 		}
 		base.Awake();
-		Singleton<GameContext>.Instance.RegisterKvListener<string>("TMP_TAG", OnTag);
+		Singleton<GameContext>.Instance.RegisterKvListener<string>(GameContext.TMP_TAG, OnTag);
 		timer = Singleton<DoodleLegion>.Instance.GetTimer("Game");
 		timer.onTimerEvent += OnTimerEvent;
 		setting_blood = Singleton<GameContext>.Instance.setting_blood;
@@ -91,7 +91,7 @@ public class GameManager : AbsFSMController<GameManager.GameState> {
 	}
 
 	private void OnDestroy() {
-		Singleton<GameContext>.Instance.UnregisterKvListener<string>("TMP_TAG", OnTag);
+		Singleton<GameContext>.Instance.UnregisterKvListener<string>(GameContext.TMP_TAG, OnTag);
 		if (playingSceneParam != null && playingSceneParam.missionInfo != null) {
 			Singleton<DoodleLegion>.Instance.StopListening(playingSceneParam.missionInfo.win_trigger, OnWin);
 			Singleton<DoodleLegion>.Instance.StopListening(playingSceneParam.missionInfo.lose_trigger, OnLose);
@@ -183,10 +183,10 @@ public class GameManager : AbsFSMController<GameManager.GameState> {
 		timer.Pause();
 		Singleton<GameContext>.Instance.OgReset();
 		var spawnInfo = GameData.Instance.GetWantedInfo(SpawnManager.Instance.spawnInfos);
-		// Mission types 1 and 5 show the wanted target first, except when the spawn id contains
+		// Sniper and black ops missions show the wanted target first, except when the spawn id contains
 		// "MissionInfo_01". The spawn info is deep-cloned so the preview model cannot change the
 		// mission's own copy. The model sits on the "Wanted" layer with its controller disabled.
-		if (playingSceneParam.missionInfo.type == 1 || playingSceneParam.missionInfo.type == 5) {
+		if (playingSceneParam.missionInfo.type == MissionInfo.TYPE_SNIPER || playingSceneParam.missionInfo.type == MissionInfo.TYPE_BLACKOPS) {
 			if (spawnInfo != null && !spawnInfo.ID.Contains("MissionInfo_01")) {
 					spawnInfo = spawnInfo.DeepClone();
 					wanted = ResourcesProvider.InstantiateComponent<Wanted>("items/WantedCamera_Light");

@@ -119,15 +119,15 @@ public class InputPlayerController : AbsPlayerController
 	{
 		PlayingSceneParam sceneParam = SingletonScript<Global>.Instance.GetSceneParam<PlayingSceneParam>("Playing");
 		jalriNor.Excel.WeaponInfo weaponInfo = null;
-		int weaponType = 1;
+		int weaponType = XGWeapon.WEAPON_TYPE_SNIPER;
 		if (sceneParam != null)
 		{
 			if (sceneParam.missionInfo != null)
 			{
 				weaponType = sceneParam.missionInfo.weapon_type;
-				if (sceneParam.missionInfo.type == 4)
+				if (sceneParam.missionInfo.type == jalriNor.Excel.MissionInfo.TYPE_DAILY)
 				{
-					weaponInfo = GameData.Instance.GetWeaponInfo(Singleton<GameContext>.Instance.GetKvPref<string>("DAILY_WEAPON"));
+					weaponInfo = GameData.Instance.GetWeaponInfo(Singleton<GameContext>.Instance.GetKvPref<string>(GameContext.DAILY_WEAPON));
 					if (weaponInfo == null)
 					{
 						weaponInfo = this.GetWeaponInfo(weaponType);
