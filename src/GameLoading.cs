@@ -33,14 +33,14 @@ public class GameLoading : AbsSceneLoading {
 		doodleLegion = Singleton<DoodleLegion>.Instance;
 
 		var router = doodleLegion.Get<IRouter>();
-		router.RegisterProvider("PROVIDER_UI", new UIProvider(NGUIManager.Instance));
+		router.RegisterProvider(UIProvider.PROVIDER_UI, new UIProvider(NGUIManager.Instance));
 		doodleLegion.UINext<LoadingState>();
 		yield return new WaitForThreadCoroutine(() => {
 			GameData.Instance.Prepare();
 		});
 		Singleton<GameContext>.Instance.Prepare();
 		Singleton<GameContext>.Instance.OgReset();
-		router.RegisterProvider("PROVIDER_DATA", new SqliteProvider(GameData.Instance));
+		router.RegisterProvider(AbsDataProvider.PROVIDER_DATA, new SqliteProvider(GameData.Instance));
 		doodleLegion.SetTimeScale(1f);
 		doodleLegion.SetFixedDeltaTime(0.02f);
 		

@@ -48,10 +48,10 @@ public class Global : SingletonScript<Global> {
 		doodleLegion.EventRegister<TimeProvider.BgTimer>(OnBgTimer);
 		nguiManager.Init();
 		var router = doodleLegion.Get<IRouter>();
-		router.RegisterProvider("PROVIDER_UI", new UIProvider(nguiManager));
+		router.RegisterProvider(UIProvider.PROVIDER_UI, new UIProvider(nguiManager));
 		doodleLegion.UINext<LoadingState>();
 		
-		router.RegisterProvider("PROVIDER_TIME", timeProvider);
+		router.RegisterProvider(TimeProvider.PROVIDER_TIME, timeProvider);
 		Singleton<DownloadManager>.Instance.onFinish += downloader => doodleLegion.EventPost(downloader);
 		Singleton<GameContext>.Instance.Prepare();
 		GameData.WorkaroundNewGenerator();
@@ -62,7 +62,7 @@ public class Global : SingletonScript<Global> {
 		});
 		daily.canReset = true;
 		DoodlePlatform.GetTime();
-		router.RegisterProvider("PROVIDER_DATA", new SqliteProvider(GameData.Instance));
+		router.RegisterProvider(AbsDataProvider.PROVIDER_DATA, new SqliteProvider(GameData.Instance));
 		doodleLegion.SetTimeScale(1f);
 		doodleLegion.SetFixedDeltaTime(0.02f);
 		
@@ -78,9 +78,9 @@ public class Global : SingletonScript<Global> {
 		}
 		StartCoroutine(LoadingDefaultC());
 		DoodlePlatform.HideFeatureview();
-		timeProvider.AddOrUpdateBgTimer("TIMER_SESSION", 0, 24, 0);
+		timeProvider.AddOrUpdateBgTimer(GameData.TIMER_SESSION, 0, 24, 0);
 		// Counts app openings in a persistent preference by adding one to the stored value.
-		Singleton<GameContext>.Instance.SetKvPref("TMP_OPEN", Singleton<GameContext>.Instance.GetKvPref<int>("TMP_OPEN") + 1);
+		Singleton<GameContext>.Instance.SetKvPref(GameContext.TMP_OPEN, Singleton<GameContext>.Instance.GetKvPref<int>(GameContext.TMP_OPEN) + 1);
 	}
 
 	private IEnumerator LoadingDefaultC() {
@@ -94,16 +94,16 @@ public class Global : SingletonScript<Global> {
 
 	private void OnBgTimer(TimeProvider.BgTimer bgTimer) {
 		switch (bgTimer.key) {
-		case "TIMER_ENERGY":
+		case GameData.TIMER_ENERGY:
 			var timeSpan = DateTime.UtcNow - bgTimer.time;
 			// One unit per ten full minutes plus one: a timer that fired 25 minutes ago gives 2 +
 			// 1 = 3.
 			int count = (int)(timeSpan.TotalMinutes / 10) + 1;
-			GameData.Instance.UpdateItemInfo("item03", count);
-			var itemInfo = GameData.Instance.GetItemInfo("item03");
+			GameData.Instance.UpdateItemInfo(GameData.ID_ENERGY, count);
+			var itemInfo = GameData.Instance.GetItemInfo(GameData.ID_ENERGY);
 			// The refill timer is re-armed only while energy stays below its limit.
 			if (itemInfo.count < itemInfo.count_limit) {
-				TimeProvider.Instance.AddOrUpdateBgTimer("TIMER_ENERGY", 0, 10, 0);
+				TimeProvider.Instance.AddOrUpdateBgTimer(GameData.TIMER_ENERGY, 0, 10, 0);
 			}
 			break;
 		default:
