@@ -17,34 +17,34 @@ public class HoldBreathSkill : AbsSkill
 			return;
 		}
 		this.canUse = false;
-		float num = 3f + GameData.Instance.GetCurrentVipInfo().slowmotion_extra;
-		TweenProgress component = ((PlayingState)SingletonScript<NGUIManager>.Instance.GetState("PlayingState")).GetCompHolder("play_01panel").GetComponent<TweenProgress>("play_01_slowmotion01p");
-		component.from = 1f;
-		component.to = 0f;
-		component.duration = num;
-		component.ResetToBeginning();
-		component.enabled = true;
+		float duration = 3f + GameData.Instance.GetCurrentVipInfo().slowmotion_extra;
+		TweenProgress slowMotionBar = ((PlayingState)SingletonScript<NGUIManager>.Instance.GetState("PlayingState")).GetCompHolder("play_01panel").GetComponent<TweenProgress>("play_01_slowmotion01p");
+		slowMotionBar.from = 1f;
+		slowMotionBar.to = 0f;
+		slowMotionBar.duration = duration;
+		slowMotionBar.ResetToBeginning();
+		slowMotionBar.enabled = true;
 		InputPlayerController controller = (InputPlayerController)user;
 		controller.UseBullet(true);
-		float num2 = controller.zoomInNearCamera.fieldOfView;
-		controller.zoomInNearCamera.fieldOfView = Mathf.Max(0f, num2 * 0.8f);
+		float fieldOfView = controller.zoomInNearCamera.fieldOfView;
+		controller.zoomInNearCamera.fieldOfView = Mathf.Max(0f, fieldOfView * 0.8f);
 		UnityEngine.Time.timeScale = 0.1f;
 		SingletonScript<SoundManager>.Instance.PlayEffect("breath", false);
 		SingletonScript<Handler>.Instance.HandleDelay(delegate
 		{
 			controller.UseBullet(false);
-			controller.zoomInNearCamera.fieldOfView = num2;
+			controller.zoomInNearCamera.fieldOfView = fieldOfView;
 			UnityEngine.Time.timeScale = 1f;
-			component.from = 0f;
-			component.to = 1f;
-			component.duration = 5f;
-			component.ResetToBeginning();
-			component.enabled = true;
+			slowMotionBar.from = 0f;
+			slowMotionBar.to = 1f;
+			slowMotionBar.duration = 5f;
+			slowMotionBar.ResetToBeginning();
+			slowMotionBar.enabled = true;
 			SingletonScript<SoundManager>.Instance.StopEffect("breath");
 			SingletonScript<Handler>.Instance.HandleDelay(delegate
 			{
 				this.canUse = true;
 			}, 5f, false);
-		}, (!HoldBreathSkill.sInfinite) ? (num * UnityEngine.Time.timeScale) : 99999f, false);
+		}, (!HoldBreathSkill.sInfinite) ? (duration * UnityEngine.Time.timeScale) : 99999f, false);
 	}
 }
