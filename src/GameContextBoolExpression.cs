@@ -74,10 +74,10 @@ public class GameContextBoolExpression : AbsBoolExpression
 				{
 					if (methodInfo.GetParameters().Length > 0)
 					{
-						ConstantExpression konstExpression = 
+						ConstantExpression keyExpression = 
 							Expression.Constant(str);
 						expNode =
-							Expression.Call(instanceExpression, methodInfo, konstExpression);
+							Expression.Call(instanceExpression, methodInfo, keyExpression);
 					}
 					else
 					{
