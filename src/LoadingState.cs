@@ -31,8 +31,7 @@ public class LoadingState : AbsSniperPanelState {
     }
 
     public override IEnumerator PushOut(IUIState state, params object[] messages) {
-        float time = 1;
-        yield return new WaitForSeconds(time);
+        yield return new WaitForSeconds(1f);
         Active(false);
         yield break;
     }
@@ -45,8 +44,7 @@ public class LoadingState : AbsSniperPanelState {
     }
 
     public override IEnumerator PopOut(IUIState state, params object[] messages) {
-        float time = 1;
-        yield return new WaitForSeconds(time);
+        yield return new WaitForSeconds(1f);
         Active(false);
         yield break;
     }
