@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using jalriNor.Cs;
+using jalriNor.Excel;
 using jalriNor.Legion;
 using jalriNor.Sniper.Core;
 using jalriNor.Unity;
@@ -26,7 +27,7 @@ public class EagleEyeSkill : AbsSkill
 		{
 			return;
 		}
-		if (GameData.Instance.GetItemInfo("item06").count > 0)
+		if (GameData.Instance.GetItemInfo(GameData.ID_EAGLEEYE).count > 0)
 		{
 			this.isUsed = true;
 			for (int i = 0; i < SingletonScript<SpawnManager>.Instance.spawnItems.Count; i++)
@@ -34,18 +35,18 @@ public class EagleEyeSkill : AbsSkill
 				try
 				{
 					AbsSpawnItem absSpawnItem = SingletonScript<SpawnManager>.Instance.spawnItems[i];
-					if (absSpawnItem is AbsManController && ((AbsManController)absSpawnItem).inited && absSpawnItem.spawnInfo.tag.Equals("Target"))
+					if (absSpawnItem is AbsManController && ((AbsManController)absSpawnItem).inited && absSpawnItem.spawnInfo.tag.Equals(SpawnInfo.TAG_TARGET))
 					{
-						SkinnedMeshRenderer component = absSpawnItem.GetComponent<SkinnedMeshRenderer>();
-						component.material.shader = Shader.Find("jalriNor/Scan");
-						component.material.SetColor("_RimColor", Color.red);
+						SkinnedMeshRenderer skinnedMeshRenderer = absSpawnItem.GetComponent<SkinnedMeshRenderer>();
+						skinnedMeshRenderer.material.shader = Shader.Find(EAGLEEYE_SHADER);
+						skinnedMeshRenderer.material.SetColor("_RimColor", Color.red);
 					}
 				}
 				catch (Exception)
 				{
 				}
 			}
-			GameData.Instance.UpdateItemInfo("item06", -1, true);
+			GameData.Instance.UpdateItemInfo(GameData.ID_EAGLEEYE, -1, true);
 			GameContext.Instance.st_powerup_used++;
 			SingletonScript<NGUIManager>.Instance.GetState<PlayingState>().GetCompHolder("play_01panel").GetComponent<UISprite>("play_01_panelskill01/play_01_skill03P/play_01_skilbtn01").spriteName = "skillbtn_01P";
 			SingletonScript<NGUIManager>.Instance.GetState<PlayingState>().GetCompHolder("play_01panel").GetComponent<UIImageButton>("play_01_panelskill01/play_01_skill03P/play_01_skilbtn01").normalSprite = "skillbtn_01P";
