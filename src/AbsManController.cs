@@ -36,7 +36,7 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 	public bool inited = false;
 
 	public GameObject propGo;
-	private Vector3 tmpPos;
+	private Vector3 goalReachedPosition;
 
 	public override void Awake(){
 		base.Awake();
@@ -75,7 +75,7 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 	public void Init(bool runInMissionBuilder = false){
 		if(!inited){
 			inited = true;
-			Vector3 posTmp = transform.position;
+			Vector3 savedPosition = transform.position;
 			transform.position = Vector3.zero;
 			if(!string.IsNullOrEmpty(spawnInfo.character_id)){
 				characterInfo = GameData.Instance.GetCharacterInfo(spawnInfo.ID, spawnInfo.character_id);
@@ -104,7 +104,7 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 				propertyInfo.attack = propInfo.attack;
 				propertyInfo.rage = propInfo.rage;
 			}
-			transform.position = posTmp;
+			transform.position = savedPosition;
 
 			Handler.Instance.HandleDelay(()=>{
 				if(spawnInfo.tag.Equals("Target") && GameManager.Instance.playerController.GetSkill<EagleEyeSkill>() != null && GameManager.Instance.playerController.GetSkill<EagleEyeSkill>().IsUsed()){
@@ -347,23 +347,23 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 			case ManState.ShockRunTo:
 				normalAgent.ChangeGroup(1);
 				normalAgent.enabled = true;
-				string positionNamexx = (string)state.messageParams[0];
-				string animNamexx = shockRunAnims[UnityEngine.Random.Range(0, shockRunAnims.Length - 1)];
-				if(positionNamexx.Contains("/")){
-					string[] strs = positionNamexx.Split('/');
-					positionNamexx = strs[0];
-					animNamexx = strs[1];
+				string shockPositionName = (string)state.messageParams[0];
+				string shockAnimName = shockRunAnims[UnityEngine.Random.Range(0, shockRunAnims.Length - 1)];
+				if(shockPositionName.Contains("/")){
+					string[] strs = shockPositionName.Split('/');
+					shockPositionName = strs[0];
+					shockAnimName = strs[1];
 				}
-				animNamexx = GetAnimName(animNamexx);
-				CrossFade(animNamexx, 0.3f);
-				Vector3 xx = SceneMapDistrict.Instance.GetPosition(positionNamexx);
-				NavmeshPoint ptxx = normalAgent.GetNearestPoint(xx);
-				if(Vector3.Distance(Vector3.zero, ptxx.point) < 0.05f){
+				shockAnimName = GetAnimName(shockAnimName);
+				CrossFade(shockAnimName, 0.3f);
+				Vector3 shockPosition = SceneMapDistrict.Instance.GetPosition(shockPositionName);
+				NavmeshPoint shockPoint = normalAgent.GetNearestPoint(shockPosition);
+				if(Vector3.Distance(Vector3.zero, shockPoint.point) < 0.05f){
 					normalAgent.lastTargetPositionTmp = new Vector3(0, 1000, 0);
-					normalAgent.targetPosition = xx;
+					normalAgent.targetPosition = shockPosition;
 				}else{
 					normalAgent.lastTargetPositionTmp = new Vector3(0, 1000, 0);
-					normalAgent.targetPosition = ptxx.point;	
+					normalAgent.targetPosition = shockPoint.point;	
 				}
 				break;
 			case ManState.SneakTo:
@@ -679,9 +679,9 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 		{
 		case NavEventType.ReachedGoal:
 			if(fsmMachine.CurrentEnum == ManState.RunTo || fsmMachine.CurrentEnum == ManState.WalkTo || fsmMachine.CurrentEnum == ManState.SneakTo){
-				tmpPos = _transform.position;
+				goalReachedPosition = _transform.position;
 				Handler.Instance.HandleDelay(()=>{
-					if(Vector3.Distance(tmpPos, _transform.position) < 0.1f ){
+					if(Vector3.Distance(goalReachedPosition, _transform.position) < 0.1f ){
 						normalAgent.enabled = false;
 						ChangeState(ManState.Idle);
 					}
