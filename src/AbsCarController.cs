@@ -117,7 +117,7 @@ public abstract class AbsCarController : AbsSpawnController<CarState>
 
                         if (!string.IsNullOrEmpty(spawnInfo.tag))
                         {
-                            Singleton<GameContext>.Instance.SetKv("TMP_TAG", spawnInfo.tag);
+                            Singleton<GameContext>.Instance.SetKv(GameContext.TMP_TAG, spawnInfo.tag);
                         }
                         this.gameObject.SetActiveRecursively(false);
                     }

@@ -107,9 +107,9 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 			transform.position = savedPosition;
 
 			Handler.Instance.HandleDelay(()=>{
-				if(spawnInfo.tag.Equals("Target") && GameManager.Instance.playerController.GetSkill<EagleEyeSkill>() != null && GameManager.Instance.playerController.GetSkill<EagleEyeSkill>().IsUsed()){
+				if(spawnInfo.tag.Equals(SpawnInfo.TAG_TARGET) && GameManager.Instance.playerController.GetSkill<EagleEyeSkill>() != null && GameManager.Instance.playerController.GetSkill<EagleEyeSkill>().IsUsed()){
 					SkinnedMeshRenderer skinnedMeshRenderer = GetComponent<SkinnedMeshRenderer>();
-					skinnedMeshRenderer.material.shader = Shader.Find("jalriNor/Scan");
+					skinnedMeshRenderer.material.shader = Shader.Find(EagleEyeSkill.EAGLEEYE_SHADER);
 					skinnedMeshRenderer.material.SetColor("_RimColor", Color.red);
 				}
 			}, 1f);
@@ -268,11 +268,11 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 				}
 				Handler.Instance.HandleDelay(()=>{
 					if(!string.IsNullOrEmpty(spawnInfo.tag)){
-						GameContext.Instance.SetKv<string>("TMP_TAG", spawnInfo.tag);
+						GameContext.Instance.SetKv<string>(GameContext.TMP_TAG, spawnInfo.tag);
 					}
 					GameContext.Instance.killed_id = spawnInfo.ID;
 					GameContext.Instance.og_kill_count++;
-					if(spawnInfo.tag.Equals("Target")){
+					if(spawnInfo.tag.Equals(SpawnInfo.TAG_TARGET)){
 						GameContext.Instance.og_kill_target_count++;
 					}
 					string key = string.Format("group_{0}_killed",spawnInfo.group_id.Split('.')[0]);
@@ -656,7 +656,7 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 						.Case(MessageType.OnAim, ()=>{
 							if(enabled){
 								SkinnedMeshRenderer skinnedMeshRenderer = GetComponent<SkinnedMeshRenderer>();
-								if(skinnedMeshRenderer != null && skinnedMeshRenderer.material.shader.name.Equals("jalriNor/Scan")){
+								if(skinnedMeshRenderer != null && skinnedMeshRenderer.material.shader.name.Equals(EagleEyeSkill.EAGLEEYE_SHADER)){
 									skinnedMeshRenderer.material.SetColor("_RimColor", Color.green);
 								}
 							}
@@ -664,7 +664,7 @@ public abstract class AbsManController : AbsSpawnController<ManState>
 						.Case(MessageType.OnUnaim, ()=>{
 							if(enabled){
 								SkinnedMeshRenderer skinnedMeshRenderer = GetComponent<SkinnedMeshRenderer>();
-								if(skinnedMeshRenderer != null && skinnedMeshRenderer.material.shader.name.Equals("jalriNor/Scan")){
+								if(skinnedMeshRenderer != null && skinnedMeshRenderer.material.shader.name.Equals(EagleEyeSkill.EAGLEEYE_SHADER)){
 									skinnedMeshRenderer.material.SetColor("_RimColor", Color.red);
 								}
 							}
