@@ -37,13 +37,13 @@ public abstract class AbsCarController : AbsSpawnController<CarState>
         if (!inited)
         {
             inited = true;
-            Vector3 temp=this.transform.position ;
+            Vector3 savedPosition=this.transform.position ;
             this.transform.position = Vector3.zero;
             if (!string.IsNullOrEmpty(this.spawnInfo.property_id))
             {
                 this.propertyInfo = GameData.Instance.GetPropertyInfo(this.spawnInfo.property_id);
             }//then set it down
-            this.transform.position = temp;
+            this.transform.position = savedPosition;
         }
 
         //is mission maker build runing env
