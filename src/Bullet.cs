@@ -20,19 +20,17 @@ public class Bullet : AbsItem
 		UnityEngine.Time.timeScale = 0.1f;
 		this.isMoving = true;
 		base.StartCoroutine(this.MaxTimeC());
-		ParticleEmitter[] componentsInChildren = base.gameObject.GetComponentsInChildren<ParticleEmitter>();
-		ParticleSystem[] componentsInChildren2 = base.gameObject.GetComponentsInChildren<ParticleSystem>();
-		ParticleEmitter[] array = componentsInChildren;
-		for (int i = 0; i < array.Length; i++)
+		ParticleEmitter[] particleEmitters = base.gameObject.GetComponentsInChildren<ParticleEmitter>();
+		ParticleSystem[] particleSystems = base.gameObject.GetComponentsInChildren<ParticleSystem>();
+		for (int i = 0; i < particleEmitters.Length; i++)
 		{
-			ParticleEmitter particleEmitter = array[i];
+			ParticleEmitter particleEmitter = particleEmitters[i];
 			particleEmitter.enabled = true;
 			particleEmitter.emit = true;
 		}
-		ParticleSystem[] array2 = componentsInChildren2;
-		for (int j = 0; j < array2.Length; j++)
+		for (int j = 0; j < particleSystems.Length; j++)
 		{
-			ParticleSystem particleSystem = array2[j];
+			ParticleSystem particleSystem = particleSystems[j];
 			particleSystem.enableEmission = true;
 			particleSystem.Play();
 		}
