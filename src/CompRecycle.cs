@@ -31,11 +31,11 @@ public class CompRecycle<T> : AbsRecycle<CompRecycleItem<T>> where T : Component
         WarmUp();
     }
     public override CompRecycleItem<T> NewRecycleItem(UnityEngine.Object newObj) {
-        CompRecycleItem<T> compSnack = new CompRecycleItem<T>();
+        CompRecycleItem<T> recycleItem = new CompRecycleItem<T>();
         // newObj must be a GameObject or the cast throws, and comp is null when the object has no
         // T.
-        compSnack.go = (GameObject)newObj;
-        compSnack.comp = compSnack.go.GetComponent<T>();
-        return compSnack;
+        recycleItem.go = (GameObject)newObj;
+        recycleItem.comp = recycleItem.go.GetComponent<T>();
+        return recycleItem;
     }
 }
