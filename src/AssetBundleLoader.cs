@@ -309,7 +309,7 @@ public class AssetBundleLoader : MonoBehaviour {
     /// <summary>
     /// 按名称加载
     /// </summary>
-    public void LoadByName<T>(string name, AssetBundleCallback asetBundleCallback)
+    public void LoadByName<T>(string name, AssetBundleCallback assetBundleCallback)
     {
         if (!string.IsNullOrEmpty(name))
         {
@@ -320,7 +320,7 @@ public class AssetBundleLoader : MonoBehaviour {
                 {
                     // Every record with this name starts its own load; when no record matches,
                     // nothing happens and the callback is never called.
-                    Load<T>(assetBundleData, asetBundleCallback);
+                    Load<T>(assetBundleData, assetBundleCallback);
                 }
             }
         }
@@ -330,8 +330,8 @@ public class AssetBundleLoader : MonoBehaviour {
     /// 按路径加载
     /// </summary>
     /// <param name="originalPath">原始路径</param>
-    /// <param name="asetBundleCallback">回调</param>
-    public void LoadByPath<T>(string originalPath, AssetBundleCallback asetBundleCallback)
+    /// <param name="assetBundleCallback">回调</param>
+    public void LoadByPath<T>(string originalPath, AssetBundleCallback assetBundleCallback)
     {
         if (!string.IsNullOrEmpty(originalPath))
         {
@@ -342,7 +342,7 @@ public class AssetBundleLoader : MonoBehaviour {
                 {
                     // Works like LoadByName but matches on originalPath, and each record that
                     // shares the path is loaded.
-                    Load<T>(assetBundleData, asetBundleCallback);
+                    Load<T>(assetBundleData, assetBundleCallback);
                 }
             }
         }
@@ -351,17 +351,17 @@ public class AssetBundleLoader : MonoBehaviour {
     /// <summary>
     /// 加载
     /// </summary>
-    public void Load<T>(AssetBundleData assetBundleData, AssetBundleCallback asetBundleCallback)
+    public void Load<T>(AssetBundleData assetBundleData, AssetBundleCallback assetBundleCallback)
     {
         // Runs as a coroutine on this component, so the load stops if the loader is destroyed or
         // its GameObject is deactivated.
-        StartCoroutine(LoadC<T>(assetBundleData, asetBundleCallback));
+        StartCoroutine(LoadC<T>(assetBundleData, assetBundleCallback));
     }
 
     /// <summary>
     /// 加载
     /// </summary>
-    public IEnumerator LoadC<T>(AssetBundleData assetBundleData, AssetBundleCallback asetBundleCallback)
+    public IEnumerator LoadC<T>(AssetBundleData assetBundleData, AssetBundleCallback assetBundleCallback)
     {
 
         if (assetBundleData != null)
@@ -370,38 +370,38 @@ public class AssetBundleLoader : MonoBehaviour {
             // callback.
             if (assetBundleData.assetBundle == null)
             {
-                WWW w = null;
+                WWW www = null;
 
                 // Reuses a pending or finished request for the same localUrl, so two loads of one
                 // file do not start two requests.
-                if (!wwwDict.TryGetValue(assetBundleData.localUrl, out w))
+                if (!wwwDict.TryGetValue(assetBundleData.localUrl, out www))
                 {
-                    w = new WWW(assetBundleData.localUrl);
-                    wwwDict[assetBundleData.localUrl] = w;
+                    www = new WWW(assetBundleData.localUrl);
+                    wwwDict[assetBundleData.localUrl] = www;
                 }
 
                 // Yielding a WWW resumes the coroutine once the request has finished, whether or
                 // not it succeeded.
-                yield return w;
+                yield return www;
 
                 // When no bundle is obtained, the record keeps null and the callback below reports
                 // Error.
-                assetBundleData.assetBundle = w.assetBundle;
+                assetBundleData.assetBundle = www.assetBundle;
                 if (assetBundleData.assetBundle != null)
                 {
                     assetBundleDict[assetBundleData.localUrl] = assetBundleData.assetBundle;
                 }
             }
 
-            if (asetBundleCallback != null)
+            if (assetBundleCallback != null)
             {
                 if (assetBundleData.assetBundle == null)
                 {
-                    asetBundleCallback(AssetBundleEvent.Error, assetBundleData);
+                    assetBundleCallback(AssetBundleEvent.Error, assetBundleData);
                 }
                 else
                 {
-                    asetBundleCallback(AssetBundleEvent.Loaded, assetBundleData);
+                    assetBundleCallback(AssetBundleEvent.Loaded, assetBundleData);
                 }
             }
         }
