@@ -74,8 +74,7 @@ public class AssetBundleLoader : MonoBehaviour {
                     go.name = "AssetBundleLoader";
 
                 }
-                var loader = go.GetComponentOrNew<AssetBundleLoader>();
-                sInstance = loader;
+                sInstance = go.GetComponentOrNew<AssetBundleLoader>();
             }
             return sInstance;
         }
@@ -437,12 +436,10 @@ public class AssetBundleLoader : MonoBehaviour {
                     }
                 case AssetBundleType.Scene:
                     {
-                        var singeton = Singleton<DoodleLegion>.Instance;
-
                         // Loading the bundle makes its scene available by name, and that scene is
                         // then loaded through DoodleLegion with an empty second argument and no
                         // callback.
-                        singeton.SceneLoadAsync(assetBundleData.name, string.Empty, null);
+                        Singleton<DoodleLegion>.Instance.SceneLoadAsync(assetBundleData.name, string.Empty, null);
                         break;
                     }
             }
