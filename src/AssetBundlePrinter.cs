@@ -11,17 +11,17 @@ public class AssetBundlePrinter : MonoBehaviour
 
     IEnumerator Start()
     {
-        var p = "file:///" + Application.dataPath + "/" + path;
-        Debug.Log(p);
+        var url = "file:///" + Application.dataPath + "/" + path;
+        Debug.Log(url);
 
 
-        var w = new WWW(p);
+        var www = new WWW(url);
        
 
-        yield return w;
+        yield return www;
 
         //将AssetBundle中的资源全部加载进来
-        Object[] objects = w.assetBundle.LoadAll();
+        Object[] objects = www.assetBundle.LoadAll();
 
         //打印出集合中加载出来的资源名及类型
         for (int i = 0; i < objects.Length; i++)

@@ -43,10 +43,10 @@ public class DownloadTest : MonoBehaviour
     IEnumerator LoadC()
     {
         string path = "file://" + DownloadManager.DIR + "Terrain_Cargo_2-Cargo_1.unity3d";
-        WWW w = new WWW(path);
-        yield return w;
+        WWW www = new WWW(path);
+        yield return www;
 
-        if (w.assetBundle != null) Logger.D(w.assetBundle.name);
+        if (www.assetBundle != null) Logger.D(www.assetBundle.name);
 
         Application.LoadLevelAsync("Terrain_City_2-City_1");
 
