@@ -11,8 +11,7 @@ public abstract class AbsComponentActivator : MonoBehaviour
 
     public virtual void Awake()
     {
-        var sysLevel = SysInfoManager.IsSysLevelHigh;
-        if (sysLevel)
+        if (SysInfoManager.IsSysLevelHigh)
         {
             Enabled(true);
         }
