@@ -15,14 +15,14 @@ public class AssaultRifle : AbsGunPlayer {
     }
 
     public override IEnumerator UseC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
+        var inputPlayerController = (InputPlayerController)user;
 
         while (IsAvailable() &&
-        input_Player_Controller.fsmMachine.waitForChangeStates.Count == 0 &&
-        input_Player_Controller.fsmMachine.waitForInterruptStates.Count == 0) {
+        inputPlayerController.fsmMachine.waitForChangeStates.Count == 0 &&
+        inputPlayerController.fsmMachine.waitForInterruptStates.Count == 0) {
             if (UIZoom.slider.value == 0f) {
-                input_Player_Controller.AnimStop("handsFP01_assault01_shot");
-                input_Player_Controller.AnimPlay("handsFP01_assault01_shot");
+                inputPlayerController.AnimStop("handsFP01_assault01_shot");
+                inputPlayerController.AnimPlay("handsFP01_assault01_shot");
             }
             var baseUse = base.UseC(user);
             while (baseUse.MoveNext()) {
@@ -34,66 +34,66 @@ public class AssaultRifle : AbsGunPlayer {
 
 
         if (current_cart <= 0) {
-            input_Player_Controller.ChangeState(PlayerState.Reload);
+            inputPlayerController.ChangeState(PlayerState.Reload);
         }
     }
 
     public override IEnumerator IdleC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
-        input_Player_Controller.zoomInFarCamera.fov = 20f;
-        input_Player_Controller.ShowHands();
-        input_Player_Controller.AnimCrossFade("handsFP01_assault01_idle", 0.3f);
+        var inputPlayerController = (InputPlayerController)user;
+        inputPlayerController.zoomInFarCamera.fov = 20f;
+        inputPlayerController.ShowHands();
+        inputPlayerController.AnimCrossFade("handsFP01_assault01_idle", 0.3f);
         Show();
         UIZoom.ShowAssault();
         UIZoom.UpdateCart(current_cart, weaponInfo.GetCartCurrent(), isUnlimit);
-        input_Player_Controller.AimCamera(false, aimTrans);
+        inputPlayerController.AimCamera(false, aimTrans);
         yield break;
     }
 
     public override IEnumerator AimC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
-        input_Player_Controller.handAimCamera.fov = 20f;
-        input_Player_Controller.AnimCrossFade("handsFP01_assault01_aim", 0.1f, 2f);
-        yield return new WaitForSeconds(input_Player_Controller.AnimLength("handsFP01_assault01_aim") - 0.2f);
-        input_Player_Controller.AimCamera(true, aimTrans);
+        var inputPlayerController = (InputPlayerController)user;
+        inputPlayerController.handAimCamera.fov = 20f;
+        inputPlayerController.AnimCrossFade("handsFP01_assault01_aim", 0.1f, 2f);
+        yield return new WaitForSeconds(inputPlayerController.AnimLength("handsFP01_assault01_aim") - 0.2f);
+        inputPlayerController.AimCamera(true, aimTrans);
         UIZoom.HideAssault();
     }
 
     public override IEnumerator ReloadC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
+        var inputPlayerController = (InputPlayerController)user;
         float time = 1.5f + 800f / Mathf.Pow(weaponInfo.GetReloadCurrent(), 2);
-        input_Player_Controller.ShowHands();
+        inputPlayerController.ShowHands();
         Show();
-        input_Player_Controller.AnimCrossFade("handsFP01_assault01_reload", 0.1f);
+        inputPlayerController.AnimCrossFade("handsFP01_assault01_reload", 0.1f);
         SoundManager.Instance.PlayEffect("reload");
         UIZoom.Reload(time);
         yield return new WaitForSeconds(time);
-        input_Player_Controller.AnimCrossFade("handsFP01_assault01_idle", 0.3f);
+        inputPlayerController.AnimCrossFade("handsFP01_assault01_idle", 0.3f);
         current_cart = weaponInfo.GetCartCurrent();
         UIZoom.UpdateCart(current_cart, weaponInfo.GetCartCurrent(), isUnlimit);
-        input_Player_Controller.AimCamera(false, aimTrans);
+        inputPlayerController.AimCamera(false, aimTrans);
     }
 
     public override IEnumerator WalkC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
-        input_Player_Controller._animation["handsFP01_assault01_run"].layer = 100;
-        input_Player_Controller.AnimCrossFade("handsFP01_assault01_run", 0.1f);
+        var inputPlayerController = (InputPlayerController)user;
+        inputPlayerController._animation["handsFP01_assault01_run"].layer = 100;
+        inputPlayerController.AnimCrossFade("handsFP01_assault01_run", 0.1f);
         yield break;
     }
 
     public override IEnumerator WalkDoneC(jalriNor.Sniper.Core.AbsItem user) {
-        var input_Player_Controller = (InputPlayerController)user;
-        input_Player_Controller.AnimStop("handsFP01_assault01_run");
+        var inputPlayerController = (InputPlayerController)user;
+        inputPlayerController.AnimStop("handsFP01_assault01_run");
         yield break;
     }
 
     public override void OnFire(jalriNor.Sniper.Core.AbsItem user) {
         try {
-            var input_Player_Controller = (InputPlayerController)user;
+            var inputPlayerController = (InputPlayerController)user;
 
             if (Random.value > 0.3f) {
-                if (input_Player_Controller.zoom > 0) {
-                    EffectManager.Instance.Play("gunfire_01", input_Player_Controller.realCamera.transform.position + (input_Player_Controller.realCamera.transform.rotation * new Vector3(0f, 0f, 8f)), input_Player_Controller.realCamera.transform.eulerAngles, fireTrans);
+                if (inputPlayerController.zoom > 0) {
+                    EffectManager.Instance.Play("gunfire_01", inputPlayerController.realCamera.transform.position + (inputPlayerController.realCamera.transform.rotation * new Vector3(0f, 0f, 8f)), inputPlayerController.realCamera.transform.eulerAngles, fireTrans);
                 } else {
                     EffectManager.Instance.Play("gunfire_01", fireTrans.position, fireTrans.eulerAngles, fireTrans);
                 }
