@@ -50,13 +50,13 @@ public class Commander : SingletonScript<Commander>
 		}
 	}
 	
-	public AbsUpdateCommand FindOrNewUpdateCommand(Type updateCommand)
+	public AbsUpdateCommand FindOrNewUpdateCommand(Type updateCommandType)
 	{
-		var updateCommandTransform = transform.Find(updateCommand.Name);
+		var updateCommandTransform = transform.Find(updateCommandType.Name);
 		GameObject updateCommandGameObject = null;
 		if (updateCommandTransform == null)
 		{
-			updateCommandGameObject = new GameObject(updateCommand.Name);
+			updateCommandGameObject = new GameObject(updateCommandType.Name);
 			updateCommandGameObject.transform.parent = transform;
 		}
 		else
@@ -65,13 +65,13 @@ public class Commander : SingletonScript<Commander>
 		}
 
 		AbsUpdateCommand result = null;
-		if(updateCommandGameObject.GetComponent(updateCommand) != null)
+		if(updateCommandGameObject.GetComponent(updateCommandType) != null)
 		{
-			result = updateCommandGameObject.GetComponent(updateCommand) as AbsUpdateCommand;
+			result = updateCommandGameObject.GetComponent(updateCommandType) as AbsUpdateCommand;
 		}
 		else
 		{
-			result = updateCommandGameObject.AddComponent(updateCommand) as AbsUpdateCommand;
+			result = updateCommandGameObject.AddComponent(updateCommandType) as AbsUpdateCommand;
 		}
 		return result;
 	}
@@ -138,15 +138,15 @@ public class Commander : SingletonScript<Commander>
 	
 	public virtual GameObject GetGameObject<T>()
 	{
-		var gameObject = transform.Find(typeof(T).Name);
-		if (gameObject == null)
+		var child = transform.Find(typeof(T).Name);
+		if (child == null)
 		{
-			gameObject = new GameObject(typeof(T).Name)
+			child = new GameObject(typeof(T).Name)
 			{
 				transform = { parent = transform }
 			}.transform;
 		}
 
-		return gameObject.gameObject;
+		return child.gameObject;
 	}
 }
