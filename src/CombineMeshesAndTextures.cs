@@ -33,7 +33,7 @@ public class CombineMeshesAndTextures : MonoBehaviour
             textureSize = objectsToCombine[0].renderer.material.mainTexture.width;
 
             // With 256-pixel textures and 2 rows, the atlas is 512 by 512.
-            textureRows = GetTextureSize(objectsToCombine);
+            textureRows = GetTextureRows(objectsToCombine);
 
             int combinedTextureSize = textureRows * textureSize;
 
@@ -77,14 +77,14 @@ public class CombineMeshesAndTextures : MonoBehaviour
                 This allows for them to be shared. */
                 if (textureMap.ContainsKey(objectsToCombine[j].renderer.material.mainTexture))
                 {
-                    Vector2 rect = (Vector2)textureMap[objectsToCombine[j].renderer.material.mainTexture];
+                    Vector2 cell = (Vector2)textureMap[objectsToCombine[j].renderer.material.mainTexture];
                     for (int k = 0; k < mesh.uv.Length; k++)
                     {
                         // UVs are scaled into one cell and shifted to it: with 2 rows and cell (1,
                         // 0), UV (0.5, 0.5) becomes (0.75, 0.25).
                         newMeshUVs[k] = mesh.uv[k] / textureRows;
-                        newMeshUVs[k].x += rect.x / textureRows;
-                        newMeshUVs[k].y += rect.y / textureRows;
+                        newMeshUVs[k].x += cell.x / textureRows;
+                        newMeshUVs[k].y += cell.y / textureRows;
                     }
                 }
                 /* ELSE MESH IS IGNORED */
@@ -137,18 +137,18 @@ public class CombineMeshesAndTextures : MonoBehaviour
     }
 
     /* Since textures must be a power of two we manage them in groups of 64 */
-    private int GetTextureSize(GameObject[] o)
+    private int GetTextureRows(GameObject[] objects)
     {
         // Counts distinct main textures and returns the rows per side of the smallest grid that
         // holds them: 1 gives 1, up to 4 gives 2, up to 16 gives 4, up to 64 gives 8, and more
         // than 64 go on doubling, so up to 256 gives 16.
         ArrayList textureArray = new ArrayList();
 
-        for (int i = 0; i < o.Length; i++)
+        for (int i = 0; i < objects.Length; i++)
         {
-            if (!textureArray.Contains(o[i].renderer.material.mainTexture))
+            if (!textureArray.Contains(objects[i].renderer.material.mainTexture))
             {
-                textureArray.Add(o[i].renderer.material.mainTexture);
+                textureArray.Add(objects[i].renderer.material.mainTexture);
             }
         }
 
