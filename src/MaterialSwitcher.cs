@@ -8,7 +8,6 @@ using System.Collections;
 using System.Collections.Generic;
 using jalriNor.Unity;
 using jalriNor.Unity.Res;
-using System.Collections.Generic;
 
 /// <summary>
 /// 用来循环变换材质的器
